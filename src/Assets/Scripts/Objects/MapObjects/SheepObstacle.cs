@@ -1,0 +1,35 @@
+namespace Assets.Scripts.Objects.MapObjects {
+    using TimeManagerEngine;
+
+    using UnityEngine;
+
+    public class SheepObstacle : BaseMapObject {
+        [SerializeField] public Sheep sheep;
+        [SerializeField] private GameObject infoPanel;
+        [SerializeField] private Vector3 rotation;
+
+        private void Start() {
+            this.transform.rotation = Quaternion.Euler(this.rotation);
+        }
+
+        public Sheep RunToSheepfold() {
+            if (wqLocalSingletonBehaviour<ObjectsManager>.I.sheepFolds.Find(p => p.isRestored)) {
+                var ship = Instantiate(this.sheep);
+                ship.transform.parent = this.transform.parent;
+                ship.transform.localScale = this.transform.localScale;
+                ship.transform.localPosition = this.transform.localPosition;
+                var s = ship.GetComponent<Sheep>();
+                s.ObjectPathPoint = this.ObjectPathPoint;
+                s.RunToSheepfold();
+
+                foreach (var point in wqLocalSingletonBehaviour<PathGraph>.I.pathPoints) {
+                    point.PointObjects.Remove(this);
+                }
+                this.DeInit(true);
+
+                return s;
+            }
+            return null;
+        }
+    }
+}

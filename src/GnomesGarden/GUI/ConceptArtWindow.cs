@@ -1,0 +1,168 @@
+/*
+ * Lets the player page through concept art sprites and save the current one to disk, and returns
+ * to the extras window when hidden. Sprites are looked up using their index as the sprite name,
+ * and countTexture bounds the paging. A per-profile int array has one slot per picture, with 1
+ * meaning saved. Awake loads it, Download updates it and writes it back to the player profile, and
+ * SetDownloaded keeps the save button in step with the current picture.
+ */
+using UnityEngine;
+
+namespace GnomesGarden.GUI
+{
+    public sealed class ConceptArtWindow : BaseViewer
+    {
+        [SerializeField]
+        private BaseViewer extraWindow;
+        [SerializeField]
+        private GameObject nextButton;
+        [SerializeField]
+        private GameObject prevButton;
+        [SerializeField]
+        public GameObject showObject1;
+        [SerializeField]
+        public GameObject showObject2;
+        [SerializeField]
+        public GameObject showObject3;
+        [SerializeField]
+        private tk2dSprite icon;
+        [SerializeField]
+        private int countTexture;
+
+        [SerializeField]
+        private GameObject downloadButton;
+
+        private int currentIndex;
+        /// <summary>
+        /// Indexed by currentIndex; 1 marks a picture that is already saved.
+        /// </summary>
+        private int[] artDownloaded;
+
+        DownloadButton download;
+
+        protected override void Awake()
+        {
+            base.Awake();
+            currentIndex = 0;
+            SetIcon(0);
+
+            // Must be assigned before SetDownloaded runs below, since that method drives this
+            // button.
+            download = downloadButton.GetComponent<DownloadButton>();
+            artDownloaded = TimeManagerEngine.PlayerProfile.I.data.ids[TimeManagerEngine.PlayerProfile.Instance.data.selectedId].artDownloaded;
+            if(artDownloaded == null)
+            {
+               // A profile with no stored array gets a fresh one sized to the sprite collection
+               // and filled with zeros; it reaches the profile only on the first Download.
+               artDownloaded = new int[icon.Collection.Count];
+            }
+            SetDownloaded();
+        }
+
+        public void NextIcon()
+        {
+            currentIndex++;
+            // Clamped at the last picture, so with countTexture 5, pressing next at index 4 stays
+            // on 4.
+            if (currentIndex >= countTexture)
+            {
+                currentIndex = countTexture-1;
+            }
+
+            SetIcon(currentIndex);
+            SetDownloaded();
+        }
+        public void PrevIcon()
+        {
+            currentIndex--;
+            if (currentIndex < 0)
+            {
+                currentIndex = 0;
+            }
+
+            SetIcon(currentIndex);
+            SetDownloaded();
+        }
+
+        private void SetIcon(int targetIndex)
+        {
+            icon.SetSprite(icon.Collection, targetIndex.ToString());
+            // The arrows use currentIndex, not targetIndex, so callers set currentIndex first;
+            // each arrow hides at its end of the range.
+            nextButton.SetActive(currentIndex < countTexture -1);
+            prevButton.SetActive(currentIndex != 0);
+        }
+
+        public override void Hide()
+        {
+            base.Hide();
+            // Re-activates the three showObject targets and then shows extraWindow, which returns
+            // to the extras menu.
+            showObject1.SetActive(true);
+            showObject2.SetActive(true);
+            showObject3.SetActive(true);
+            extraWindow.Show();
+        }
+
+        private void SetDownloaded()
+        {
+            if(artDownloaded[currentIndex] == 1)
+            {
+                download.SetDownloaded();
+                return;
+            }
+            download.SetUnDownloaded();
+        }
+
+        public void Download()
+        {
+            if (artDownloaded[currentIndex] != 1){
+                switch (Application.platform)
+                {
+                    case RuntimePlatform.OSXEditor:
+                    case RuntimePlatform.OSXPlayer:
+                    case RuntimePlatform.WindowsPlayer:
+                    case RuntimePlatform.WindowsEditor:
+                    case RuntimePlatform.LinuxPlayer:
+                    case RuntimePlatform.LinuxEditor:
+                        {
+
+                            string[] path = SFB.StandaloneFileBrowser.OpenFolderPanel("", "", false);
+                            string path2 = path.Length > 0 ? path[0] : "";
+
+                            // A cancelled folder panel returns before the slot is marked, so the
+                            // picture can still be saved later.
+                            if (path2 == "")
+                            {
+                                return;
+                            }
+
+                            artDownloaded[currentIndex] = 1;
+                            // This waits in place, calling SaveArt repeatedly until its task
+                            // reports true.
+                            download.DownloadStart();
+                            while (!WriteFile.SaveArt(currentIndex.ToString(), path2).Result) ;
+                            StartCoroutine(download.DownloadDone());
+                            // The array is stored back into the profile and saved so the mark
+                            // survives a restart.
+                            TimeManagerEngine.PlayerProfile.I.data.ids[TimeManagerEngine.PlayerProfile.Instance.data.selectedId].artDownloaded = this.artDownloaded;
+                            TimeManagerEngine.PlayerProfile.I.Save();
+                        }
+                        break;
+                    default:
+                        {
+                            // Other platforms save without a folder choice and pass only the index
+                            // as the name.
+                            artDownloaded[currentIndex] = 1;
+                            download.DownloadStart();
+                            while (!WriteFile.SaveArt(currentIndex.ToString()).Result) ;
+                            StartCoroutine(download.DownloadDone());
+                            TimeManagerEngine.PlayerProfile.I.data.ids[TimeManagerEngine.PlayerProfile.Instance.data.selectedId].artDownloaded = this.artDownloaded;
+                            TimeManagerEngine.PlayerProfile.I.Save();
+                        }
+                        break;
+                }
+            }
+        }
+
+    }
+}

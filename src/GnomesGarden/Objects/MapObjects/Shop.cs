@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using TimeManagerEngine;
+using System.Linq;
+
+namespace GnomesGarden.Objects.MapObjects {
+    public sealed class Shop : HighGradableObject {
+
+        public override void Upgrade( ) {
+            base.Upgrade();
+            wqLocalSingletonBehaviour<TaskManager>.I.currentShop++;
+
+            if (CurrentStep == 1)
+            {
+                GetComponentsInChildren<ParticleSystem>().ToList().ForEach(p => p.gameObject.SetActive(false));
+            }
+        }
+
+        protected override void HighStateReached( ) {
+            wqLocalSingletonBehaviour<TaskManager>.Instance.OnFinalShopGrade();
+            if (wqLocalSingletonBehaviour<AchievementManager>.Inited) {
+                wqLocalSingletonBehaviour<AchievementManager>.Instance.EarnAchievement(AchievementType.Conductor);
+            }
+        }
+    }
+}

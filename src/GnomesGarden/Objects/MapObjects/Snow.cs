@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using TimeManagerEngine;
+using System.Linq;
+
+namespace GnomesGarden.Objects.MapObjects
+{
+    public class Snow : HighGradableObject
+    {
+        public override void Upgrade() {
+            base.Upgrade();
+            wqLocalSingletonBehaviour<TaskManager>.I.currentSnow++;
+
+            if (CurrentStep == 1)
+            {
+                GetComponentsInChildren<ParticleSystem>().ToList().ForEach(p => p.gameObject.SetActive(false));
+            }
+        }
+
+        protected override void HighStateReached() {
+            wqLocalSingletonBehaviour<TaskManager>.Instance.OnFinalSnowGrade();
+            if (wqLocalSingletonBehaviour<AchievementManager>.Inited) {
+                wqLocalSingletonBehaviour<AchievementManager>.Instance.EarnAchievement(AchievementType.Conductor);
+            }
+        }
+    }
+}

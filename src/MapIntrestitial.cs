@@ -1,0 +1,14 @@
+/*
+ * An empty component; its Start does no work.
+ */
+using UnityEngine;
+
+public class MapIntrestitial : MonoBehaviour
+{
+    void Start()
+    {
+       
+    }
+
+   
+}

@@ -1,0 +1,14 @@
+/*
+ * Initializes the Yodo1 ads SDK once, when this object starts.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+using SimpleJSON;
+
+public class MediaManager : MonoBehaviour
+{
+    void Start()
+    {
+        Yodo1U3dAds.InitializeSdk();
+    }
+}

@@ -1,0 +1,12 @@
+/*
+ * Lets code trigger a click on a map object through SimulateClick.
+ */
+using UnityEngine;
+
+namespace Objects.MapObjects
+{
+    public interface IClickableObject
+    {
+        void SimulateClick();
+    }
+}

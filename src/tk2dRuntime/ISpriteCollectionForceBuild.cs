@@ -1,0 +1,11 @@
+/*
+ * Reports use of a sprite collection and rebuilds on request.
+ */
+namespace tk2dRuntime
+{
+    public interface ISpriteCollectionForceBuild
+    {
+        bool UsesSpriteCollection( tk2dSpriteCollectionData spriteCollection );
+        void ForceBuild();
+    }
+}
