@@ -2,7 +2,6 @@
  * A component whose Start and Update are empty; it does no work.
  */
 using ValviLix.UnityDatabase;
-using SimpleJSON;
 using UnityEngine;
 
 public class GradableItem : MonoBehaviour

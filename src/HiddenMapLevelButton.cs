@@ -5,7 +5,6 @@
  * OnDestroy only when the manager exists. A click either selects the level and refreshes all
  * buttons, or fills the star counter, opens its panel and blocks map input.
  */
-using ValviLix.Helpers;
 using TimeManagerEngine;
 using UniRx;
 using UnityEngine;

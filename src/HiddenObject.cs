@@ -7,7 +7,6 @@
 using ValviLix.UnityDatabase;
 using System.Collections.Generic;
 using Objects.MapObjects;
-using SimpleJSON;
 using TimeManagerEngine;
 using Tutorial.TutorialImplementations;
 using UnityEngine;

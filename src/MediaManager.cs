@@ -3,7 +3,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using SimpleJSON;
 
 public class MediaManager : MonoBehaviour
 {

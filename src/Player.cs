@@ -5,6 +5,7 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Data.Services;
 using UnityEngine;
+using TimeManagerEngine;
 
 public class Player {
 

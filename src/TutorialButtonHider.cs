@@ -2,8 +2,6 @@
  * Holds one GameObject reference; its Start method does no work.
  */
 using ValviLix.UnityDatabase;
-using MenuEngine;
-using MenuEngine.FirebaseRemoteConfig;
 using TimeManagerEngine;
 using UnityEngine;
 

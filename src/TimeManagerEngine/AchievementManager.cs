@@ -197,15 +197,6 @@ namespace TimeManagerEngine
 		{
 			for (i = 0; i < TaskManager.I.taskType.Length; i++) {
 				if (TaskManager.I.taskAmount [i] <= TaskManager.I.taskHaveAmount [i]){
-					if (TaskManager.I.taskType [i] == (int)ResourceType.Res_Plane) {
-						EarnAchievement (AchievementType.Pilot);
-					}
-					if (TaskManager.I.taskType [i] == (int)ResourceType.Res_Car) {
-						EarnAchievement (AchievementType.CarMechanic);
-					}
-					if (TaskManager.I.taskType [i] == (int)ResourceType.Res_Submarine) {
-						EarnAchievement (AchievementType.SeaWolf);
-					}
 				}
 			}
 		}

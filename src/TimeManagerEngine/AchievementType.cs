@@ -4,7 +4,6 @@
  */
 using UnityEngine;
 using UnityEngine.Events;
-using tk2dRuntime.TileMap;
 using Objects;
 
 namespace TimeManagerEngine

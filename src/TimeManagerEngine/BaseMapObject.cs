@@ -343,7 +343,7 @@ namespace TimeManagerEngine
 
             if ((currentAction_passive == ActionType.Act_Obj_Build)
                 || (currentAction_passive == ActionType.Act_Obj_Upgrade)
-                || ((currentAction_passive == ActionType.Act_Obst_Remove) && (ObjectType >= ObjectType.Obj_Bridge_01) && (ObjectType <= ObjectType.Obj_Bridge_22)))
+                || ((currentAction_passive == ActionType.Act_Obst_Remove) && GameConsts.IsObst_Bridge(ObjectType)))
             {
                 effectPos = transform.position;
                 effectPos.z -= 40;
@@ -392,12 +392,12 @@ namespace TimeManagerEngine
             effectPos = transform.position;
             effectPos.z -= 40;
 
-            if ((ObjectType >= ObjectType.Obj_Bridge_01) && (ObjectType <= ObjectType.Obj_Bridge_22))
+            if (GameConsts.IsObst_Bridge(ObjectType))
             {
                 GameLogicManager.Instance.BridgeBuild();
             }
 
-            if ((currentAction_passive == ActionType.Act_Obj_Build) || (currentAction_passive == ActionType.Act_Obst_Remove && (ObjectType >= ObjectType.Obj_Bridge_01) && (ObjectType <= ObjectType.Obj_Bridge_22)))
+            if ((currentAction_passive == ActionType.Act_Obj_Build) || (currentAction_passive == ActionType.Act_Obst_Remove && GameConsts.IsObst_Bridge(ObjectType)))
             {
                 EffectManager.I.CreateEffect(EffectType.kEffect_BuildingEnd, effectPos);
             }

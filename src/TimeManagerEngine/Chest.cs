@@ -160,7 +160,7 @@ namespace TimeManagerEngine
 			ObjectPathPoint = oldPP;
 			curPath = GetPathToPoint(newPP);
 
-			StartRunToObject(Temp, curPath);
+			StartRunToObject(Temp, curPath, null);
 		}
 
 		public void RunToSpawnPoint()
@@ -171,7 +171,7 @@ namespace TimeManagerEngine
 			StartRunToObject(() =>
 			{
 				DeInit(true, 0.1f);
-			}, curPath);
+			}, curPath, null);
 		}
 		
 		private void HandleGameTimeScaleChanged(float val)

@@ -56,7 +56,7 @@ namespace TimeManagerEngine
 			}
 
 			isDestroyed = (additionalInfo_1 == 1);
-			FarmMechanic = additionalInfo_2 == 0 ? FarmMechanic.Normal : FarmMechanic.Dry;
+			FarmMechanic = additionalInfo_2 == 0 ? FarmMechanic.Simple : FarmMechanic.Dry;
 
 			base.Init (objType);
 

@@ -1,12 +1,5 @@
 using System.Collections.Generic;
-using Assets.Scripts.GameControllers;
-using Assets.Scripts.Objects.DataObjects;
 using Assets.Scripts.Objects.MapObjects;
-using Assets.Scripts.Objects.MapObjects.Buildings;
-using Assets.Scripts.UI.ActionPanels;
-using Assets.Scripts.UI.Panels.BuildingPanels;
-using Assets.Scripts.UI.Utilities;
-using DG.Tweening.Core;
 using GnomesGarden;
 using GnomesGarden.Objects.MapObjects;
 using UnityEngine;
@@ -661,7 +654,7 @@ namespace TimeManagerEngine
 			else if (obj.IsFarm)
 			{
 				Farm farm = obj as Farm;
-				if (farm.farmState == FarmState.NotRestored)
+				if (farm.farmState == FarmState.Destroyed)
 					result = ActionType.Act_Obj_Upgrade;
 				else if (farm.farmState == FarmState.Dry || farm.farmState == FarmState.ReadyToCollectHarvest)
 					result = ActionType.Act_Obj_Work;
@@ -674,7 +667,7 @@ namespace TimeManagerEngine
 			else if (obj.IsGardenTree)
 			{
 				GardenTree temp = obj as GardenTree;
-				if (temp.state == GardenTree.State.notRestored)
+				if (temp.state == GardenTree.State.bed)
 					result = ActionType.Act_Obj_Build;
 				else if (temp.state == GardenTree.State.sprout)
 					result = ActionType.Act_Obj_Upgrade;

@@ -153,7 +153,7 @@ namespace TimeManagerEngine
 			ObjectPathPoint = oldPP;
 			curPath = GetPathToPoint(newPP);
 
-			StartRunToObject(Temp, curPath);
+			StartRunToObject(Temp, curPath, null);
 		}
 
 		public void PrepareForFireman()

@@ -155,7 +155,7 @@ namespace TimeManagerEngine
                 return false;
             }
             ActionType curAct = GameLogicManager.I.GetAvailableAction(currentBaseObj, true);
-            if (curAct == ActionType.none)
+            if (curAct == ActionType.Act_None)
             {
                 return false;
             }

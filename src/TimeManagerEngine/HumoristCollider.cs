@@ -1,7 +1,5 @@
 using UnityEngine;
 using UniRx;
-using Spine;
-using DG.Tweening;
 namespace TimeManagerEngine
 {
     public class HumoristCollider : MonoBehaviour

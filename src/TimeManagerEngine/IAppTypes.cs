@@ -5,7 +5,6 @@
  */
 using UnityEngine;
 using TimeManagerEngine;
-using tk2dRuntime.TileMap;
 
 namespace TimeManagerEngine
 {

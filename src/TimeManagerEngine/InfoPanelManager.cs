@@ -229,10 +229,6 @@ namespace TimeManagerEngine
                 case ObjectType.Obst_Bees:
                 case ObjectType.kObject_Enemy_Gremlin:
                 case ObjectType.Obj_LeavesEffect:
-                case ObjectType.Obj_Millstone:
-                case ObjectType.kObject_Conductor:
-                case ObjectType.kObject_Bushwhacker:
-                case ObjectType.kObject_MushroomMage:
                 case ObjectType.kObject_Enemy_Chest:
                 case ObjectType.Obj_devocote03:
                 case ObjectType.Obj_Sheepfold02:
@@ -410,7 +406,7 @@ namespace TimeManagerEngine
             {
                 resGive.AddResources(wqLocalSingletonBehaviour<ObjectsDataManager>.I.GetReward(obj.ObjectType, ActionType.Act_Obj_Work));
             }
-            else if ((obj as Obstacle) != null && (obj as Obstacle).creator != ObjectType.Idle)
+            else if ((obj as Obstacle) != null && (obj as Obstacle).creator != ObjectType.Obj_None)
             {
                 if ((obj as Obstacle).creator == ObjectType.Obj_Altar)
                 {

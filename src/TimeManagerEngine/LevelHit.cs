@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using ValviLix.UnityDatabase;
-using Platformer.Model;
 using GnomesGarden.Utils;
-using DG.Tweening;
-using BCLocalization;
 
 
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using tk2dRuntime.TileMap;
 using UnityEngine;
 
 namespace TimeManagerEngine

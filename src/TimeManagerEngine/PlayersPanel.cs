@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GnomesGarden.GUI;
-using TimeManagerEngine.Helpers;
 using UnityEngine;
 
 namespace TimeManagerEngine

@@ -284,8 +284,8 @@ namespace TimeManagerEngine
 
         private void UpdateIcons()
 		{
-            soundButton.ButtonState = (Player.Instance.IsMuteSound) ? tk2dSpriteButton.eButtonState.Disabled : tk2dSpriteButton.eButtonState.Normal;
-            musicButton.ButtonState = (Player.Instance.IsMuteMusic) ? tk2dSpriteButton.eButtonState.Disabled : tk2dSpriteButton.eButtonState.Normal;
+            soundButton.ButtonState = (Player.Instance.IsMuteSound) ? tk2dSpriteButton.eButtonState.kDisabled : tk2dSpriteButton.eButtonState.kNormal;
+            musicButton.ButtonState = (Player.Instance.IsMuteMusic) ? tk2dSpriteButton.eButtonState.kDisabled : tk2dSpriteButton.eButtonState.kNormal;
         }
 		#endregion Methods
 	}

@@ -1,4 +1,3 @@
-using TimeManagerEngine.Helpers;
 using UnityEngine;
 
 namespace TimeManagerEngine

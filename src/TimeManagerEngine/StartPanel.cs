@@ -67,7 +67,7 @@ namespace TimeManagerEngine
 			{
 				tasks[i].gameObject.transform.parent.gameObject.SetActive(false);
 
-				if (wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[i] != TaskType.None)
+				if (wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[i] != (int)TaskType.NONE)
 				{
 					tasks[i].text =
 						LocalizationManager.GetLocalizedString(GameConsts.TaskToString(wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[i]))

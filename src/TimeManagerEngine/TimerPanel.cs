@@ -44,7 +44,7 @@ namespace TimeManagerEngine {
             }
             levelNumber.Commit();
 
-            if (Player.Instance.CurrentMode == Mode.kMode_Classic) {
+            if (Player.Instance.CurrentMode == Mode.Standart) {
                 disposable = Observable.FromCoroutine(IE_UpdateTimer).Subscribe();
             }
             else {
@@ -90,19 +90,19 @@ namespace TimeManagerEngine {
 
                 if (isNeedAlert[0] && levelTime + alertDelaySeconds >= TaskManager.I.endCodtitionAmount03) {
                     isNeedAlert[0] = false;
-                    if (Player.Instance.CurrentMode == Mode.kMode_Classic)
+                    if (Player.Instance.CurrentMode == Mode.Standart)
                         AudioManager.Instance.PlaySound(AudioClipId.sound_clocking);
                 }
 
                 if (isNeedAlert[1] && levelTime + alertDelaySeconds >= TaskManager.I.endCodtitionAmount02) {
                     isNeedAlert[1] = false;
-                    if (Player.Instance.CurrentMode == Mode.kMode_Classic)
+                    if (Player.Instance.CurrentMode == Mode.Standart)
                         AudioManager.Instance.PlaySound(AudioClipId.sound_clocking);
                 }
 
                 if (isNeedAlert[2] && levelTime + alertDelaySeconds >= TaskManager.I.endCodtitionAmount01) {
                     isNeedAlert[2] = false;
-                    if (Player.Instance.CurrentMode == Mode.kMode_Classic)
+                    if (Player.Instance.CurrentMode == Mode.Standart)
                         AudioManager.Instance.PlaySound(AudioClipId.sound_clocking);
                 }
 

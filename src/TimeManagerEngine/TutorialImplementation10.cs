@@ -1,4 +1,3 @@
-using TimeManagerEngine.Objects;
 using UnityEngine;
 
 namespace TimeManagerEngine

@@ -1,5 +1,4 @@
-using Engine.Utils;
-using TimeManagerEngine.Objects.MapObjects;
+using Objects.MapObjects;
 using UnityEngine;
 
 namespace TimeManagerEngine

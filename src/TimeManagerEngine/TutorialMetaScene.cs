@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using Engine.Ads;
-using Engine.DependencyInjection;
-using Engine.GooglePlayIntegration;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,13 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.Managers.Local;
 using Assets.Scripts.Objects.MapObjects;
-using DG.Tweening;
-using Spine;
-using Spine.Unity;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 namespace TimeManagerEngine
 {

@@ -15,7 +15,7 @@ namespace TimeManagerEngine
                 return;
             }
 
-            if (GameLogicManager.I.GetAvailableAction(curBuilding) == ActionType.Act_Obj_Upgrade)
+            if (GameLogicManager.I.GetAvailableAction(curBuilding, true) == ActionType.Act_Obj_Upgrade)
             {
                 upgradeableIcon.gameObject.SetActive(true);
 

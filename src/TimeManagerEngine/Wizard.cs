@@ -1,5 +1,3 @@
-using Assets.Scripts.Managers.Local;
-using DG.Tweening;
 using System;
 using System.Collections;
 using System.Collections.Generic;

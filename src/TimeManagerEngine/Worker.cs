@@ -1,10 +1,5 @@
 using System;
-using Assets.Scripts.Managers.Local;
-using DG.Tweening;
-using Spine;
-using Spine.Unity;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 namespace TimeManagerEngine
 {

@@ -48,7 +48,7 @@ namespace GnomesGarden.GUI
             // Must be assigned before SetDownloaded runs below, since that method drives this
             // button.
             download = downloadButton.GetComponent<DownloadButton>();
-            artDownloaded = TimeManagerEngine.PlayerProfile.I.data.ids[TimeManagerEngine.PlayerProfile.Instance.data.selectedId].artDownloaded;
+            artDownloaded = PlayerProfile.I.data.ids[PlayerProfile.Instance.data.selectedId].artDownloaded;
             if(artDownloaded == null)
             {
                // A profile with no stored array gets a fresh one sized to the sprite collection
@@ -144,8 +144,8 @@ namespace GnomesGarden.GUI
                             StartCoroutine(download.DownloadDone());
                             // The array is stored back into the profile and saved so the mark
                             // survives a restart.
-                            TimeManagerEngine.PlayerProfile.I.data.ids[TimeManagerEngine.PlayerProfile.Instance.data.selectedId].artDownloaded = this.artDownloaded;
-                            TimeManagerEngine.PlayerProfile.I.Save();
+                            PlayerProfile.I.data.ids[PlayerProfile.Instance.data.selectedId].artDownloaded = this.artDownloaded;
+                            PlayerProfile.I.Save();
                         }
                         break;
                     default:
@@ -156,8 +156,8 @@ namespace GnomesGarden.GUI
                             download.DownloadStart();
                             while (!WriteFile.SaveArt(currentIndex.ToString()).Result) ;
                             StartCoroutine(download.DownloadDone());
-                            TimeManagerEngine.PlayerProfile.I.data.ids[TimeManagerEngine.PlayerProfile.Instance.data.selectedId].artDownloaded = this.artDownloaded;
-                            TimeManagerEngine.PlayerProfile.I.Save();
+                            PlayerProfile.I.data.ids[PlayerProfile.Instance.data.selectedId].artDownloaded = this.artDownloaded;
+                            PlayerProfile.I.Save();
                         }
                         break;
                 }

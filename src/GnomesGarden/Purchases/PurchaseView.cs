@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using TimeManagerEngine;
 using System.Collections.Generic;
-using DG.Tweening;
 
 namespace GnomesGarden.Purchases {
     public sealed class PurchaseView : MonoBehaviour {

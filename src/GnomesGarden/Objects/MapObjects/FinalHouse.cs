@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Rendering;
 using TimeManagerEngine;
 
 namespace GnomesGarden.Objects.MapObjects {

@@ -11,7 +11,7 @@ namespace Assets.Scripts.Objects.MapObjects {
         
         public override void Init(ObjectType objType) {
             base.Init(objType);
-            var spriteInfo = devocoteSprites.Find(p => p.devocoteType == this.AdditionalInfo);
+            var spriteInfo = devocoteSprites.Find(p => p.devocoteType == this.additionalInfo_1);
             if (spriteInfo != null) {
                 spriteObject.SetSprite(this.objectsAtlas, spriteInfo.spriteName);
                 spriteObject.Build();

@@ -1,0 +1,106 @@
+// The MainMenu scene: the menu manager with its window manager, the bottom panel's buttons, the welcome label and the
+// profile windows (new profile, profiles list, confirm, message).
+using System.Collections.Generic;
+using System.Linq;
+using elrorel;
+using GnomesGarden.GUI;
+using TimeManagerEngine;
+using UnityEngine;
+using static Host.Inspector;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        static void MainMenu()
+        {
+            Add<Camera>("Camera").gameObject.AddComponent<tk2dCamera>();
+            var menu = Add<MainMenuManager>("MainMenu");
+            var windows = menu.gameObject.AddComponent<wqWindowManager>();
+            menu.windowManager = windows;
+            menu.gameObject.AddComponent<wqSingleWindowManager>().wndManager = windows;
+            Transform root = menu.transform;
+
+            var shadow = Add<tk2dSprite>("Shadow", root);
+            shadow.gameObject.SetActive(false);
+            var bottom = Add<Animation>("BottomPanel", root);
+            bottom.AddClip(new AnimationClip(), "bottom_panel_show");
+            bottom.AddClip(new AnimationClip(), "bottom_panel_hide");
+            bottom.clips.ForEach(c => c.length = 0.5f);
+            Transform buttons = bottom.transform;
+            Button("Play", buttons, menu, "MoveToMap");
+            var profiles = Button("Profiles", buttons, menu, "OpenPlayerPanel");
+            Button("Settings", buttons, menu, "OpenSettingsPanel");
+            var trophy = Button("Trophy", buttons, menu, "OpenAchievementsPanel");
+            var exit = Button("Exit", buttons, menu, "OnButtonQuit_Click");
+
+            var welcome = Add<WelcomeLabel>("WelcomeLabel", root);
+            welcome.label = Text("Label", welcome.transform);
+            var gameName = Text("GameName", root);
+
+            var extra = Add<ExtraWindow>("ExtraWindow", root).Set("hideOnAwake", true);
+            var extraButton = Button("Extras", buttons, extra, "Show");
+
+            menu.Set("bottomPanelAnim", bottom).Set("shadowScene", shadow).Set("exitButton", exit.gameObject)
+                .Set("trophyButton", trophy.gameObject).Set("welcomeLabel", welcome.gameObject).Set("profilesButton", profiles.gameObject)
+                .Set("gameNameText", gameName.gameObject).Set("extraButton", extraButton.gameObject).Set("extraWindow", extra);
+
+            windows.windows.Add(NewPlayerPanel(root));
+            windows.windows.Add(PlayersPanel(root));
+            windows.windows.Add(ConfirmPanel(root));
+            windows.windows.Add(MessagePanel(root));
+
+            var copyright = Add<CopyrightText>("Copyright");
+            copyright.copyrightText = Text("CopyrightText", copyright.transform);
+        }
+
+        static T Window<T>(Transform parent) where T : wqWindowCustomClip
+        {
+            var wnd = Add<T>(typeof(T).Name, parent);
+            wnd.gameObject.SetActive(false);
+            return wnd;
+        }
+
+        static wqWindowCustomClip NewPlayerPanel(Transform parent)
+        {
+            var wnd = Window<NewPlayerPanel>(parent);
+            var cancel = Button("Cancel", wnd.transform, wnd, "OnButtonCancel_Clicked").gameObject.AddComponent<tk2dSpriteButton>();
+            Button("Ok", wnd.transform, wnd, "OnButtonOk_Clicked");
+            return wnd.Set("cancelButton", cancel).Set("nameInput", Add<tk2dUITextInput>("NameInput", wnd.transform));
+        }
+
+        static wqWindowCustomClip PlayersPanel(Transform parent)
+        {
+            var wnd = Window<PlayersPanel>(parent);
+            wnd.playersElements = new List<tk2dTextMesh>();
+            wnd.elementsBorders = new List<GameObject>();
+            for (int i = 1; i <= 6; i++)
+            {
+                var element = Button("Player" + i, wnd.transform, wnd, "OnPlayerElement_Clicked");
+                wnd.playersElements.Add(element.gameObject.AddComponent<tk2dTextMesh>());
+                wnd.elementsBorders.Add(Add<tk2dSprite>("Border", element.transform).gameObject);
+            }
+            Button("Ok", wnd.transform, wnd, "OnButtonOk_Clicked");
+            var create = Button("New", wnd.transform, wnd, "OnButtonCreate_Clicked").gameObject.AddComponent<tk2dSpriteButton>();
+            var delete = Button("Delete", wnd.transform, wnd, "OnButtonDelete_Clicked").gameObject.AddComponent<tk2dSpriteButton>();
+            return wnd.Set("buttonNew", create).Set("buttonDelete", delete);
+        }
+
+        static wqWindowCustomClip ConfirmPanel(Transform parent)
+        {
+            var wnd = Window<ConfirmPanel>(parent);
+            wnd.Set("textTitle", Text("Title", wnd.transform)).Set("textBody", Text("Body", wnd.transform));
+            Button("Yes", wnd.transform, wnd, "OnButtonClick_Yes");
+            Button("No", wnd.transform, wnd, "OnButtonClick_No");
+            return wnd;
+        }
+
+        static wqWindowCustomClip MessagePanel(Transform parent)
+        {
+            var wnd = Window<MessagePanel>(parent);
+            wnd.Set("textTitle", Text("Title", wnd.transform)).Set("textBody", Text("Body", wnd.transform));
+            Button("Ok", wnd.transform, wnd, "OnButtonClick_Ok");
+            return wnd;
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using TimeManagerEngine;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class StartTests : GameFixture
+    {
+        [Fact]
+        public void SplashReadsSettingsAndMovesOnToTheMainMenu()
+        {
+            Start();
+            Host.Frames(2);
+            var settings = ProjectSettings.I;
+            Assert.Equal(1, settings.typeOfLaunch);
+            Assert.True(settings.isInit);
+            Assert.Contains("text \"(c) The game's makers. All rights reserved.\"", Host.Show());
+
+            Run("click LauncherButton", "wait 0.1");
+
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.Same(settings, ProjectSettings.I);
+            Assert.NotNull(AudioManager.I);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void ALaunchTypeTheCodeRefusesShowsTheMessagePanelWhoseExitQuits()
+        {
+            string assets = Path.Combine(DataFolder, "Assets");
+            Directory.CreateDirectory(Path.Combine(assets, "StreamingAssets"));
+            File.WriteAllText(Path.Combine(assets, "StreamingAssets", "settings.txt"), "launch_type = 4\n");
+            Start(assets: assets);
+            Host.Frames(2);
+
+            Assert.False(ProjectSettings.I.isInit);
+            Assert.True(ProjectSettings.I.messagePanel.activeSelf);
+
+            Run("click ExitButton");
+
+            Assert.True(Host.Quit);
+            Assert.False(ProjectSettings.I.messagePanel.activeSelf);
+        }
+
+        [Fact]
+        public void AProfileIsSavedInPlayerDatAndLoadedOnTheNextStart()
+        {
+            Start();
+            Player.I.AddPlayer("Ann");
+            Player.I.SoundVolume = 30;
+            Player.I.Save();
+            Host.Stop();
+
+            Start();
+
+            Assert.Equal("Ann", PlayerProfile.I.data.selectedId);
+            Assert.Equal(11, PlayerProfile.I.data.ids["Ann"].currentLevel);
+            Assert.Equal(30, Player.I.SoundVolume);
+        }
+
+        [Fact]
+        public void PlayerDatWithAForeignTypeIsRefused()
+        {
+            Start();
+            using (var file = File.Create(Path.Combine(DataFolder, "player.dat")))
+                new BinaryFormatter().Serialize(file, new System.Collections.ArrayList { 1 });
+
+            Assert.Throws<SerializationException>(() => PlayerProfile.I.Load());
+        }
+    }
+}
