@@ -49,6 +49,8 @@ namespace Host
             windows.windows.Add(PlayersPanel(root));
             windows.windows.Add(ConfirmPanel(root));
             windows.windows.Add(MessagePanel(root));
+            MainMenuSettings(menu, windows);
+            MainMenuExtras(menu, extra);
 
             var copyright = Add<CopyrightText>("Copyright");
             copyright.copyrightText = Text("CopyrightText", copyright.transform);

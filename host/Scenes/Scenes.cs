@@ -9,6 +9,8 @@ namespace Host
         {
             SceneManager.Register("Splash", Splash);
             SceneManager.Register("MainMenu", MainMenu);
+            RegisterMapScenes();
+            RegisterLevelScenes();
         }
     }
 }
