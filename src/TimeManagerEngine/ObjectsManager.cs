@@ -90,7 +90,9 @@ namespace TimeManagerEngine
         }
 
         /// <summary>
-        /// Destroys the level's objects and units as they are, without DeInit.
+        /// Destroys the level's objects and units as they are, without DeInit. The level's objects
+        /// are the manager's children (LoadData and replacements put them there, a caught sheep
+        /// goes beside its obstacle); the units stand apart and are found through their houses.
         /// </summary>
         public void ClearAll()
         {
