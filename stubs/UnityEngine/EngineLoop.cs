@@ -352,10 +352,19 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (typeof(Delegate).IsAssignableFrom(f.FieldType) || f.IsInitOnly) continue;
-                    bool serialized = Stub(t) || (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized;
+                    bool serialized = Stub(t) || (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && Serializable(f.FieldType);
                     if (!serialized) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
+        }
+
+        // The field types Unity serializes: plain values, engine structs, object references, arrays and lists of them, [Serializable] classes.
+        static bool Serializable(Type t)
+        {
+            if (t.IsArray) return Serializable(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsValueType && t.Namespace == "UnityEngine"
+                || t.IsDefined(typeof(SerializableAttribute), false) && !typeof(IEnumerable).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t);
         }
 
         static object CopyValue(object v, Dictionary<object, object> map)

@@ -39,8 +39,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object { return FindObjectsOfType<T>().FirstOrDefault(); }
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return EngineLoop.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>()
-                .Where(c => !(c is Behaviour b) || b.enabled).ToArray();
+            return EngineLoop.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
         }
 
         public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
