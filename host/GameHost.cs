@@ -48,6 +48,9 @@ namespace Host
             Application.dataPath = assetsFolder;
             Application.persistentDataPath = dataFolder;
             Directory.CreateDirectory(dataFolder);
+            Resources.Loader = UnityResources.Load;
+            SFB.StandaloneFileBrowser.AnsweredFolder = null;
+            typeof(ValviLix.UnityDatabase.UDB).GetField("runtimeUnityDatabase", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Renew(typeof(PlayerProfile), "instance");
             Renew(typeof(Player), "instance");
             Scenes.RegisterAll();
@@ -97,6 +100,7 @@ namespace Host
                         Find(cut < 0 ? rest : rest.Substring(0, cut)).GetComponent<tk2dUITextInput>().Text = cut < 0 ? "" : rest.Substring(cut + 1);
                         break;
                     case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
+                    case "folder": SFB.StandaloneFileBrowser.AnsweredFolder = rest; return;
                     default: output.WriteLine("unknown command: " + command); return;
                 }
                 Frames(1);
