@@ -53,6 +53,7 @@ namespace TimeManagerEngine
       pp.PointID = -1;
       Vector3 position = new Vector3(this.transform.position.x, this.transform.position.y, path[0].PointPosition.z);
       pp.PointPosition = position;
+      path.Insert(0, pp);
       return path;
     }
 

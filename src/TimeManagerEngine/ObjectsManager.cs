@@ -1,9 +1,10 @@
 /*
  * Keeps the level's map objects. LoadData makes every object of the level from the prefab listed
  * for its type, places it, gives it its id, level data and path point, inits it and, once all are
- * made, lets the houses make their units. Pre-placed objects are not announced as created, so
- * they count for no task. Paths for the units come from the path graph: from each house whose
- * units do the needed kind of work to the object to work on. When the work on an object is done,
+ * made, lets the houses make their units. Each object is named after its prefab and its level id.
+ * Pre-placed objects are not announced as created, so they count for no task. Paths for the units
+ * come from the path graph: from each house whose units do the needed kind of work to the object
+ * to work on. When the work on an object is done,
  * HandleWorkFinished does what the action means for the object: a taken resource or removed
  * obstacle goes (announced before it is destroyed), a building place or an upgraded building is
  * replaced by the building made from the next prefab, a broken object is restored, a farm moves
@@ -65,6 +66,7 @@ namespace TimeManagerEngine
                 Vector3 position = new Vector3(ldObject.pos_x, ldObject.pos_y, transform.position.z + (ldObject.pos_y * 0.0001f));
                 GameObject go = (GameObject)Instantiate(prefab, position, prefab.transform.rotation);
                 go.transform.parent = transform;
+                go.name = prefab.name + "_" + ldObject.id;
 
                 // A leaves effect spot carries no map object; it only has to stand there.
                 BaseObject obj = go.GetComponent<BaseObject>();
@@ -320,6 +322,7 @@ namespace TimeManagerEngine
             GameObject prefab = GetPrefab(newType);
             GameObject go = (GameObject)Instantiate(prefab, oldObject.transform.position, prefab.transform.rotation);
             go.transform.parent = transform;
+            go.name = prefab.name + "_" + oldObject.ObjectID;
 
             BaseMapObject newObject = go.GetComponent<BaseMapObject>();
             newObject.ObjectID = oldObject.ObjectID;

@@ -1,0 +1,131 @@
+using System.IO;
+using TimeManagerEngine;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// Level play through the host-built GameTemplate scene on the shipped levels 11 and 12.
+    public class LevelTests : GameFixture
+    {
+        /// Starts the program, makes a profile at the level with the tutorial off, loads the level and starts its time.
+        protected void StartLevel(int level = 11, bool play = true)
+        {
+            Start();
+            Player.I.AddPlayer("Ann");
+            Player.I.CurrentLevel = level;
+            Player.I.TutorialEnabled = false;
+            Player.I.Save();
+            SceneManager.Load("GameTemplate");
+            Run("wait 1");
+            if (play) Run("click StartPanel/Ok", "wait 1", "click StartMessage/Ok");
+        }
+
+        protected ResourcesAmount Have { get { return Player.I.ResourcesHave; } }
+
+        protected bool Exists(string name)
+        {
+            try { return Host.Find(name).activeInHierarchy; }
+            catch (System.Collections.Generic.KeyNotFoundException) { return false; }
+        }
+
+        [Fact]
+        public void StartPanelListsTheTasksAndOkStartsGameTimeAndTheTimer()
+        {
+            StartLevel(play: false);
+            string screen = Host.Show();
+            Assert.Contains("text \"Remove stones (1)\"", screen);
+            Assert.Contains("text \"Build a house (1)\"", screen);
+            Assert.Equal(0f, AppTimer.I.gameTimeScale);
+            Assert.Equal(1, Have.worker);
+            Assert.Equal(1, Have.food);
+
+            Run("click StartPanel/Ok", "wait 1");
+            Assert.True(Host.Find("StartMessage").activeSelf);
+            Run("click StartMessage/Ok", "wait 9");
+
+            Assert.Equal(1f, AppTimer.I.gameTimeScale);
+            Assert.InRange(Host.Find("Progress").GetComponent<tk2dUIProgressBar>().Value, 0.94f, 0.96f);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void AWorkerCollectsAFoodPileAndBringsTheFoodHome()
+        {
+            StartLevel();
+            Run("click Food_2", "wait 0.5");
+            Assert.True(Exists("Worker(Clone)"));
+            Assert.Equal(1, Have.food);
+
+            Run("wait 2.5");
+            Assert.Equal(4, Have.food);
+            Assert.False(Exists("Food_2"));
+            Assert.False(Exists("Worker(Clone)"));
+            Assert.Contains("Food  text \"4\"", Host.Show());
+        }
+
+        [Fact]
+        public void RemovingTheStoneTakesItsCostOpensThePathAndCountsTheTask()
+        {
+            StartLevel();
+            var building = Host.Find("BuildingPlace_5").GetComponent<BaseObject>();
+            Assert.False(ObjectsManager.I.PathExists(building, new ResourcesAmount { worker = 1 }));
+
+            Run("click Stone01_4", "wait 0.1");
+            Assert.Equal(0, Have.food);
+            Run("wait 5");
+
+            Assert.False(Exists("Stone01_4"));
+            Assert.Equal(1, Have.stone);
+            Assert.True(ObjectsManager.I.PathExists(building, new ResourcesAmount { worker = 1 }));
+            Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
+            Assert.Contains("Text  text \"^c440FRemove stones\"", Host.Show());
+        }
+
+        [Fact]
+        public void UpgradingTheHouseThenBuildingOnThePlaceAddsWorkers()
+        {
+            StartLevel();
+            Run("click Food_2", "wait 3", "click Stone01_4", "wait 5", "click House01_1", "wait 7");
+            Assert.True(Exists("House02_1"));
+            Assert.False(Exists("House01_1"));
+            Assert.Equal(2, Have.worker);
+            Assert.Equal(new[] { 0, 0 }, new[] { Have.food, Have.stone });
+
+            Run("click Food_6", "click Wood_3", "wait 4", "click BuildingPlace_5", "wait 8");
+            Assert.True(Exists("House01_5"));
+            Assert.False(Exists("BuildingPlace_5"));
+            Assert.Equal(3, Have.worker);
+            Assert.Equal(1, TaskManager.I.taskHaveAmount[1]);
+        }
+
+        /// Plays level 11 to its end: food, wood, the stone, the house.
+        protected void PlayLevel11(float waitBeforeBuilding = 0)
+        {
+            Run("click Food_2", "wait 3", "click Wood_3", "wait 3", "click Stone01_4", "wait 5",
+                "wait " + waitBeforeBuilding, "click BuildingPlace_5", "wait 12");
+        }
+
+        [Fact]
+        public void AllTasksDoneShowTheFinishPanelSaveTheStarsAndContinueGoesToLevel12()
+        {
+            StartLevel();
+            PlayLevel11();
+            Assert.True(Host.Find("FinishPanel").activeSelf);
+            Assert.True(Host.Find("FinishPanel/Star3").activeSelf);
+            Assert.True(Host.Find("FinishPanel/Expert").activeSelf);
+            Assert.Equal(0f, AppTimer.I.gameTimeScale);
+            PlayerProfile.I.Load();
+            Assert.Equal(3, PlayerProfile.I.data.ids["Ann"].levelStars[10]);
+
+            Run("click Expert/Continue");
+            Assert.Equal(12, Player.I.CurrentLevel);
+            Assert.Equal(12, Player.I.MaxAvailableLevel);
+            SceneManager.Load("GameTemplate");
+            Run("wait 1");
+            Assert.Contains("text \"Gather food (6)\"", Host.Show());
+            Assert.Empty(EngineLoop.Errors);
+        }
+    }
+}
