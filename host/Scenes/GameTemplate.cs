@@ -32,7 +32,7 @@ namespace Host
             Add<TutorialsManager>("TutorialsManager");
             Add<AchievementManager>("AchievementManager");
             Add<PathesUtility>("PathesUtility");
-            Add<PathesHighlighter>("PathesHighlighter").prefab_PathPoint = Prefab(Sprite("PathPoint").gameObject);
+            Add<PathesHighlighter>("PathesHighlighter").prefab_PathPoint = Prefab(Sprite("PathPoint", null, "path_point_green").gameObject);
 
             var queue = Add<ActionsQueueManager>("ActionsQueueManager");
             queue.prefab_checkmark = Prefab(Sprite("Checkmark").gameObject);

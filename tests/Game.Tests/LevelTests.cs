@@ -6,8 +6,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// Level play through the host-built GameTemplate scene on the shipped levels 11 and 12.
-    public class LevelTests : GameFixture
+    /// Starts a shipped level through the host-built GameTemplate scene and plays it with the host's commands.
+    public abstract class LevelFixture : GameFixture
     {
         /// Starts the program, makes a profile at the level with the tutorial off, loads the level and starts its time.
         protected void StartLevel(int level = 11, bool play = true)
@@ -30,6 +30,17 @@ namespace Game.Tests
             catch (System.Collections.Generic.KeyNotFoundException) { return false; }
         }
 
+        /// Plays level 11 to its end: food, wood, the stone, the house.
+        protected void PlayLevel11(float waitBeforeBuilding = 0)
+        {
+            Run("click Food_2", "wait 3", "click Wood_3", "wait 3", "click Stone01_4", "wait 5",
+                "wait " + waitBeforeBuilding, "click BuildingPlace_5", "wait 12");
+        }
+    }
+
+    /// Level play, one test per job.
+    public class LevelTests : LevelFixture
+    {
         [Fact]
         public void StartPanelListsTheTasksAndOkStartsGameTimeAndTheTimer()
         {
@@ -100,13 +111,6 @@ namespace Game.Tests
             Assert.Equal(1, TaskManager.I.taskHaveAmount[1]);
         }
 
-        /// Plays level 11 to its end: food, wood, the stone, the house.
-        protected void PlayLevel11(float waitBeforeBuilding = 0)
-        {
-            Run("click Food_2", "wait 3", "click Wood_3", "wait 3", "click Stone01_4", "wait 5",
-                "wait " + waitBeforeBuilding, "click BuildingPlace_5", "wait 12");
-        }
-
         [Fact]
         public void AllTasksDoneShowTheFinishPanelSaveTheStarsAndContinueGoesToLevel12()
         {
@@ -126,6 +130,30 @@ namespace Game.Tests
             Run("wait 1");
             Assert.Contains("text \"Gather food (6)\"", Host.Show());
             Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void PauseStopsGameTimeContinuesRestartsWithConfirmAndLeavesForTheMap()
+        {
+            StartLevel();
+            Run("click Food_2", "key Escape");
+            Assert.True(Host.Find("PausePanel").activeSelf);
+            Assert.Equal(0f, AppTimer.I.gameTimeScale);
+            Run("wait 5", "click PausePanel/Continue");
+            Assert.Equal(1f, AppTimer.I.gameTimeScale);
+            Assert.Equal(1, Have.food);
+
+            Run("click PauseButton", "click PausePanel/Restart");
+            Assert.Contains("text \"Do you really want to restart the level?\"", Host.Show());
+            Run("click ConfirmPanel/No");
+            Assert.True(Host.Find("PausePanel").activeSelf);
+            Run("click PausePanel/Restart", "click ConfirmPanel/Yes", "wait 2");
+            Assert.True(Exists("Food_2"));
+            Assert.True(Host.Find("StartPanel").activeSelf);
+            Assert.Equal(1, Have.food);
+
+            Run("click StartPanel/Ok", "wait 1", "click StartMessage/Ok", "click PauseButton", "click PausePanel/Map", "click ConfirmPanel/Yes", "wait 1");
+            Assert.Equal("MetaMap", Player.I.NextScene);
         }
     }
 }
