@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using TimeManagerEngine;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -154,6 +155,51 @@ namespace Game.Tests
 
             Run("click StartPanel/Ok", "wait 1", "click StartMessage/Ok", "click PauseButton", "click PausePanel/Map", "click ConfirmPanel/Yes", "wait 1");
             Assert.Equal("MetaMap", Player.I.NextScene);
+        }
+
+        [Fact]
+        public void TheMillProducesFoodAndTheHumoristSpeedsItUp()
+        {
+            StartLevel(12);
+            Run("wait 10.5");
+            var mill = Host.Find("Mill01_2").GetComponent<ProductionBuilding>();
+            Assert.NotNull(mill.product);
+            Run("click Mill01_2", "wait 1");
+            Assert.Same(mill.CurrentHumorist, ObjectsManager.I.objectsList.OfType<House>().First(h => h.IsHumoristHouse).workers[0]);
+            Assert.True(Host.Find("ActiveHumoristIcon").activeSelf);
+            Run("click " + mill.product.name, "wait 3");
+            Assert.Equal(2, Have.food);
+            Run("wait 4.5");
+            Assert.NotNull(mill.product);
+            Assert.Equal(2, mill.product.RewardMultiplier);
+
+            Run("click " + mill.product.name, "wait 4");
+            Assert.Equal(6, Have.food);
+            Run("wait 5");
+            Assert.True(Host.Find("FinishPanel").activeSelf);
+        }
+
+        [Fact]
+        public void PickedUpCoinsGoToTheProfile()
+        {
+            StartLevel(12);
+            Run("click Coins_4", "wait 3");
+            Assert.Equal(3, PlayerProfile.I.data.ids["Ann"].coins);
+            Assert.False(Exists("Coins_4"));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void HoveringAnObjectShowsItsCostAndReward()
+        {
+            StartLevel();
+            Run("hover Stone01_4", "wait 0.5");
+            string screen = Host.Show();
+            Assert.Contains("Title  text \"Stone\"", screen);
+            Assert.Contains("Icon2  sprite resurses_food_1  [GameIconView]\n        Value1  text \"1\"\n        Value2  text \"1\"", screen.Replace("\r", ""));
+            Assert.Contains("Icon  sprite resurses_stone_1  [GameIconView]\n        Value  text \"1\"", screen.Replace("\r", ""));
+            Run("unhover Stone01_4");
+            Assert.False(Host.Find("InfoPanel2").activeSelf);
         }
     }
 }
