@@ -97,6 +97,8 @@ namespace Host
                         Find(cut < 0 ? rest : rest.Substring(0, cut)).GetComponent<tk2dUITextInput>().Text = cut < 0 ? "" : rest.Substring(cut + 1);
                         break;
                     case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
+                    case "drag": Drag(rest.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray()); break;
+                    case "wheel": Input.SetAxis("Mouse ScrollWheel", float.Parse(rest, CultureInfo.InvariantCulture)); break;
                     default: output.WriteLine("unknown command: " + command); return;
                 }
                 Frames(1);
@@ -105,6 +107,17 @@ namespace Host
             {
                 output.WriteLine("cannot " + line + ": " + e.Message);
             }
+        }
+
+        /// Presses the left mouse button at screen point (x1, y1), moves it to (x2, y2) the next frame and releases it.
+        void Drag(float[] p)
+        {
+            Input.mousePosition = new Vector3(p[0], p[1], 0);
+            Input.SetMouseButton(0, true);
+            Frames(1);
+            Input.mousePosition = new Vector3(p[2], p[3], 0);
+            Frames(1);
+            Input.SetMouseButton(0, false);
         }
 
         static void Click(GameObject go)

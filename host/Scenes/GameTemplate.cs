@@ -19,7 +19,9 @@ namespace Host
 
         static void GameTemplate()
         {
-            Add<Camera>("Camera").gameObject.AddComponent<tk2dCamera>();
+            var camera = Add<Camera>("Camera");
+            camera.gameObject.AddComponent<GnomesGarden.Utils.CameraHandler>().Set("mainCamera", camera)
+                .Set("tk2DCamera", camera.gameObject.AddComponent<tk2dCamera>());
             Add<ScheduleHelper>("ScheduleHelper");
             Add<LevelDataManager>("LevelDataManager");
             Add<TaskManager>("TaskManager");

@@ -72,23 +72,23 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), next = new HashSet<KeyCode>();
-        static readonly HashSet<int> buttons = new HashSet<int>(), buttonsDown = new HashSet<int>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        static readonly HashSet<int> buttons = new HashSet<int>(), buttonsDown = new HashSet<int>(), nextDown = new HashSet<int>();
+        static readonly Dictionary<string, float> axes = new Dictionary<string, float>(), nextAxes = new Dictionary<string, float>();
         static Input() { EngineLoop.BeforeFrame += NextFrame; }
         static void NextFrame()
         {
             down.Clear(); down.UnionWith(next); next.Clear();
-            buttonsDown.Clear();
-            axes.Clear();
+            buttonsDown.Clear(); buttonsDown.UnionWith(nextDown); nextDown.Clear();
+            axes.Clear(); foreach (var axis in nextAxes) axes[axis.Key] = axis.Value; nextAxes.Clear();
         }
         /// The host's typed input: a key pressed for the next frame, the mouse, an axis value for the next frame.
         public static void PressKey(KeyCode key) { next.Add(key); }
         public static void SetMouseButton(int button, bool pressed)
         {
-            if (pressed && buttons.Add(button)) buttonsDown.Add(button);
+            if (pressed && buttons.Add(button)) nextDown.Add(button);
             if (!pressed) buttons.Remove(button);
         }
-        public static void SetAxis(string name, float value) { axes[name] = value; }
+        public static void SetAxis(string name, float value) { nextAxes[name] = value; }
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetMouseButton(int button) { return buttons.Contains(button); }

@@ -201,5 +201,21 @@ namespace Game.Tests
             Run("unhover Stone01_4");
             Assert.False(Host.Find("InfoPanel2").activeSelf);
         }
+
+        [Fact]
+        public void TheCameraZoomsWithTheWheelAndPansByDragOnlyWithinItsBoundsWhenZoomedIn()
+        {
+            StartLevel();
+            var camera = Host.Find("Camera");
+            Run("drag 500 400 300 400");
+            Assert.Equal(0f, camera.transform.position.x);
+
+            Run("wheel 1", "wheel 1");
+            Assert.Equal(1.1f, camera.GetComponent<tk2dCamera>().ZoomFactor, 3);
+            Run("drag 500 400 300 400");
+            Assert.Equal(46.5f, camera.transform.position.x, 1);
+            Run("drag 1000 400 0 400");
+            Assert.Equal(1024 / 2f - 1024 / 2.2f, camera.transform.position.x, 1);
+        }
     }
 }
