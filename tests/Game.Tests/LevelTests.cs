@@ -1,0 +1,221 @@
+using System.IO;
+using System.Linq;
+using TimeManagerEngine;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// Starts a shipped level through the host-built GameTemplate scene and plays it with the host's commands.
+    public abstract class LevelFixture : GameFixture
+    {
+        /// Starts the program, makes a profile at the level with the tutorial off, loads the level and starts its time.
+        protected void StartLevel(int level = 11, bool play = true)
+        {
+            Start();
+            Player.I.AddPlayer("Ann");
+            Player.I.CurrentLevel = level;
+            Player.I.TutorialEnabled = false;
+            Player.I.Save();
+            SceneManager.Load("GameTemplate");
+            Run("wait 1");
+            if (play) Run("click StartPanel/Ok", "wait 1", "click StartMessage/Ok");
+        }
+
+        protected ResourcesAmount Have { get { return Player.I.ResourcesHave; } }
+
+        protected bool Exists(string name)
+        {
+            try { return Host.Find(name).activeInHierarchy; }
+            catch (System.Collections.Generic.KeyNotFoundException) { return false; }
+        }
+
+        /// Plays level 11 to its end: food, wood, the stone, the house.
+        protected void PlayLevel11(float waitBeforeBuilding = 0)
+        {
+            Run("click Food_2", "wait 3", "click Wood_3", "wait 3", "click Stone01_4", "wait 5",
+                "wait " + waitBeforeBuilding, "click BuildingPlace_5", "wait 12");
+        }
+    }
+
+    /// Level play, one test per job.
+    public class LevelTests : LevelFixture
+    {
+        [Fact]
+        public void StartPanelListsTheTasksAndOkStartsGameTimeAndTheTimer()
+        {
+            StartLevel(play: false);
+            string screen = Host.Show();
+            Assert.Contains("text \"Remove stones (1)\"", screen);
+            Assert.Contains("text \"Build a house (1)\"", screen);
+            Assert.Equal(0f, AppTimer.I.gameTimeScale);
+            Assert.Equal(1, Have.worker);
+            Assert.Equal(1, Have.food);
+
+            Run("click StartPanel/Ok", "wait 1");
+            Assert.True(Host.Find("StartMessage").activeSelf);
+            Run("click StartMessage/Ok", "wait 9");
+
+            Assert.Equal(1f, AppTimer.I.gameTimeScale);
+            Assert.InRange(Host.Find("Progress").GetComponent<tk2dUIProgressBar>().Value, 0.94f, 0.96f);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void AWorkerCollectsAFoodPileAndBringsTheFoodHome()
+        {
+            StartLevel();
+            Run("click Food_2", "wait 0.5");
+            Assert.True(Exists("Worker(Clone)"));
+            Assert.Equal(1, Have.food);
+
+            Run("wait 2.5");
+            Assert.Equal(4, Have.food);
+            Assert.False(Exists("Food_2"));
+            Assert.False(Exists("Worker(Clone)"));
+            Assert.Contains("Food  text \"4\"", Host.Show());
+        }
+
+        [Fact]
+        public void RemovingTheStoneTakesItsCostOpensThePathAndCountsTheTask()
+        {
+            StartLevel();
+            var building = Host.Find("BuildingPlace_5").GetComponent<BaseObject>();
+            Assert.False(ObjectsManager.I.PathExists(building, new ResourcesAmount { worker = 1 }));
+
+            Run("click Stone01_4", "wait 0.1");
+            Assert.Equal(0, Have.food);
+            Run("wait 5");
+
+            Assert.False(Exists("Stone01_4"));
+            Assert.Equal(1, Have.stone);
+            Assert.True(ObjectsManager.I.PathExists(building, new ResourcesAmount { worker = 1 }));
+            Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
+            Assert.Contains("Text  text \"^c440FRemove stones\"", Host.Show());
+        }
+
+        [Fact]
+        public void UpgradingTheHouseThenBuildingOnThePlaceAddsWorkers()
+        {
+            StartLevel();
+            Run("click Food_2", "wait 3", "click Stone01_4", "wait 5", "click House01_1", "wait 7");
+            Assert.True(Exists("House02_1"));
+            Assert.False(Exists("House01_1"));
+            Assert.Equal(2, Have.worker);
+            Assert.Equal(new[] { 0, 0 }, new[] { Have.food, Have.stone });
+
+            Run("click Food_6", "click Wood_3", "wait 4", "click BuildingPlace_5", "wait 8");
+            Assert.True(Exists("House01_5"));
+            Assert.False(Exists("BuildingPlace_5"));
+            Assert.Equal(3, Have.worker);
+            Assert.Equal(1, TaskManager.I.taskHaveAmount[1]);
+        }
+
+        [Fact]
+        public void AllTasksDoneShowTheFinishPanelSaveTheStarsAndContinueGoesToLevel12()
+        {
+            StartLevel();
+            PlayLevel11();
+            Assert.True(Host.Find("FinishPanel").activeSelf);
+            Assert.True(Host.Find("FinishPanel/Star3").activeSelf);
+            Assert.True(Host.Find("FinishPanel/Expert").activeSelf);
+            Assert.Equal(0f, AppTimer.I.gameTimeScale);
+            PlayerProfile.I.Load();
+            Assert.Equal(3, PlayerProfile.I.data.ids["Ann"].levelStars[10]);
+
+            Run("click Expert/Continue");
+            Assert.Equal(12, Player.I.CurrentLevel);
+            Assert.Equal(12, Player.I.MaxAvailableLevel);
+            SceneManager.Load("GameTemplate");
+            Run("wait 1");
+            Assert.Contains("text \"Gather food (6)\"", Host.Show());
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void PauseStopsGameTimeContinuesRestartsWithConfirmAndLeavesForTheMap()
+        {
+            StartLevel();
+            Run("click Food_2", "key Escape");
+            Assert.True(Host.Find("PausePanel").activeSelf);
+            Assert.Equal(0f, AppTimer.I.gameTimeScale);
+            Run("wait 5", "click PausePanel/Continue");
+            Assert.Equal(1f, AppTimer.I.gameTimeScale);
+            Assert.Equal(1, Have.food);
+
+            Run("click PauseButton", "click PausePanel/Restart");
+            Assert.Contains("text \"Do you really want to restart the level?\"", Host.Show());
+            Run("click ConfirmPanel/No");
+            Assert.True(Host.Find("PausePanel").activeSelf);
+            Run("click PausePanel/Restart", "click ConfirmPanel/Yes", "wait 2");
+            Assert.True(Exists("Food_2"));
+            Assert.True(Host.Find("StartPanel").activeSelf);
+            Assert.Equal(1, Have.food);
+
+            Run("click StartPanel/Ok", "wait 1", "click StartMessage/Ok", "click PauseButton", "click PausePanel/Map", "click ConfirmPanel/Yes", "wait 1");
+            Assert.Equal("MetaMap", Player.I.NextScene);
+        }
+
+        [Fact]
+        public void TheMillProducesFoodAndTheHumoristSpeedsItUp()
+        {
+            StartLevel(12);
+            Run("wait 10.5");
+            var mill = Host.Find("Mill01_2").GetComponent<ProductionBuilding>();
+            Assert.NotNull(mill.product);
+            Run("click Mill01_2", "wait 1");
+            Assert.Same(mill.CurrentHumorist, ObjectsManager.I.objectsList.OfType<House>().First(h => h.IsHumoristHouse).workers[0]);
+            Assert.True(Host.Find("ActiveHumoristIcon").activeSelf);
+            Run("click " + mill.product.name, "wait 3");
+            Assert.Equal(2, Have.food);
+            Run("wait 4.5");
+            Assert.NotNull(mill.product);
+            Assert.Equal(2, mill.product.RewardMultiplier);
+
+            Run("click " + mill.product.name, "wait 4");
+            Assert.Equal(6, Have.food);
+            Run("wait 5");
+            Assert.True(Host.Find("FinishPanel").activeSelf);
+        }
+
+        [Fact]
+        public void PickedUpCoinsGoToTheProfile()
+        {
+            StartLevel(12);
+            Run("click Coins_4", "wait 3");
+            Assert.Equal(3, PlayerProfile.I.data.ids["Ann"].coins);
+            Assert.False(Exists("Coins_4"));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void HoveringAnObjectShowsItsCostAndReward()
+        {
+            StartLevel();
+            Run("hover Stone01_4", "wait 0.5");
+            string screen = Host.Show();
+            Assert.Contains("Title  text \"Stone\"", screen);
+            Assert.Contains("Icon2  sprite resurses_food_1  [GameIconView]\n        Value1  text \"1\"\n        Value2  text \"1\"", screen.Replace("\r", ""));
+            Assert.Contains("Icon  sprite resurses_stone_1  [GameIconView]\n        Value  text \"1\"", screen.Replace("\r", ""));
+            Run("unhover Stone01_4");
+            Assert.False(Host.Find("InfoPanel2").activeSelf);
+        }
+
+        [Fact]
+        public void TheCameraZoomsWithTheWheelAndPansByDragOnlyWithinItsBoundsWhenZoomedIn()
+        {
+            StartLevel();
+            var camera = Host.Find("Camera");
+            Run("drag 500 400 300 400");
+            Assert.Equal(0f, camera.transform.position.x);
+
+            Run("wheel 1", "wheel 1");
+            Assert.Equal(1.1f, camera.GetComponent<tk2dCamera>().ZoomFactor, 3);
+            Run("drag 500 400 300 400");
+            Assert.Equal(46.5f, camera.transform.position.x, 1);
+            Run("drag 1000 400 0 400");
+            Assert.Equal(1024 / 2f - 1024 / 2.2f, camera.transform.position.x, 1);
+        }
+    }
+}
