@@ -97,6 +97,12 @@ namespace Host
                         Find(cut < 0 ? rest : rest.Substring(0, cut)).GetComponent<tk2dUITextInput>().Text = cut < 0 ? "" : rest.Substring(cut + 1);
                         break;
                     case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); break;
+                    case "press": Find(rest).GetComponent<tk2dUIItem>().SimulateDown(); break;
+                    case "release": Find(rest).GetComponent<tk2dUIItem>().SimulateRelease(); break;
+                    case "scroll":
+                        int at = rest.LastIndexOf(' ');
+                        Find(rest.Substring(0, at)).GetComponent<tk2dUIScrollbar>().SimulateScroll(float.Parse(rest.Substring(at + 1), CultureInfo.InvariantCulture));
+                        break;
                     default: output.WriteLine("unknown command: " + command); return;
                 }
                 Frames(1);

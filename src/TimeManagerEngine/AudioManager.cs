@@ -238,7 +238,7 @@ namespace TimeManagerEngine
 
             while (true)
             {
-				if (musicPaused) {
+				while (musicPaused) {
 					yield return null;
 				}
                 if (cachedAudioClipEntities.ContainsKey(musicId))

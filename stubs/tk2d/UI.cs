@@ -178,10 +178,12 @@ public class tk2dUIToggleButton : MonoBehaviour
 }
 
 /// <summary>A scrollbar with a Value from 0 to 1. Setting Value from code sends nothing; SimulateScroll
-/// (a drag by the user) sets it and sends SendMessageOnScrollMethodName(this) to sendMessageTarget.</summary>
+/// (a drag by the user) sets it and sends SendMessageOnScrollMethodName(this) to sendMessageTarget. The optional
+/// highlightProgressBar follows Value.</summary>
 public class tk2dUIScrollbar : MonoBehaviour
 {
     public tk2dUIItem thumbBtn;
+    public tk2dUIProgressBar highlightProgressBar;
     public GameObject sendMessageTarget;
     public string SendMessageOnScrollMethodName = "";
     [SerializeField] private float value;
@@ -189,7 +191,11 @@ public class tk2dUIScrollbar : MonoBehaviour
     public float Value
     {
         get { return value; }
-        set { this.value = Mathf.Clamp(value, 0f, 1f); }
+        set
+        {
+            this.value = Mathf.Clamp(value, 0f, 1f);
+            if (highlightProgressBar != null) highlightProgressBar.Value = this.value;
+        }
     }
 
     public void SimulateScroll(float newValue)
@@ -203,16 +209,22 @@ public class tk2dUIScrollbar : MonoBehaviour
 
 public enum ProgreesBarType { Horizontal, Vertical }
 
-/// <summary>A progress bar with a Value from 0 to 1 that fills along progreesBarType.</summary>
+/// <summary>A progress bar with a Value from 0 to 1 that fills along progreesBarType; the optional scalableBar's
+/// x scale is set to Value.</summary>
 public class tk2dUIProgressBar : MonoBehaviour
 {
     public ProgreesBarType progreesBarType = ProgreesBarType.Horizontal;
+    public Transform scalableBar;
     [SerializeField] private float value;
 
     public float Value
     {
         get { return value; }
-        set { this.value = Mathf.Clamp(value, 0f, 1f); }
+        set
+        {
+            this.value = Mathf.Clamp(value, 0f, 1f);
+            if (scalableBar != null) scalableBar.localScale = new Vector3(this.value, scalableBar.localScale.y, scalableBar.localScale.z);
+        }
     }
 }
 
