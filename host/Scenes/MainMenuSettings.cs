@@ -15,7 +15,9 @@ namespace Host
     {
         static void MainMenuSettings(MainMenuManager menu, wqWindowManager windows)
         {
-            windows.windows.Add(SettingsPanel(menu.transform));
+            var settings = (SettingsPanel)SettingsPanel(menu.transform);
+            windows.windows.Add(settings);
+            windows.windows.Add(settings.creditsWindow.GetComponent<CreditsPanel>());
             windows.windows.Add(AchievementsPanel(menu.transform));
         }
 
