@@ -103,6 +103,12 @@ namespace Host
                     case "folder": SFB.StandaloneFileBrowser.AnsweredFolder = rest; return;
                     case "drag": Drag(rest.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray()); break;
                     case "wheel": Input.SetAxis("Mouse ScrollWheel", float.Parse(rest, CultureInfo.InvariantCulture)); break;
+                    case "press": Find(rest).GetComponent<tk2dUIItem>().SimulateDown(); break;
+                    case "release": Find(rest).GetComponent<tk2dUIItem>().SimulateRelease(); break;
+                    case "scroll":
+                        int at = rest.LastIndexOf(' ');
+                        Find(rest.Substring(0, at)).GetComponent<tk2dUIScrollbar>().SimulateScroll(float.Parse(rest.Substring(at + 1), CultureInfo.InvariantCulture));
+                        break;
                     default: output.WriteLine("unknown command: " + command); return;
                 }
                 Frames(1);
