@@ -30,7 +30,7 @@ namespace Host
             var loader = Add<TimeManagerEngine.Loader>("Loader");
             loader.progress = Add<tk2dUIProgressBar>("ProgressBar", loader.transform);
             loader.progresRender = loader.progress.gameObject.AddComponent<MeshRenderer>();
-            Text("Label", loader.transform).gameObject.AddComponent<LocalizationItem>().stringId = "loader_txt_loading";
+            LocalizedText("Label", loader.transform, "loader_txt_loading");
 
             var back = Add<BackTextureManager>("BackTextureManager");
             back.backTextureCamera = Add<Camera>("BackCamera", back.transform);
@@ -42,7 +42,7 @@ namespace Host
         }
 
         /// A text whose LocalizationItem fills it from the table.
-        static tk2dTextMesh Label(string name, Transform parent, string key)
+        static tk2dTextMesh LocalizedText(string name, Transform parent, string key)
         {
             var text = Text(name, parent);
             text.gameObject.AddComponent<LocalizationItem>().stringId = key;
@@ -69,22 +69,22 @@ namespace Host
             var trophy = Button("Trophy", bottom.transform, map, "OpenAchievementsPanel");
 
             var infoPanel = New("InfoPanel", root);
-            Label("Text", infoPanel.transform, "metamap_txt_extra_locked");
+            LocalizedText("Text", infoPanel.transform, "metamap_txt_extra_locked");
             Button("Close", infoPanel.transform, map, "DisableInfoPanel");
             infoPanel.SetActive(false);
-            var levelInfo = InfoPanel("LevelInfoPanel", root, map, "hidden_txt_info", true);
-            var worldInfo = InfoPanel("WorldInfoPanel", root, map, null, false);
+            var levelInfo = MapInfoPanel("LevelInfoPanel", root, map, "hidden_txt_info", true);
+            var worldInfo = MapInfoPanel("WorldInfoPanel", root, map, null, false);
             var message = New("MessagePanel", root);
-            Label("Text", message.transform, "metamap_txt_extra_hint");
+            LocalizedText("Text", message.transform, "metamap_txt_extra_hint");
             message.SetActive(false);
             var blocker = New("UIBlocker", root);
             blocker.SetActive(false);
             var select = Sprite("SelectEffect", root, "mainmap_select");
 
             map.m_BuyButton = Button("Buy", root, map, "OnButtonBuy_Clicked").gameObject.AddComponent<tk2dSpriteButton>();
-            map.m_BuyButtonLabel = Label("Label", map.m_BuyButton.transform, "metamap_btn_buy");
+            map.m_BuyButtonLabel = LocalizedText("Label", map.m_BuyButton.transform, "metamap_btn_buy");
             map.m_RestoreButton = Button("Restore", root, map, "OnButtonRestore_Clicked").gameObject.AddComponent<tk2dSpriteButton>();
-            map.m_RestoreButtonLabel = Label("Label", map.m_RestoreButton.transform, "metamap_btn_restore");
+            map.m_RestoreButtonLabel = LocalizedText("Label", map.m_RestoreButton.transform, "metamap_btn_restore");
             map.m_ShadowBack = Sprite("LoadingShadow", root);
             map.m_SpriteAnim = Sprite("LoadingSpinner", root, "loading");
             map.m_ShadowBack.gameObject.SetActive(false);
@@ -103,14 +103,14 @@ namespace Host
             return map;
         }
 
-        /// An info panel that a map button fills: a title (fixed, or filled by the button), the stars and levels texts in a Counter group (the level info
-        /// panel holds them one level deeper, in a Body, as its button opens the panel three levels above the stars text,
-        /// and the world buttons two), the level text, and Close, which the manager handles.
-        static GameObject InfoPanel(string name, Transform parent, MetaMapManager map, string titleKey, bool body)
+        /// An info panel that a map button fills: a title (fixed, or filled by the button), the stars and levels texts in a
+        /// Counter group (the level info panel holds them one level deeper, in a Body, as its button opens the panel three
+        /// levels above the stars text, and the world buttons two), the level text, and Close, which the manager handles.
+        static GameObject MapInfoPanel(string name, Transform parent, MetaMapManager map, string titleKey, bool body)
         {
             var panel = New(name, parent);
             var content = body ? New("Body", panel.transform).transform : panel.transform;
-            if (titleKey != null) Label("Title", content, titleKey);
+            if (titleKey != null) LocalizedText("Title", content, titleKey);
             else Text("Title", content);
             var counter = New("Counter", content);
             Text("Stars", counter.transform);
@@ -131,11 +131,11 @@ namespace Host
         {
             var wnd = Window<UnlockLevelsPanel>(parent);
             Transform t = wnd.transform;
-            wnd.unlockLevelsLabel = Label("UnlockLevels", t, "unlock_txt_unlock_levels");
-            wnd.noAdvertisementLabel = Label("NoAdvertisement", t, "unlock_txt_no_advertisement");
-            wnd.noInternetLabel = Label("NoInternet", t, "unlock_txt_no_internet");
+            wnd.unlockLevelsLabel = LocalizedText("UnlockLevels", t, "unlock_txt_unlock_levels");
+            wnd.noAdvertisementLabel = LocalizedText("NoAdvertisement", t, "unlock_txt_no_advertisement");
+            wnd.noInternetLabel = LocalizedText("NoInternet", t, "unlock_txt_no_internet");
             wnd.m_BuyButton = Button("Buy", t, wnd, "OnButtonBuy_Clicked").gameObject.AddComponent<tk2dSpriteButton>();
-            wnd.m_BuyLabel = Label("Label", wnd.m_BuyButton.transform, "metamap_btn_buy");
+            wnd.m_BuyLabel = LocalizedText("Label", wnd.m_BuyButton.transform, "metamap_btn_buy");
             wnd.m_BuyAnim = Sprite("Spinner", wnd.m_BuyButton.transform).gameObject.AddComponent<tk2dSpriteAnimator>();
             wnd.m_PlayButton = Button("Video", t, wnd, "OnButtonVideo_Clicked").gameObject.AddComponent<tk2dSpriteButton>();
             wnd.m_PlayIcon = Sprite("Icon", wnd.m_PlayButton.transform, "unlock_video");
@@ -179,7 +179,7 @@ namespace Host
                 .Set("worldText", TextAt(panel, "Title")).Set("messagePanel", panel);
         }
 
-        static void StarsView(Transform parent)
+        static void StarsTotal(Transform parent)
         {
             var view = Add<StarsView>("StarsView", parent);
             view.Set("starsText", Text("Stars", view.transform));
@@ -239,10 +239,10 @@ namespace Host
                 env.anim = Anim("Animation", env.transform, "idle");
             }
             Clouds(root);
-            StarsView(root);
+            StarsTotal(root);
 
             var rate = Add<Rate>("RatePanel", root);
-            Label("Text", rate.transform, "rate_txt_question");
+            LocalizedText("Text", rate.transform, "rate_txt_question");
             Button("Estimate", rate.transform, rate, "Estimate");
             Button("Never", rate.transform, rate, "NeverAsk");
             Button("Later", rate.transform, rate, "Cancel");
@@ -261,7 +261,7 @@ namespace Host
             for (int n = 51; n <= 60; n++) LevelButton(n, levels, atlas, false);
             WorldButton(5, root, map);
             Clouds(root);
-            StarsView(root);
+            StarsTotal(root);
         }
 
         /// The meta scene's map part: the manager and its way back to the map (the coin shop is built by its own code).
@@ -307,7 +307,7 @@ namespace Host
             var pages = Enumerable.Range(1, 3).Select(i => Sprite("Page" + i, holder.transform, scene.ToLower() + "_" + i).gameObject).ToArray();
             for (int i = 0; i < pages.Length; i++) pages[i].transform.localPosition = new Vector3(i * 1024f, 0f, 0f);
             comics.Set("windowManager", windows).Set("bottomPanelAnim", bottom).Set("shadowScene", shadow).Set("panelsHolder", holder)
-                .Set("panels", pages).Set("lastTextMesh", Label("Text", pages[2].transform, "comics_txt_to_be_continued"));
+                .Set("panels", pages).Set("lastTextMesh", LocalizedText("Text", pages[2].transform, "comics_txt_to_be_continued"));
         }
     }
 }
