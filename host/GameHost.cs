@@ -191,6 +191,7 @@ namespace Host
             switch (c)
             {
                 case tk2dTextMesh t: return "text \"" + t.text + "\"";
+                case TimeManagerEngine.tk2dFilledSprite f: return "sprite " + f.CurrentSprite?.name + " fill " + f.fillValue.ToString("0.00", CultureInfo.InvariantCulture);
                 case tk2dBaseSprite s: return "sprite " + (s.CurrentSprite?.name ?? "-") + (s.GetComponent<Renderer>() is Renderer r && !r.enabled ? " (hidden)" : "");
                 case tk2dSpriteButton b: return "button " + b.ButtonState;
                 case tk2dUIToggleButton t: return "toggle " + (t.IsOn ? "on" : "off");

@@ -48,6 +48,7 @@ namespace Host
             InfoPanels(Add<InfoPanelManager>("InfoPanelManager"));
             LevelObjects(Add<ObjectsManager>("ObjectsManager"));
             GameGui();
+            LevelExtras();
         }
 
         static T Prefab<T>(T obj) where T : Object

@@ -1,0 +1,49 @@
+using System.Linq;
+using TimeManagerEngine;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// Boosts, enemies, achievements, hidden-object levels and in-level tutorials, one test per job, then the gates.
+    public class EnemyBoostTests : LevelFixture
+    {
+        static BoostsManager.Boost Boost(BoostsManager.BoostType type) { return BoostsManager.I.boosts[type]; }
+
+        float TimeBar { get { return Host.Find("Progress").GetComponent<tk2dUIProgressBar>().Value; } }
+
+        [Fact]
+        public void BoostsCoolDownThenFreezeTimeStopsTheTimerAndTheSpeedBoostsHurryTheWorkers()
+        {
+            StartLevel(31);
+            Run("wait 30");
+            Assert.Contains("Fill  sprite boost_WorkSpeed fill 0.52", Host.Show());
+            Run("click BoostFreezeTime/Button", "wait 31");
+            Assert.False(Boost(BoostsManager.BoostType.FreezeTime).isWorking);
+            Assert.Contains("Fill  sprite boost_WorkSpeed fill 1.00", Host.Show());
+
+            Run("click BoostFreezeTime/Button", "click BoostMovementSpeed/Button", "click BoostWorkSpeed/Button", "click Food_2");
+            float time = TimeBar;
+            Run("wait 1.5");
+            Assert.Equal(4, Have.food);
+            Assert.Equal(time, TimeBar);
+            Assert.True(Host.Find("BoostWorkSpeed/Active").activeSelf);
+
+            Run("wait 15");
+            Assert.True(TimeBar < time);
+            Assert.Equal(1f, BoostsManager.I.MovementSpeedCoeff);
+            Assert.Contains("Fill  sprite boost_WorkSpeed fill 0.11", Host.Show());
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void ABoostTheLevelDoesNotListIsNotOfferedAndCannotBeUsed()
+        {
+            StartLevel(11);
+            Run("wait 61");
+            Assert.False(Host.Find("BoostFreezeTime").activeSelf);
+            BoostsManager.I.UseBoost(BoostsManager.BoostType.WorkSpeed);
+            Assert.False(Boost(BoostsManager.BoostType.WorkSpeed).isWorking);
+        }
+    }
+}
