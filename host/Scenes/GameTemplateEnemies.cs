@@ -14,6 +14,63 @@ namespace Host
         {
             Transform gui = Object.FindObjectOfType<GameGUIManager>().transform;
             BoostsPanel(gui);
+            Enemies(Object.FindObjectOfType<EnemyManager>(), Object.FindObjectOfType<ObjectsManager>());
+        }
+
+        /// An animator on the model with one clip per state; each clip fires the named animation events at its end.
+        static Animator Animator(Transform model, params (string clip, string[] events)[] states)
+        {
+            var animator = model.gameObject.AddComponent<Animator>();
+            foreach (var (clip, events) in states)
+                animator.clips.Add(new AnimationClip(clip, 0.5f) { events = events.Select(e => new AnimationEvent { functionName = e, time = 0.5f }).ToArray() });
+            return animator;
+        }
+
+        /// The gremlin and the chest that the enemy manager brings, the wizard's house and the wizard (granny) who drives
+        /// enemies off, and the 2D trigger boxes of the resource piles that a gremlin picks up as it passes.
+        static void Enemies(EnemyManager enemies, ObjectsManager objects)
+        {
+            var gremlin = Prefab(Add<Gremlin>("Gremlin"));
+            Moveable(gremlin, 40);
+            gremlin.gameObject.AddComponent<AudioSource>();
+            gremlin.m_ResourceIcon = Sprite("ResourceIcon", gremlin.transform);
+            gremlin.m_ResourceIcon.Collection = new tk2dSpriteCollectionData();
+            gremlin.aCollider = Add<GremlinCollider>("Collider", gremlin.transform);
+            gremlin.aCollider.m_TargetUnit = gremlin;
+            gremlin.aCollider.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(60, 60);
+            gremlin.animator = Animator(gremlin.modelTransfrom, ("Run", new string[0]), ("Idle", new string[0]),
+                ("PickUp", new[] { "PickUpResource" }), ("ReturnToSpawn", new string[0]));
+            gremlin.modelTransfrom.gameObject.AddComponent<GremlinAnimationEvents>().m_TargetUnit = gremlin;
+            enemies.Set("prefab_gremlin", gremlin);
+
+            var chest = Prefab(Add<Chest>("Chest"));
+            Moveable(chest, 60);
+            chest.gameObject.AddComponent<AudioSource>();
+            chest.animator = Animator(chest.modelTransfrom, ("idle", new string[0]), ("Dead", new[] { "DeadEvent" }));
+            chest.modelTransfrom.gameObject.AddComponent<ChestAnimationEvents>().Set("m_Target", chest);
+            enemies.Set("prefab_chest", chest);
+
+            var house = Prefab(MapObject<House>("WizardHouse01", null, 4));
+            house.iconUnit = Enumerable.Range(1, 3).Select(i => Sprite("UnitIcon" + i, house.transform, "ico_head_mage")).ToArray();
+            objects.prefabs.Add(new ObjectsManager.ObjectPrefab { type = ObjectType.Obj_WizardHouse01, prefab = house.gameObject });
+            var granny = Prefab(Unit<Wizard>("Granny"));
+            granny.effect_cast = Particles("CastEffect", granny.transform);
+            granny.castClip = new AnimationClip("druidCast", 0.5f);
+            granny.animator = Animator(granny.modelTransfrom, ("cast", new[] { "SpawnCastEffect", "HonkOnEnemyDone", "HonkFinished" }));
+            granny.modelTransfrom.gameObject.AddComponent<WizardAnimationEvents>().target = granny;
+            objects.prefab_granny = granny.gameObject;
+
+            foreach (var prefab in objects.prefabs.Where(p => p.type.ToString().StartsWith("Res_")))
+                if (prefab.prefab.GetComponent<BoxCollider2D>() == null) prefab.prefab.AddComponent<BoxCollider2D>().size = new Vector2(60, 60);
+        }
+
+        /// A walking enemy: its model, shadow and click item with its collider.
+        static void Moveable(BaseMoveableObject enemy, float size)
+        {
+            enemy.modelTransfrom = Sprite("Model", enemy.transform).transform;
+            enemy.modelShadow = Sprite("Shadow", enemy.transform).gameObject;
+            enemy.gameObject.AddComponent<BoxCollider>().size = new Vector3(size, size, 10);
+            enemy.uiItem = enemy.gameObject.AddComponent<tk2dUIItem>();
         }
 
         /// The boosts panel: one item per boost type, each a button with its cooldown fill and its work-time bar.

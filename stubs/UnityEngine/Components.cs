@@ -12,6 +12,14 @@ namespace UnityEngine
         public float length { get; set; }
         public AnimationClip() { }
         public AnimationClip(string name, float length) { this.name = name; this.length = length; }
+        /// The clip's animation events; a clip made with only a name and a length fires its events at its end.
+        public AnimationEvent[] events = new AnimationEvent[0];
+    }
+
+    public sealed class AnimationEvent
+    {
+        public string functionName;
+        public float time;
     }
 
     public sealed class Animation : Behaviour
@@ -62,10 +70,32 @@ namespace UnityEngine
         }
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
-        public void SetTrigger(string name) { triggers.Add(name); }
+        /// A trigger leads to the state of the same name, where the controller has one.
+        public void SetTrigger(string name) { triggers.Add(name); if (Clip(StringToHash(name)) != null) Play(name); }
         public void Play(string stateName) { Play(StringToHash(stateName)); }
         public void Play(int stateNameHash) { Play(stateNameHash, 0, 0f); }
-        public void Play(int stateNameHash, int layer, float normalizedTime) { state = stateNameHash; stateTime = Time.time - normalizedTime; }
+        public void Play(int stateNameHash, int layer, float normalizedTime)
+        {
+            state = stateNameHash; stateTime = Time.time - normalizedTime;
+            playing = Clip(stateNameHash); played = normalizedTime * (playing != null ? playing.length : 0f); fired = 0;
+        }
+
+        /// The controller's states, one clip each (named as the state): playing a state fires its clip's
+        /// animation events on this object's scripts as the clip passes their times, at the animator's speed.
+        public List<AnimationClip> clips = new List<AnimationClip>();
+        AnimationClip playing;
+        float played;
+        int fired;
+        AnimationClip Clip(int hash) { return clips.FirstOrDefault(c => StringToHash(c.name) == hash || StringToHash("Base Layer." + c.name) == hash); }
+        void Update()
+        {
+            if (playing == null) return;
+            played += Time.deltaTime * speed;
+            AnimationClip clip = playing;
+            var due = clip.events.OrderBy(e => e.time).Where(e => e.time <= played || played >= clip.length).ToList();
+            for (; fired < due.Count && playing == clip; fired++)
+                gameObject.SendMessage(due[fired].functionName, SendMessageOptions.DontRequireReceiver);
+        }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return new AnimatorStateInfo { fullPathHash = state, normalizedTime = (Time.time - stateTime) * speed };

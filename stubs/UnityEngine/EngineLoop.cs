@@ -276,6 +276,7 @@ namespace UnityEngine
                     if (Call(b, "Start") is IEnumerator routine && b is MonoBehaviour mb) StartCoroutine(mb, routine, "Start");
                 }
             Resume(c => c.waitFor is WaitForFixedUpdate);
+            Collider2D.Triggers();
             Message("Update");
             Resume(ReadyAfterUpdate);
             foreach (var inv in invokes.Where(i => i.at <= Time.time + 1e-4f).ToArray())

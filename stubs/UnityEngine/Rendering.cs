@@ -1,5 +1,6 @@
 // Plain stand-in for part of the Unity engine API (Mesh, Material, Texture, Texture2D, RenderTexture, Sprite, Graphics, Renderer, MeshRenderer, MeshFilter, LineRenderer, Collider, BoxCollider, MeshCollider, Collider2D, Camera, RaycastHit, Physics), written from the game's callers.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -139,7 +140,34 @@ namespace UnityEngine
         protected override Bounds LocalBounds { get { Mesh m = sharedMesh; return m != null ? m.bounds : new Bounds(Vector3.zero, Vector3.zero); } }
     }
 
-    public class Collider2D : Behaviour { }
+    /// A 2D collider: a box of `size` around its object in x and y. Each frame the scripts on a collider's object
+    /// get OnTriggerEnter2D(other) when another enabled collider's box starts to overlap it.
+    public class Collider2D : Behaviour
+    {
+        public Vector2 size = Vector2.one;
+        readonly List<Collider2D> touching = new List<Collider2D>();
+
+        bool Overlaps(Collider2D o)
+        {
+            Vector3 a = transform.position, b = o.transform.position;
+            return Mathf.Abs(a.x - b.x) * 2f < size.x + o.size.x && Mathf.Abs(a.y - b.y) * 2f < size.y + o.size.y;
+        }
+
+        internal static void Triggers()
+        {
+            var all = FindObjectsOfType<Collider2D>().Where(c => c.enabled && c.gameObject.activeInHierarchy).ToList();
+            foreach (Collider2D c in all)
+                foreach (Collider2D o in all)
+                {
+                    if (o == c) continue;
+                    bool now = c.Overlaps(o), before = c.touching.Contains(o);
+                    if (now && !before) { c.touching.Add(o); c.gameObject.SendMessage("OnTriggerEnter2D", o, SendMessageOptions.DontRequireReceiver); }
+                    else if (!now && before) c.touching.Remove(o);
+                }
+        }
+    }
+
+    public class BoxCollider2D : Collider2D { }
 
     public class Camera : Behaviour
     {

@@ -45,5 +45,26 @@ namespace Game.Tests
             BoostsManager.I.UseBoost(BoostsManager.BoostType.WorkSpeed);
             Assert.False(Boost(BoostsManager.BoostType.WorkSpeed).isWorking);
         }
+
+        [Fact]
+        public void AGremlinStealsAPileAWizardDrivesItOffAndAChestOpensAfterThreeClicks()
+        {
+            StartLevel(32);
+            Run("wait 5.5");
+            Assert.False(Exists("Food_3"));
+            Run("click Gremlin(Clone)", "wait 2");
+            Assert.False(Exists("Gremlin(Clone)"));
+            Assert.Equal(1, PlayerProfile.I.data.ids["Ann"].achievements[(int)AchievementType.KeepThief]);
+
+            Assert.False(Exists("Chest(Clone)"));
+            Run("click Stone01_4", "wait 6");
+            Assert.Equal(1, Have.stone);
+            Run("click Chest(Clone)", "click Chest(Clone)", "wait 1");
+            Assert.True(Exists("Chest(Clone)"));
+            Run("click Chest(Clone)", "wait 1");
+            Assert.False(Exists("Chest(Clone)"));
+            Assert.InRange(Have.gem, 3, 6);
+            Assert.InRange(Have.stone, 4, 7);
+        }
     }
 }
