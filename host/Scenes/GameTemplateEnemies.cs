@@ -60,6 +60,16 @@ namespace Host
             granny.modelTransfrom.gameObject.AddComponent<WizardAnimationEvents>().target = granny;
             objects.prefab_granny = granny.gameObject;
 
+            var troll = Prefab(MapObject<Troll>("Troll", null, 3));
+            troll.animator = troll.gameObject.AddComponent<tk2dSpriteAnimator>();
+            troll.Set("render", troll.GetComponent<MeshRenderer>());
+            objects.prefabs.Add(new ObjectsManager.ObjectPrefab { type = ObjectType.Obst_Troll, prefab = troll.gameObject });
+            var sleepyhead = Prefab(MapObject<Sleepyhead>("Sleepyhead", null, 3));
+            sleepyhead.modelPivot = New("Model", sleepyhead.transform).transform;
+            sleepyhead.animator = new List<Animator> { Animator(sleepyhead.modelPivot, ("sleep", new string[0]), ("sleepDead", new string[0])) };
+            sleepyhead.renderer_pathBlocker = Sprite("PathBlocker", sleepyhead.transform).GetComponent<MeshRenderer>();
+            objects.prefabs.Add(new ObjectsManager.ObjectPrefab { type = ObjectType.Obst_Slepyhead, prefab = sleepyhead.gameObject });
+
             foreach (var prefab in objects.prefabs.Where(p => p.type.ToString().StartsWith("Res_")))
                 if (prefab.prefab.GetComponent<BoxCollider2D>() == null) prefab.prefab.AddComponent<BoxCollider2D>().size = new Vector2(60, 60);
         }

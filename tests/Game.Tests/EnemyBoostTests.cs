@@ -66,5 +66,19 @@ namespace Game.Tests
             Assert.InRange(Have.gem, 3, 6);
             Assert.InRange(Have.stone, 4, 7);
         }
+
+        [Fact]
+        public void AWizardRemovesTheTrollAndTheSleepyhead()
+        {
+            StartLevel(33);
+            Run("click Troll_2", "wait 3.5");
+            Assert.True(Exists("Troll_2"));
+            Run("wait 1");
+            Assert.False(Exists("Troll_2"));
+            Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
+            Run("wait 2", "click Sleepyhead_3", "wait 5");
+            Assert.False(Exists("Sleepyhead_3"));
+            Assert.Empty(EngineLoop.Errors);
+        }
     }
 }
