@@ -15,6 +15,28 @@ namespace Host
             Transform gui = Object.FindObjectOfType<GameGUIManager>().transform;
             BoostsPanel(gui);
             Enemies(Object.FindObjectOfType<EnemyManager>(), Object.FindObjectOfType<ObjectsManager>());
+            Object.FindObjectOfType<AchievementManager>().panel = AchievementPopup(gui);
+        }
+
+        /// The popup that shows a trophy just earned: the trophy's icon (earned sprites from the trophy atlas), its show and
+        /// hide clips, and the description panel that it waits for.
+        static GameAchievementPanel AchievementPopup(Transform gui)
+        {
+            var names = (Dictionary<AchievementType, string>)typeof(AchievementElement)
+                .GetField("spritesnNames", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            var popup = Add<GameAchievementPanel>("GameAchievementPanel", gui);
+            popup.anim = Anim("Anim", popup.transform, "game_achievement_show", "game_achievement_hide");
+            popup.trophieIcon = Add<AchievementElement>("Trophy", popup.transform);
+            popup.trophieIcon.trophieAtlas = new tk2dSpriteCollectionData
+            {
+                name = "TrophiesAtlas",
+                spriteDefinitions = names.Values.SelectMany(n => new[] { n, n + "_dis" }).Select(n => new tk2dSpriteDefinition { name = n }).ToArray(),
+            };
+            popup.trophieIcon.trophieSprite = popup.trophieIcon.gameObject.AddComponent<tk2dSprite>();
+            var description = Add<AchievementDescription>("AchievementDescription", popup.transform);
+            description.panel = New("Panel", description.transform);
+            description.panel.SetActive(false);
+            return popup;
         }
 
         /// An animator on the model with one clip per state; each clip fires the named animation events at its end.

@@ -47,13 +47,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGremlinStealsAPileAWizardDrivesItOffAndAChestOpensAfterThreeClicks()
+        public void AGremlinStealsAPileAWizardDrivesItOffForATrophyAndAChestOpensAfterThreeClicks()
         {
             StartLevel(32);
             Run("wait 5.5");
             Assert.False(Exists("Food_3"));
             Run("click Gremlin(Clone)", "wait 2");
             Assert.False(Exists("Gremlin(Clone)"));
+            Assert.Contains("Trophy  [AchievementElement]  sprite KeepThief", Host.Show());
+            PlayerProfile.I.Load();
             Assert.Equal(1, PlayerProfile.I.data.ids["Ann"].achievements[(int)AchievementType.KeepThief]);
 
             Assert.False(Exists("Chest(Clone)"));
