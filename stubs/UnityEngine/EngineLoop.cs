@@ -167,9 +167,10 @@ namespace UnityEngine
             pendingDestroy.RemoveAll(p => p.target.destroyed);
         }
 
-        /// Destroys everything, as quitting does.
+        /// Destroys everything, as quitting does: the scene first, then what was kept across loads.
         public static void DestroyAll()
         {
+            DestroyScene();
             foreach (GameObject go in objects.Where(g => g.transform.parent == null).ToArray()) DestroyNow(go);
         }
 
