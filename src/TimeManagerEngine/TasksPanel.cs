@@ -44,35 +44,35 @@ namespace TimeManagerEngine {
 
         void UpdateTasks() {
             for (i = 0; i < TaskManager.Instance.taskType.Length; i++) {
-                if (!isTaskFinished[i] && TaskManager.Instance.taskType[i] != global::TaskType.ty_none)
+                if (!isTaskFinished[i] && TaskManager.Instance.taskType[i] != (int)TaskType.NONE)
                 {
                     taskTotalAmount = Mathf.Max(0, TaskManager.Instance.taskAmount[i] - TaskManager.Instance.taskHaveAmount[i]);
                     #region task have amount string
                     if (taskTotalAmount > 0) {
-                        if (TaskManager.Instance.taskType[i] == global::TaskType.BuildShops || TaskManager.Instance.taskType[i] == global::TaskType.BuildHouses 
-                            || TaskManager.Instance.taskType[i] == global::TaskType.BuildFarms|| TaskManager.Instance.taskType[i] == global::TaskType.BuildMills 
-                            || TaskManager.Instance.taskType[i] == global::TaskType.BuildWeaponShops)
+                        if (TaskManager.Instance.taskType[i] == (int)TaskType.grade_big_portal || TaskManager.Instance.taskType[i] == (int)TaskType.grade_grandma_house 
+                            || TaskManager.Instance.taskType[i] == (int)TaskType.grade_mushroom_house|| TaskManager.Instance.taskType[i] == (int)TaskType.grade_final_house 
+                            || TaskManager.Instance.taskType[i] == (int)TaskType.grade_final_statue)
                         {
                             tasks[i].text = LocalizationManager.GetLocalizedString(GameConsts.TaskToString(TaskManager.Instance.taskType[i])) 
                                 + "(" + TaskManager.Instance.CurrentStep + "/" + TaskManager.Instance.HighestStep + ")";
                         }
-                        else if(TaskManager.Instance.taskType[i] == global::TaskType.ReachLevel)
+                        else if(TaskManager.Instance.taskType[i] == (int)TaskType.grade_snow)
                         {
                             tasks[i].text = LocalizationManager.GetLocalizedString(GameConsts.TaskToString(TaskManager.Instance.taskType[i]))
                                 + "(" + TaskManager.Instance.currentSnow + "/" + TaskManager.Instance.HighestStep + ")";
                         }
-                        else if (TaskManager.Instance.taskType[i] == global::TaskType.BuildTemples || TaskManager.Instance.taskType[i] == global::TaskType.EarnDevocote || TaskManager.Instance.taskType[i] == global::TaskType.SendMissionsInMonastery)
+                        else if (TaskManager.Instance.taskType[i] == (int)TaskType.build_devocote01 || TaskManager.Instance.taskType[i] == (int)TaskType.build_devocote02 || TaskManager.Instance.taskType[i] == (int)TaskType.build_devocote03)
                         {
                             tasks[i].text = LocalizationManager.GetLocalizedString(GameConsts.TaskToString(TaskManager.Instance.taskType[i]))
                                 + "(" + TaskManager.Instance.currentDevocote + "/" + TaskManager.Instance.highestDevocote + ")";
                         }
                         
-                        else if (TaskManager.Instance.taskType[i] == global::TaskType.WaitOnFarm)
+                        else if (TaskManager.Instance.taskType[i] == (int)TaskType.grade_swan)
                         {
                             tasks[i].text = LocalizationManager.GetLocalizedString(GameConsts.TaskToString(TaskManager.Instance.taskType[i]))
                                 + "(" + TaskManager.Instance.currentSwan + "/" + TaskManager.Instance.highestSwan + ")";
                         }
-                        else if (TaskManager.Instance.taskType[i] == global::TaskType.ProcessResourcesWithEnergy)
+                        else if (TaskManager.Instance.taskType[i] == (int)TaskType.grade_shop)
                         {
                             tasks[i].text = LocalizationManager.GetLocalizedString(GameConsts.TaskToString(TaskManager.Instance.taskType[i]))
                                 + "(" + TaskManager.Instance.currentShop + "/" + TaskManager.Instance.highestShop + ")";
