@@ -51,6 +51,7 @@ namespace Host
             var aristocrat = Prefab(Unit<Humorist>("Aristocrat"));
             aristocrat.isAristocrat = true;
             manager.prefab_aristocrat = aristocrat.gameObject;
+            LevelObjectFamilies(manager);
         }
 
         /// A map object template: its sprite and click item on the root, a collider, and work points around it.

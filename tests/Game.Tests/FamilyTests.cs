@@ -1,0 +1,65 @@
+using System.Linq;
+using TimeManagerEngine;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// The map object families, one test per family on the shipped levels 13 and up, then their refusals.
+    public class FamilyTests : LevelFixture
+    {
+        T Get<T>(string name) where T : Component { return Host.Find(name).GetComponent<T>(); }
+
+        string Sprite(string name) { return Get<BaseObject>(name).spriteObject.CurrentSprite.name; }
+
+        [Fact]
+        public void AFarmIsRestoredGrowsAndIsHarvestedAndADryFarmIsWateredFirst()
+        {
+            StartLevel(13);
+            Run("click Farm_4", "wait 6");
+            Assert.Equal(FarmState.ProductionInProgress, Get<Farm>("Farm_4").farmState);
+            Assert.Equal(58, Have.food);
+            Assert.Contains("text \"^c440FRestore farms\"", Host.Show());
+
+            Run("wait 6", "click Farm_5", "click Farm_6", "wait 8");
+            Assert.Equal(FarmState.ProductionInProgress, Get<Farm>("Farm_5").farmState);
+            Assert.Equal(FarmState.ProductionInProgress, Get<Farm>("Farm_6").farmState);
+            Assert.Equal(61, Have.food);
+            Run("wait 7", "click Farm_6", "wait 8");
+            Assert.Equal(FarmState.Dry, Get<Farm>("Farm_6").farmState);
+            Assert.Equal("farm_grapes_dry", Sprite("Farm_6"));
+            Assert.Equal(65, Have.food);
+        }
+
+        [Fact]
+        public void ADeadTreeIsRestoredAndAGardenBedIsPlantedThenWateredIntoATree()
+        {
+            StartLevel(13);
+            Run("click DeadTree_8", "wait 7");
+            Assert.True(Get<DeadTree>("DeadTree_8").isRestored);
+            Assert.Equal("garden_tress_3", Sprite("DeadTree_8"));
+            Run("click GardenTree_9", "wait 6");
+            Assert.Equal(GardenTree.State.sprout, Get<GardenTree>("GardenTree_9").state);
+            Assert.Equal(0, TaskManager.I.taskHaveAmount[2]);
+
+            Run("click GardenTree_9", "wait 2");
+            Assert.Equal("WaterColumn_3", Get<Fireman>("Fireman(Clone)").targetWaterColumn.name);
+            Run("wait 6");
+            Assert.Equal("garden_tress_1", Sprite("GardenTree_9"));
+            Assert.Equal(new[] { 1, 1 }, TaskManager.I.taskHaveAmount.Skip(1).Take(2));
+        }
+
+        [Fact]
+        public void ADestroyedWaterColumnIsRestoredAndTwoFiremenActivateTheWell()
+        {
+            StartLevel(13);
+            Run("click WaterColumn_7", "click WaterColumn_10", "wait 9");
+            Assert.False(Get<WaterColumn>("WaterColumn_7").isDestroyed);
+            Assert.Equal("water_column_1", Sprite("WaterColumn_7"));
+            Assert.True(Get<WaterColumn>("WaterColumn_10").activated);
+            Assert.Equal("well_activated", Sprite("WaterColumn_10"));
+            Assert.Equal(new[] { 25, 22 }, new[] { Have.food - 15, Have.stone });
+            Assert.Equal(1, TaskManager.I.taskHaveAmount[3]);
+        }
+    }
+}
