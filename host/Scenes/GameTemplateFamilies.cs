@@ -58,6 +58,61 @@ namespace Host
             var gardenTree = Prefab(MapObject<GardenTree>("GardenTree", null, 3));
             gardenTree.bed = Sprite("Bed", gardenTree.transform, "garden_bed_1").gameObject;
             Register(gardenTree.gameObject, ObjectType.Obj_GardenTree);
+
+            // Restorable sites: each shows its broken sprite until a unit restores it.
+            var stones = Prefab(MapObject<Stoneheadge>("Stoneheadge", null, 3));
+            stones.sparkleParticles = Particles("Sparkles", stones.transform);
+            Register(stones.gameObject, ObjectType.Obj_Stoneheadge);
+            var magicTree = Prefab(MapObject<MagicTree>("MagicTree", null, 3));
+            magicTree.m_Animator = Anim("Seed", magicTree.transform, "take_seed");
+            Register(magicTree.gameObject, ObjectType.Obj_MagicTree);
+            var hives = Prefab(MapObject<Beehives>("Beehives", null, 3));
+            hives.bees = New("Bees", hives.transform);
+            hives.bees.SetActive(false);
+            hives.brokenObject = Sprite("Broken", hives.transform).GetComponent<MeshRenderer>();
+            hives.restoreObject = Sprite("Restored", hives.transform).gameObject;
+            Register(hives.gameObject, ObjectType.Obj_Behives);
+            var bees = Prefab(MapObject<Bees>("Bees", null, 0));
+            bees.bees = New("Swarm", bees.transform);
+            bees.beesParticles = Particles("Particles", bees.bees.transform);
+            Register(bees.gameObject, ObjectType.Obst_Bees);
+            var net = Prefab(MapObject<FishNet>("FishNet", null, 3));
+            net.Set("ceCollection", new tk2dSpriteCollectionData());
+            Register(net.gameObject, ObjectType.Obj_FishNet, ObjectType.Obj_flower_bed, ObjectType.Obj_flower_dry_bed);
+            var tower = Prefab(MapObject<Tower>("Tower", null, 3));
+            tower.Set("signal", New("SignalFire", tower.transform));
+            tower.transform.Find("SignalFire").gameObject.SetActive(false);
+            Register(tower.gameObject, ObjectType.Obj_Tower);
+            Register(Prefab(MapObject<Wharf>("Wharf", null, 3)).gameObject, ObjectType.Obj_Wharf);
+            var statue = Prefab(MapObject<Statue>("Statue", null, 3));
+            statue.signal = New("Shine", statue.transform);
+            statue.signal.SetActive(false);
+            Register(statue.gameObject, ObjectType.Obj_Statue);
+            var castle = Prefab(MapObject<Castle>("Castle", null, 3));
+            castle.m_Particles = Particles("Particles", castle.transform).gameObject;
+            castle.m_Particles.SetActive(false);
+            Register(castle.gameObject, ObjectType.Obj_Castle);
+
+            // The market with its trade panel, and the altar that produces by itself once restored.
+            var hall = Prefab(MapObject<Hall>("Hall", null, 3));
+            hall.tradePanel = New("TradePanel", hall.transform);
+            hall.lbl_title = Text("Title", hall.tradePanel.transform);
+            hall.icon_from = Icon("From", hall.tradePanel.transform);
+            hall.lbl_from = Text("FromValue", hall.tradePanel.transform);
+            hall.icon_to = Icon("To", hall.tradePanel.transform);
+            hall.lbl_to = Text("ToValue", hall.tradePanel.transform);
+            hall.tradePanel.SetActive(false);
+            hall.lights = new List<GameObject> { New("Light", hall.transform) };
+            hall.enoughColor = Color.white;
+            hall.notEnoughColor = Color.red;
+            Register(hall.gameObject, ObjectType.Obj_Hall);
+            var altar = Prefab(MapObject<Altar>("Altar", null, 3));
+            altar.m_HumoristIcon = Sprite("HumoristIcon", altar.transform, "ico_head_humorist").gameObject;
+            altar.m_ActiveHumoristIcon = Sprite("ActiveHumoristIcon", altar.transform, "ico_humorist_active").gameObject;
+            altar.m_ActiveHumoristIcon.SetActive(false);
+            Register(altar.gameObject, ObjectType.Obj_Altar);
+            Register(Prefab(MapObject<Obstacle>("Stone", null, 3)).gameObject, ObjectType.Res_Stone);
+            Register(Prefab(MapObject<Obstacle>("Gem", null, 3)).gameObject, ObjectType.Res_Gem);
         }
     }
 }

@@ -61,5 +61,38 @@ namespace Game.Tests
             Assert.Equal(new[] { 25, 22 }, new[] { Have.food - 15, Have.stone });
             Assert.Equal(1, TaskManager.I.taskHaveAmount[3]);
         }
+
+        [Fact]
+        public void RestorableSitesAreRestoredAndCountTheirTasksAndTheBeehiveSendsTheBeesAway()
+        {
+            StartLevel(14);
+            Run("click Tower_8");
+            Assert.True(Host.Find("NoWayPanel").activeSelf);
+            Run("click Stoneheadge_2", "click MagicTree_3", "wait 8", "click Beehives_4", "click FishNet_5", "wait 8", "click FishNet_6", "click Tower_8", "wait 8");
+            Assert.Equal("stonehenge_part_1_norm", Sprite("Stoneheadge_2"));
+            Assert.True(Get<MagicTree>("MagicTree_3").isRestore);
+            Assert.Equal(new[] { "beehive_1", "Fishnet", "flower_1" }, new[] { Sprite("Beehives_4"), Sprite("FishNet_5"), Sprite("FishNet_6") });
+            Assert.True(Host.Find("Tower_8/SignalFire").activeSelf);
+            Assert.Equal(new[] { 1, 1, 1, 1, 1, 1 }, TaskManager.I.taskHaveAmount);
+            Run("wait 8");
+            Assert.True(Host.Find("FinishPanel").activeSelf);
+        }
+
+        [Fact]
+        public void TheWharfStatueAndCastleAreRestoredTheMarketTradesAndTheRestoredAltarProduces()
+        {
+            StartLevel(15);
+            Run("click Wharf_2", "click Statue_3", "wait 8", "click Castle_4", "wait 1", "click Hall_5", "wait 12");
+            Assert.Equal(new[] { "ship_done", "statue" }, new[] { Sprite("Wharf_2"), Sprite("Statue_3") });
+            Assert.True(Get<Castle>("Castle_4").isRestore);
+            Assert.Equal(new[] { 30, 11 }, new[] { Have.food, Have.gem });
+            Run("click Altar_6", "wait 13");
+            var altar = Get<Altar>("Altar_6");
+            Assert.Equal("altar_normal", Sprite("Altar_6"));
+            Assert.Equal("Food(Clone)", altar.product.name);
+            Run("click Food(Clone)", "wait 7");
+            Assert.Equal(29, Have.food);
+            Assert.Equal(new[] { 1, 1, 1, 1, 0, 9 }, TaskManager.I.taskHaveAmount);
+        }
     }
 }
