@@ -20,12 +20,18 @@ namespace Host
             }
 
             // Fireman houses and their unit, the mechanic with his bucket, wrench and toolbox.
-            foreach (ObjectType type in new[] { ObjectType.Obj_FiremanHouse01, ObjectType.Obj_FiremanHouse02 })
+            foreach (ObjectType type in new[] { ObjectType.Obj_FiremanHouse01, ObjectType.Obj_FiremanHouse02, ObjectType.Obj_FiremanHouse03,
+                ObjectType.Obj_WizardHouse01, ObjectType.Obj_WizardHouse02, ObjectType.Obj_WizardHouse03 })
             {
                 var house = Prefab(MapObject<House>(type.ToString().Substring(4), null, 4));
-                house.iconUnit = Enumerable.Range(1, 3).Select(i => Sprite("UnitIcon" + i, house.transform, "ico_head_fireman")).ToArray();
+                string head = type <= ObjectType.Obj_WizardHouse03 ? "ico_head_wizard" : "ico_head_fireman";
+                house.iconUnit = Enumerable.Range(1, 3).Select(i => Sprite("UnitIcon" + i, house.transform, head)).ToArray();
                 Register(house.gameObject, type);
             }
+            var granny = Unit<Wizard>("Wizard");
+            granny.effect_cast = Particles("Cast", granny.transform);
+            granny.castClip = new AnimationClip("cast", 1f);
+            manager.prefab_granny = Prefab(granny).gameObject;
             var mechanic = Unit<Fireman>("Fireman");
             mechanic.bucket = Sprite("Bucket", mechanic.modelTransfrom).gameObject;
             mechanic.bucket_idle = Sprite("BucketIdle", mechanic.modelTransfrom).gameObject;
@@ -113,6 +119,23 @@ namespace Host
             Register(altar.gameObject, ObjectType.Obj_Altar);
             Register(Prefab(MapObject<Obstacle>("Stone", null, 3)).gameObject, ObjectType.Res_Stone);
             Register(Prefab(MapObject<Obstacle>("Gem", null, 3)).gameObject, ObjectType.Res_Gem);
+
+            // Multi-step sites: the sprite named here takes "_state_N" at each step.
+            void Site<T>(ObjectType type, string sprite) where T : GnomesGarden.Objects.MapObjects.HighGradableObject
+            {
+                var site = Prefab(MapObject<T>(typeof(T).Name, null, 4));
+                site.spriteObject.SetSprite(site.objectsAtlas, sprite);
+                Register(site.gameObject, type);
+            }
+            Site<GnomesGarden.Objects.MapObjects.BigPortal>(ObjectType.Obj_big_portal, "big_portal");
+            Site<GnomesGarden.Objects.MapObjects.GrandmaHouse>(ObjectType.Obj_grandma_house, "grandma_house");
+            Site<GnomesGarden.Objects.MapObjects.MushroomHouse>(ObjectType.Obj_mushroom_house, "mushroom_house");
+            Site<GnomesGarden.Objects.MapObjects.FinalHouse>(ObjectType.Obj_final_house, "final_house");
+            Site<GnomesGarden.Objects.MapObjects.FinalStatue>(ObjectType.Obj_final_statue, "final_statue");
+            Site<GnomesGarden.Objects.MapObjects.FlowerMulti>(ObjectType.Obj_flower_multi, "flower_multi");
+            Site<GnomesGarden.Objects.MapObjects.Shop>(ObjectType.Obj_shop, "shop");
+            Site<GnomesGarden.Objects.MapObjects.Swan>(ObjectType.Obj_swan, "swan");
+            Site<GnomesGarden.Objects.MapObjects.Snow>(ObjectType.Obj_snow, "snow");
         }
     }
 }

@@ -94,5 +94,27 @@ namespace Game.Tests
             Assert.Equal(29, Have.food);
             Assert.Equal(new[] { 1, 1, 1, 1, 0, 9 }, TaskManager.I.taskHaveAmount);
         }
+
+        [Fact]
+        public void AMultiStepSiteTakesEachStepForItsOwnCostAndTheLastStepCountsItsTask()
+        {
+            StartLevel(16);
+            var grandma = Get<GnomesGarden.Objects.MapObjects.GrandmaHouse>("GrandmaHouse_5");
+            Run("click GrandmaHouse_5", "wait 9");
+            Assert.Equal("grandma_house_state_1", Sprite("GrandmaHouse_5"));
+            Assert.Equal(new[] { 290, 185, 195 }, new[] { Have.food, Have.wood, Have.stone });
+            Run("click GrandmaHouse_5", "wait 9", "click GrandmaHouse_5", "wait 9");
+            Assert.Equal(3, grandma.CurrentStep);
+            Assert.Equal("grandma_house_state_3", Sprite("GrandmaHouse_5"));
+            Assert.Equal(3, TaskManager.I.CurrentStep);
+            Assert.Equal(new[] { 230, 135, 165 }, new[] { Have.food, Have.wood, Have.stone });
+            Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
+            Assert.Contains("text \"^c440FGrade grandma's house\"", Host.Show());
+
+            Run("wait 4", "click MushroomHouse_6", "wait 9", "click MushroomHouse_6", "wait 9");
+            Assert.Equal("mushroom_house_state_2", Sprite("MushroomHouse_6"));
+            Assert.Equal(97, Have.gem);
+            Assert.Equal(1, TaskManager.I.taskHaveAmount[2]);
+        }
     }
 }
