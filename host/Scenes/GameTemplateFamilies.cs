@@ -136,6 +136,26 @@ namespace Host
             Site<GnomesGarden.Objects.MapObjects.Shop>(ObjectType.Obj_shop, "shop");
             Site<GnomesGarden.Objects.MapObjects.Swan>(ObjectType.Obj_swan, "swan");
             Site<GnomesGarden.Objects.MapObjects.Snow>(ObjectType.Obj_snow, "snow");
+
+            // Portals of a pair (the same additionalInfo_2) and cableway stations of a pair (the same additionalInfo_1).
+            var portal = Prefab(MapObject<Portal>("Portal", null, 3));
+            portal.Set("disabled", New("Disabled", portal.transform));
+            Register(portal.gameObject, ObjectType.Obj_Portal01, ObjectType.Obj_Portal02);
+            var station = Prefab(MapObject<Cableway>("Cableway", null, 3));
+            station.StationVisual = Sprite("Station", station.transform).GetComponent<MeshRenderer>();
+            station.Cabin = Sprite("Cabin", station.transform).gameObject;
+            station.Cabin.SetActive(false);
+            station.Repeared = New("Repaired", station.transform);
+            station.Repeared.SetActive(false);
+            station.Rope = Add<LineRenderer>("Rope", station.transform);
+            station.LeftStationRopeStart = New("RopeStart", station.transform).transform;
+            station.RightStationRopeFinish = New("RopeFinish", station.transform).transform;
+            station.CabinLeftStation = New("CabinLeft", station.transform).transform;
+            station.CabinRightStation = New("CabinRight", station.transform).transform;
+            station.Door = Add<tk2dSpriteAnimator>("Door", station.transform);
+            station.Door.Library = new tk2dSpriteAnimation { clips = new[] { new tk2dSpriteAnimationClip { name = "DoorOpenClose", wrapMode = tk2dSpriteAnimationClip.WrapMode.Once } } };
+            station.sparkleParticles = Particles("Sparkles", station.transform);
+            Register(station.gameObject, ObjectType.Obj_Cableway);
         }
     }
 }

@@ -116,5 +116,32 @@ namespace Game.Tests
             Assert.Equal(97, Have.gem);
             Assert.Equal(1, TaskManager.I.taskHaveAmount[2]);
         }
+
+        [Fact]
+        public void APortalPairIsRebuiltAndActivatedThenUnitsCrossItAndTheCablewayCabinCarriesThem()
+        {
+            StartLevel(18);
+            Run("click Food_6");
+            Assert.True(Host.Find("NoWayPanel").activeSelf);
+            Run("click Portal_3", "wait 7");
+            Assert.True(Get<Portal>("Portal_5").Rebuilded);
+            Assert.Equal(new[] { 25, 20 }, new[] { Have.food, Have.stone });
+            Run("click Portal_3", "wait 7");
+            Assert.True(Get<Portal>("Portal_5").Activated);
+            Assert.Equal(new[] { "portal_blue", "portal_blue" }, new[] { Sprite("Portal_3"), Sprite("Portal_5") });
+            Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
+            Run("click Food_6", "wait 5");
+            Assert.Equal(28, Have.food);
+
+            Run("click Cableway_4", "wait 7");
+            Assert.True(Get<Cableway>("Cableway_7").isRestore);
+            Run("click Stone01_8", "wait 2");
+            var worker = Host.Find("Worker(Clone)").GetComponent<Unit>();
+            Assert.True(worker.transform.position.x < 100);
+            Run("wait 2");
+            Assert.Equal(410, worker.transform.position.x, 0);
+            Run("wait 5");
+            Assert.Equal(new[] { 1, 1, 1 }, TaskManager.I.taskHaveAmount.Take(3));
+        }
     }
 }
