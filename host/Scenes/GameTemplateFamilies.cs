@@ -156,6 +156,36 @@ namespace Host
             station.Door.Library = new tk2dSpriteAnimation { clips = new[] { new tk2dSpriteAnimationClip { name = "DoorOpenClose", wrapMode = tk2dSpriteAnimationClip.WrapMode.Once } } };
             station.sparkleParticles = Particles("Sparkles", station.transform);
             Register(station.gameObject, ObjectType.Obj_Cableway);
+
+            // The sheepfold (broken 01, restored 02), the sheep that a fireman catches, and the sheep that then walks to the fold.
+            foreach (ObjectType type in new[] { ObjectType.Obj_Sheepfold01, ObjectType.Obj_Sheepfold02 })
+            {
+                var fold = MapObject<Assets.Scripts.Objects.MapObjects.Sheepfold>(type.ToString().Substring(4), null, 3);
+                manager.sheepFolds.Remove(fold);
+                fold.spriteObject.SetSprite(fold.objectsAtlas, type.ToString().Substring(4).ToLower());
+                Register(Prefab(fold).gameObject, type);
+            }
+            var walkingSheep = Prefab(Add<Assets.Scripts.Objects.MapObjects.Sheep>("Sheep"));
+            walkingSheep.modelTransfrom = Sprite("Model", walkingSheep.transform, "sheep").transform;
+            walkingSheep.modelShadow = Sprite("Shadow", walkingSheep.transform).gameObject;
+            walkingSheep.Set("objectType", ObjectType.Obj_Sheep);
+            var sheep = Prefab(MapObject<Assets.Scripts.Objects.MapObjects.SheepObstacle>("SheepObstacle", null, 3));
+            sheep.spriteObject.SetSprite(sheep.objectsAtlas, "sheep");
+            sheep.sheep = walkingSheep;
+            sheep.Set("infoPanel", New("InfoPanel", sheep.transform));
+            Register(sheep.gameObject, ObjectType.Obj_Sheep);
+
+            // Devocote tiers, each with the sprite of its variant (additionalInfo_1).
+            for (int tier = 1; tier <= 3; tier++)
+            {
+                var devocote = Prefab(MapObject<Assets.Scripts.Objects.MapObjects.Devocote>("Devocote0" + tier, null, 3));
+                devocote.Set("pigeons", New("Pigeons", devocote.transform));
+                devocote.devocoteSprites = new List<Assets.Scripts.Objects.MapObjects.DevocoteSpriteInfo>
+                {
+                    new Assets.Scripts.Objects.MapObjects.DevocoteSpriteInfo { devocoteType = 0, spriteName = "devocote_0" + tier }
+                };
+                Register(devocote.gameObject, ObjectType.Obj_devocote01 + tier - 1);
+            }
         }
     }
 }

@@ -143,5 +143,50 @@ namespace Game.Tests
             Run("wait 5");
             Assert.Equal(new[] { 1, 1, 1 }, TaskManager.I.taskHaveAmount.Take(3));
         }
+
+        [Fact]
+        public void AFiremanCatchesASheepThatWalksIntoTheRestoredSheepfold()
+        {
+            StartLevel(19);
+            Run("click Sheepfold01_3", "wait 7");
+            Assert.True(Exists("Sheepfold02_3"));
+            Assert.Equal(new[] { 38, 26 }, new[] { Have.food, Have.wood });
+            Run("click SheepObstacle_4", "wait 6");
+            var fold = Get<Assets.Scripts.Objects.MapObjects.Sheepfold>("Sheepfold02_3");
+            Assert.True(fold.sheps.Single().Destroyed);
+            Assert.Equal(new Vector3(-200, -160, 200), fold.sheps[0].transform.position);
+            Assert.False(Exists("SheepObstacle_4"));
+            Assert.Equal(new[] { 1, 1 }, TaskManager.I.taskHaveAmount.Take(2));
+        }
+
+        [Fact]
+        public void TheDevocoteIsUpgradedThroughItsTiersByAWorkerThenAFireman()
+        {
+            StartLevel(19);
+            Assert.Equal("devocote_01", Sprite("Devocote01_5"));
+            Run("click Devocote01_5", "wait 7");
+            Assert.Equal("devocote_02", Sprite("Devocote02_5"));
+            Assert.Equal(new[] { 35, 25 }, new[] { Have.food, Have.wood });
+            Run("click Devocote02_5", "wait 7");
+            Assert.Equal("devocote_03", Sprite("Devocote03_5"));
+            Assert.Equal(new[] { 35, 25 }, new[] { Have.food, Have.wood });
+            Assert.Equal(new[] { 2, 1 }, new[] { TaskManager.I.currentDevocote, TaskManager.I.taskHaveAmount[2] });
+        }
+
+        [Fact]
+        public void ASheepWithoutARestoredFoldAndADryFarmWithoutAWaterColumnAreRefused()
+        {
+            StartLevel(19);
+            Run("click SheepObstacle_4");
+            Assert.True(Host.Find("SheepfoldNotRestoredPanel").activeSelf);
+            Run("click Farm_6");
+            Assert.True(Host.Find("NoWellPanel").activeSelf);
+            Assert.Empty(ActionsQueueManager.I.actionsQueue);
+
+            Run("click WaterColumn_7", "wait 7", "click Farm_6", "wait 1");
+            Assert.Single(ActionsQueueManager.I.actionsInProgress);
+            Run("wait 10");
+            Assert.Equal(FarmState.ProductionInProgress, Get<Farm>("Farm_6").farmState);
+        }
     }
 }
