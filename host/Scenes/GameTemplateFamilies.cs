@@ -186,6 +186,28 @@ namespace Host
                 };
                 Register(devocote.gameObject, ObjectType.Obj_devocote01 + tier - 1);
             }
+
+            // Obstacles with a twist: the fern a fireman opens, the waterlily with its kraken, the two-pass obstacle and
+            // the obstacle that comes back elsewhere.
+            var fern = Prefab(MapObject<Obstacle>("Fern", null, 3));
+            fern.gameObject.AddComponent<MeshCollider>();
+            fern.renderer_pathBlocker = Sprite("PathBlocker", fern.transform).GetComponent<MeshRenderer>();
+            fern.renderer_pathBlocker.gameObject.SetActive(false);
+            Register(fern.gameObject, ObjectType.Obst_Fern01);
+            var fernModel = Prefab(New("FernModel"));
+            fernModel.AddComponent<Animator>();
+            Particles("IdleParticles", fernModel.transform);
+            manager.prefab_fern = fernModel;
+            manager.prefab_kraken = Prefab(Sprite("Kraken", null, "kraken")).gameObject;
+            var lily = Prefab(MapObject<Obstacle>("Waterlily", null, 3));
+            Register(lily.gameObject, ObjectType.Obst_Waterlily);
+            var twoPass = Prefab(MapObject<Obstacle>("MultiStage", null, 3));
+            twoPass.spriteObject.SetSprite(twoPass.objectsAtlas, "obst_multi_stage");
+            Register(twoPass.gameObject, ObjectType.Obst_multi_stage);
+            var movable = Prefab(MapObject<Assets.Scripts.Objects.MapObjects.MovableObstacle>("MovableObstacle", null, 3));
+            movable.Set("collider", movable.GetComponent<Collider>());
+            movable.Set("animator", movable.gameObject.AddComponent<Animator>());
+            Register(movable.gameObject, ObjectType.Obst_MovableObst);
         }
     }
 }

@@ -124,7 +124,7 @@ namespace TimeManagerEngine
 				
 				if (IsHumoristHouse)
 				{
-					go.GetComponent<BaseMoveableObject>().id = workersCount-1;
+					go.GetComponent<BaseMoveableObject>().id = workers.Count-1;
 					if (workers.Count < 2){
 						go.SetActive(true);
 					} else {
@@ -138,7 +138,7 @@ namespace TimeManagerEngine
 				
 				if (IsWizardHouse || IsFiremanHouse)
 				{
-					go.GetComponent<BaseMoveableObject>().id = workersCount-1;
+					go.GetComponent<BaseMoveableObject>().id = workers.Count-1;
 				}
 
 				unit.isAtHome = true;

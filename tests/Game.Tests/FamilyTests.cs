@@ -60,6 +60,8 @@ namespace Game.Tests
             Assert.Equal("well_activated", Sprite("WaterColumn_10"));
             Assert.Equal(new[] { 25, 22 }, new[] { Have.food - 15, Have.stone });
             Assert.Equal(1, TaskManager.I.taskHaveAmount[3]);
+            Run("wait 4");
+            Assert.Equal(new[] { true, true, false }, Enumerable.Range(1, 3).Select(i => Host.Find("FiremanHouse02_2/UnitIcon" + i).GetComponent<Renderer>().enabled));
         }
 
         [Fact]
@@ -187,6 +189,39 @@ namespace Game.Tests
             Assert.Single(ActionsQueueManager.I.actionsInProgress);
             Run("wait 10");
             Assert.Equal(FarmState.ProductionInProgress, Get<Farm>("Farm_6").farmState);
+        }
+
+        [Fact]
+        public void AFiremanOpensTheFernTheKrakenAndTheTwoPassObstacleTakeTwoPassesAndTheMovableObstacleComesBackElsewhere()
+        {
+            StartLevel(20);
+            Run("click Food_4");
+            Assert.True(Host.Find("NoWayPanel").activeSelf);
+            Run("click Fern_3", "wait 5", "click Food_4", "wait 5");
+            Assert.True(Get<Obstacle>("Fern_3").IsOpened);
+            Assert.Equal(33, Have.food);
+
+            Run("click Waterlily_5", "wait 6");
+            Assert.False(Exists("Waterlily_5/kraken"));
+            Assert.Equal(new[] { 31, 0 }, new[] { Have.food, TaskManager.I.taskHaveAmount[0] });
+            Run("click Waterlily_5", "wait 6");
+            Assert.Equal(new[] { 30, 1 }, new[] { Have.food, TaskManager.I.taskHaveAmount[0] });
+
+            Run("click MultiStage_6", "wait 6");
+            Assert.True(Get<Obstacle>("MultiStage_6").ReadyToDestroy);
+            Assert.Equal(0, TaskManager.I.taskHaveAmount[1]);
+
+            var movable = Get<Assets.Scripts.Objects.MapObjects.MovableObstacle>("MovableObstacle_7");
+            Run("click MovableObstacle_7", "wait 6");
+            Assert.False(movable.GetComponent<Collider>().enabled);
+            Run("wait 6");
+            Assert.Contains(movable.ObjectPathPoint.PointID, new[] { 2, 5 });
+            Assert.True(movable.ObjectPathPoint.IsObstaclePoint);
+            Assert.True(movable.GetComponent<Collider>().enabled);
+
+            Run("click MultiStage_6", "wait 6");
+            Assert.False(Exists("MultiStage_6"));
+            Assert.Equal(new[] { 18, 8, 1 }, new[] { Have.wood, Have.gem, TaskManager.I.taskHaveAmount[1] });
         }
     }
 }
