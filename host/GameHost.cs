@@ -105,7 +105,12 @@ namespace Host
                     case "wheel": Input.SetAxis("Mouse ScrollWheel", float.Parse(rest, CultureInfo.InvariantCulture)); break;
                     case "press": Find(rest).GetComponent<tk2dUIItem>().SimulateDown(); break;
                     case "release": Find(rest).GetComponent<tk2dUIItem>().SimulateRelease(); break;
-                    case "level": Player.I.CurrentLevel = int.Parse(rest); UnityEngine.SceneManagement.SceneManager.LoadScene("GameTemplate"); break;
+                    case "level":
+                        int level = int.Parse(rest);
+                        if (Player.I.levelUnlock[level - 1] != 1) throw new ArgumentException("level " + level + " is locked for this profile");
+                        Player.I.CurrentLevel = level;
+                        UnityEngine.SceneManagement.SceneManager.LoadScene("GameTemplate");
+                        break;
                     case "scroll":
                         int at = rest.LastIndexOf(' ');
                         Find(rest.Substring(0, at)).GetComponent<tk2dUIScrollbar>().SimulateScroll(float.Parse(rest.Substring(at + 1), CultureInfo.InvariantCulture));

@@ -182,6 +182,7 @@ namespace UnityEngine
             Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
+            Random.InitState(0);
             suspended = 0;
             SceneManagement.SceneManager.Reset();
             Application.Reset();
