@@ -49,6 +49,7 @@ namespace Host
             LevelObjects(Add<ObjectsManager>("ObjectsManager"));
             GameGui();
             LevelExtras();
+            LevelHints();
         }
 
         static T Prefab<T>(T obj) where T : Object

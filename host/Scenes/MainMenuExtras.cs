@@ -72,13 +72,14 @@ namespace Host
                 .Set("doneButton", done.gameObject);
         }
 
-        /// The strategy guide: the three level groups, the level list and the tips of the chosen level.
-        static LevelHit StrategyGuide(Transform parent, MainMenuManager menu)
+        /// The strategy guide: the three level groups, the level list and the tips of the chosen level; Close calls the
+        /// menu's (or the level GUI's) close method.
+        static LevelHit StrategyGuide(Transform parent, Component menu, string closeMethod = "CloseStrategyGuidePanel")
         {
             var guide = Add<LevelHit>("StrategyGuide", parent);
             Transform panel = New("Panel", guide.transform).transform;
             panel.gameObject.SetActive(false);
-            var close = Button("Close", panel, menu, "CloseStrategyGuidePanel");
+            var close = Button("Close", panel, menu, closeMethod);
             Transform body = New("Body", panel).transform;
 
             var groups = New("Groups", body);
