@@ -50,6 +50,7 @@ namespace Host
             GameGui();
             LevelExtras();
             LevelHints();
+            LevelSettings();
         }
 
         static T Prefab<T>(T obj) where T : Object

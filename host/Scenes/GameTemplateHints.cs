@@ -1,5 +1,6 @@
 // The GameTemplate scene's hints window: the strategy guide's LevelHit, opened at the level being played by the bottom
-// panel's hints button (GameGUIManager.ShowHints) and closed by its Close (CloseHints).
+// panel's hints button (GameGUIManager.ShowHints) and closed by its Close (CloseHints); and the settings window (with
+// its credits tab) that the pause panel's Settings opens, the menu's own.
 using GnomesGarden.Utils;
 using TimeManagerEngine;
 using UnityEngine;
@@ -17,6 +18,14 @@ namespace Host
             hints.Set("cameraHandler", Object.FindObjectOfType<CameraHandler>());
             Button("HintsButton", gui.transform.Find("BottomPanel"), gui, "ShowHints");
             gui.Set("levelHit", hints);
+        }
+
+        static void LevelSettings()
+        {
+            var gui = Object.FindObjectOfType<GameGUIManager>();
+            var settings = (SettingsPanel)SettingsPanel(gui.transform);
+            gui.windowManager.windows.Add(settings);
+            gui.windowManager.windows.Add(settings.creditsWindow.GetComponent<CreditsPanel>());
         }
     }
 }

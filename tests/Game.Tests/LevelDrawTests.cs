@@ -24,5 +24,22 @@ namespace Game.Tests
             Assert.Equal(1f, AppTimer.I.gameTimeScale);
             Assert.Empty(EngineLoop.Errors);
         }
+
+        [Fact]
+        public void PauseSettingsChangeTheVolumeAndOkGoesBackToThePause()
+        {
+            StartLevel();
+            Run("key Escape", "click PausePanel/Settings");
+            Assert.True(Host.Find("SettingsPanel").activeSelf);
+            Assert.False(Host.Find("PausePanel").activeSelf);
+
+            Run("scroll SoundSlider 0.2", "click SettingsPanel/Ok");
+            Assert.True(Host.Find("PausePanel").activeSelf);
+            Assert.False(Host.Find("SettingsPanel").activeSelf);
+            Assert.Equal(20, Player.I.SoundVolume);
+            PlayerProfile.I.Load();
+            Assert.Equal(20, PlayerProfile.I.data.soundVolume);
+            Assert.Empty(EngineLoop.Errors);
+        }
     }
 }
