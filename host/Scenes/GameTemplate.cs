@@ -51,6 +51,7 @@ namespace Host
             LevelExtras();
             LevelHints();
             LevelSettings();
+            LevelDrawing();
         }
 
         static T Prefab<T>(T obj) where T : Object

@@ -39,6 +39,7 @@ namespace Host
             Add<HexGrid>("HexGrid");
             Add<EnvironmentManager>("EnvironmentManager");
             Add<BackgroundRenderTexture>("BackgroundRenderTexture").backMaterial = new Material();
+            LevelDrawing();
         }
 
         /// A text whose LocalizationItem fills it from the table.

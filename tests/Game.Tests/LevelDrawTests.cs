@@ -1,5 +1,6 @@
 using TimeManagerEngine;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests
@@ -39,6 +40,25 @@ namespace Game.Tests
             Assert.Equal(20, Player.I.SoundVolume);
             PlayerProfile.I.Load();
             Assert.Equal(20, PlayerProfile.I.data.soundVolume);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void TheLevelDrawsItsGridCellsAndEnvironmentObjectsHereAndInTheLoader()
+        {
+            StartLevel(play: false);
+            string screen = Host.Show().Replace("\r", "");
+            Assert.Contains("sprite road000009", screen);
+            Assert.Contains("sprite ground000000", screen);
+            Assert.Contains("sprite tree_01", screen);
+            Assert.Empty(EngineLoop.Errors);
+
+            Player.I.NextScene = "GameTemplate";
+            SceneManager.Load("Loader");
+            Run("wait 2");
+            Assert.Contains("sprite bush_01", Host.Show());
+            Run("wait 7");
+            Assert.Equal("GameTemplate", SceneManager.GetActiveScene().name);
             Assert.Empty(EngineLoop.Errors);
         }
     }
