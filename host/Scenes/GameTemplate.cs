@@ -49,6 +49,9 @@ namespace Host
             LevelObjects(Add<ObjectsManager>("ObjectsManager"));
             GameGui();
             LevelExtras();
+            LevelHints();
+            LevelSettings();
+            LevelDrawing();
         }
 
         static T Prefab<T>(T obj) where T : Object
