@@ -16,6 +16,8 @@ namespace Host
             BoostsPanel(gui);
             Enemies(Object.FindObjectOfType<EnemyManager>(), Object.FindObjectOfType<ObjectsManager>());
             Object.FindObjectOfType<AchievementManager>().panel = AchievementPopup(gui);
+            HiddenObjects(Object.FindObjectOfType<ObjectsManager>());
+            Tutorials(Object.FindObjectOfType<TutorialsManager>());
         }
 
         /// The popup that shows a trophy just earned: the trophy's icon (earned sprites from the trophy atlas), its show and

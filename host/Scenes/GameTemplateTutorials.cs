@@ -1,0 +1,47 @@
+// The GameTemplate scene's in-level tutorials: one template per tutorial in the tutorials manager's list, with the
+// level (Player.RealLevel) it runs on; each step is a panel with its text and the buttons the tutorial listens to.
+using System.Collections.Generic;
+using TimeManagerEngine;
+using Tutorial.TutorialImplementations;
+using UnityEngine;
+using static Host.Inspector;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        static void Tutorials(TutorialsManager manager)
+        {
+            manager.Set("implementationsPrefabsDescriptions", new[]
+            {
+                TutorialTemplate(-9, HiddenObjectTutorial()),
+            });
+        }
+
+        static TutorialsManager.ImplementationPrefabDescription TutorialTemplate(int level, TutorialImplementation tutorial)
+        {
+            return new TutorialsManager.ImplementationPrefabDescription { targetLevel = level, targetPrefab = Prefab(tutorial.gameObject) };
+        }
+
+        /// A tutorial step: a panel with its localized text.
+        static GameObject TutorialStep(TutorialImplementation tutorial, string name, string textKey)
+        {
+            var step = New(name, tutorial.transform);
+            LocalizedText("Text", step.transform, textKey);
+            return step;
+        }
+
+        /// The first hidden-object level's tutorial: a hidden button over the first hidden object (the click goes to it),
+        /// then a note on the time it gives, closed with Ok.
+        static TutorialImplementation HiddenObjectTutorial()
+        {
+            var tutorial = Add<TutorialImplementation18>("Tutorial18");
+            var find = TutorialStep(tutorial, "Find", "tutorial_18_find");
+            var button = Button("HiddenButton", find.transform, tutorial, "OnHiddenButtonClick");
+            button.transform.localPosition = new Vector3(250, 200, 0);
+            var time = TutorialStep(tutorial, "Time", "tutorial_18_time");
+            Button("Ok", time.transform, tutorial, "Next");
+            return tutorial.Set("tutorials", new List<GameObject> { find, time }).Set("hiddenButton", button.transform).Set("waitOnStep", 0);
+        }
+    }
+}

@@ -1,0 +1,65 @@
+using System.Linq;
+using TimeManagerEngine;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// Hidden-object levels, the meta scene's coin shop, in-level tutorials and achievements, one test per job, then the gates.
+    public class HiddenShopTutorialTests : LevelFixture
+    {
+        float TimeBar { get { return Host.Find("Progress").GetComponent<tk2dUIProgressBar>().Value; } }
+
+        /// Starts a level with the tutorial (hints) on, up to the start message.
+        void StartWithTutorial(int level)
+        {
+            Start();
+            Player.I.AddPlayer("Ann");
+            Player.I.CurrentLevel = level;
+            Player.I.Save();
+            SceneManager.Load("GameTemplate");
+            Run("wait 1", "click StartPanel/Ok", "wait 1");
+        }
+
+        [Fact]
+        public void TheHiddenObjectTutorialTakesTheFirstClickThenTheToggleTurnsItOffAndBackOnWithARestart()
+        {
+            StartWithTutorial(1);
+            Assert.False(Exists("Tutorial18(Clone)/Find"));
+            Run("click StartMessage/Ok", "wait 1");
+            Assert.True(Exists("Tutorial18(Clone)/Find") && Exists("UIBlocker"));
+            Run("click TutorialButton", "wait 1", "click ConfirmPanel/Yes", "wait 1");
+            Assert.False(Player.I.TutorialEnabled || Exists("Tutorial18(Clone)") || Exists("UIBlocker"));
+
+            Run("click TutorialButton", "wait 1", "click ConfirmPanel/Yes", "wait 2", "click StartPanel/Ok", "wait 1", "click StartMessage/Ok", "wait 1");
+            Assert.True(Exists("Tutorial18(Clone)/Find") && Exists("UIBlocker"));
+            Run("click Find/HiddenButton", "wait 3");
+            Assert.True(Exists("Tutorial18(Clone)/Time") && Exists("HiddenObject_4"));
+            Assert.Equal(1f, TimeBar);
+            Assert.Equal(0, Player.I.hiddenObjectsCounter);
+            Run("click Time/Ok", "wait 1", "click HiddenObject_4", "wait 2");
+            Assert.False(Exists("HiddenObject_4") || Exists("UIBlocker"));
+            Assert.Equal(1, Player.I.hiddenObjectsCounter);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void ClickingAHiddenObjectGivesTimeBackCountsItAndEarnsScout()
+        {
+            StartLevel(1);
+            Run("wait 20");
+            Assert.True(TimeBar < 0.8f);
+            Run("click HiddenObject_4", "wait 0.5");
+            Assert.InRange(TimeBar, 0.99f, 1f);
+            Assert.True(Host.Find("HiddenObject_4/Found").activeSelf);
+            Assert.Contains("Trophy  [AchievementElement]  sprite 1_treasure", Host.Show());
+            Run("click HiddenObject_4", "wait 1.5");
+            Assert.False(Exists("HiddenObject_4"));
+            PlayerProfile.I.Load();
+            Assert.Equal(1, PlayerProfile.I.data.ids["Ann"].hiddenObjectsCounter);
+            Assert.Equal(1, PlayerProfile.I.data.ids["Ann"].achievements[(int)AchievementType.Scout]);
+            Assert.Empty(EngineLoop.Errors);
+        }
+    }
+}
