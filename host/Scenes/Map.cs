@@ -269,6 +269,7 @@ namespace Host
         {
             var map = MapManager(false);
             Button("MetaMap", map.transform.Find("BottomPanel"), map, "MoveToMetaMap");
+            MetaSceneShop(map.transform);
         }
 
         /// A comics scene. The ComicsNN scenes open their panels one after another (ComicsController: Next closes the open

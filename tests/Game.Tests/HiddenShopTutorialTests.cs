@@ -22,6 +22,58 @@ namespace Game.Tests
             Run("wait 1", "click StartPanel/Ok", "wait 1");
         }
 
+        /// Opens the meta scene for a profile at the level with the coins.
+        void OpenShop(int level, int coins, bool tutorial = false)
+        {
+            Start();
+            Player.I.AddPlayer("Ann");
+            Player.I.CurrentLevel = level;
+            Player.I.TutorialEnabled = tutorial;
+            PlayerProfile.I.data.ids["Ann"].coins = coins;
+            Player.I.Save();
+            SceneManager.Load("MetaScene");
+            Run("wait 1");
+        }
+
+        string Preview(string item) { return Host.Find(item + "/Item").GetComponent<UnityEngine.UI.Image>().sprite.name; }
+
+        [Fact]
+        public void TheShopTutorialStepsThenAVariantIsPreviewedBoughtForCoinsAndKeptInTheProfile()
+        {
+            OpenShop(13, 25, tutorial: true);
+            Run("click ShopTutorial/Shop/Ok", "click Variant/Variant");
+            Assert.Equal("Fountain_02", Host.Find("Variant/Icon").GetComponent<UnityEngine.UI.Image>().sprite.name);
+            Run("click ShopTutorial/Buy/Ok");
+            Assert.True(Player.I.TutorialMetaSceneEnabled);
+            Assert.False(Exists("ShopTutorial/Buy"));
+
+            Run("click Store", "click Fountain/Activate", "click Fountain_02");
+            Assert.Equal("Fountain_02", Preview("Fountain"));
+            Run("click Fountain/Buy", "click Fountain/MessagePanel/Agree", "wait 1");
+            string screen = Host.Show();
+            Assert.Contains("Coins  text \"15\"", screen);
+            Assert.Contains("Progress  text \"33%\"", screen);
+            PlayerProfile.I.Load();
+            Assert.Equal(15, PlayerProfile.I.data.ids["Ann"].coins);
+            Assert.Equal(1, PlayerProfile.I.data.ids["Ann"].purchases["Fountain"]);
+            Run("click Fountain/Close");
+            Assert.True(Exists("Fountain/Update") && !Exists("Fountain/Activate"));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void AnItemBelowItsLevelIsClosedAndWithoutEnoughCoinsAVariantOffersNoBuy()
+        {
+            OpenShop(13, 15);
+            Assert.False(Exists("ShopTutorial/Shop"));
+            Run("click Store");
+            Assert.False(Exists("Statue/Activate"));
+            Run("click Bench/Activate", "click Bench_03");
+            Assert.Equal("Bench_03", Preview("Bench"));
+            Assert.False(Exists("Bench/Buy"));
+            Assert.False(PlayerProfile.I.data.ids["Ann"].purchases.ContainsKey("Bench"));
+        }
+
         [Fact]
         public void TheHiddenObjectTutorialTakesTheFirstClickThenTheToggleTurnsItOffAndBackOnWithARestart()
         {
