@@ -75,6 +75,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ClearingBoostsAndThreeStarLevelsEarnTrophiesThatTheMainMenuListShowsEarned()
+        {
+            Start();
+            Player.I.AddPlayer("Ann");
+            Player.I.CurrentLevel = 31;
+            Player.I.TutorialEnabled = false;
+            for (int i = 10; i < 31; i++) Player.I.levelStars[i] = 3;
+            Player.I.Save();
+            SceneManager.Load("GameTemplate");
+            Run("wait 1", "click StartPanel/Ok", "wait 1", "click StartMessage/Ok");
+            Run("click Food_2", "wait 3", "click Wood_3", "wait 3", "click Stone01_4", "wait 5");
+            Assert.Equal(new[] { AchievementType.Cleaner }, Earned());
+            Run("wait 50", "click BoostFreezeTime/Button", "click BoostMovementSpeed/Button", "click BoostWorkSpeed/Button", "click BuildingPlace_5", "wait 12");
+            Assert.Equal(new[] { AchievementType.Cleaner, AchievementType.JetThrust, AchievementType.Overtime, AchievementType.RedSheep,
+                AchievementType.Expert01, AchievementType.Expert02 }, Earned());
+
+            SceneManager.Load("MainMenu");
+            Run("wait 1", "click Trophy", "wait 1");
+            string screen = Host.Show();
+            Assert.Contains("Cleaner  [AchievementElement]  sprite Cleaner\n", screen);
+            Assert.Contains("Expert03  [AchievementElement]  sprite Expert03_dis", screen);
+        }
+
+        static AchievementType[] Earned()
+        {
+            PlayerProfile.I.Load();
+            var got = PlayerProfile.I.data.ids["Ann"].achievements;
+            return Enumerable.Range(0, got.Length).Where(i => got[i] > 0).Select(i => (AchievementType)i).ToArray();
+        }
+
+        [Fact]
         public void TheHiddenObjectTutorialTakesTheFirstClickThenTheToggleTurnsItOffAndBackOnWithARestart()
         {
             StartWithTutorial(1);
@@ -97,10 +128,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ClickingAHiddenObjectGivesTimeBackCountsItAndEarnsScout()
+        public void ClickingAHiddenObjectGivesTimeBackCountsItAndEarnsTheCounterTrophies()
         {
             StartLevel(1);
-            Run("wait 20");
+            Player.I.hiddenObjectsCounter = 9;
+            Run("click Food_2", "wait 4", "click BuildingPlace_6", "wait 16");
             Assert.True(TimeBar < 0.8f);
             Run("click HiddenObject_4", "wait 0.5");
             Assert.InRange(TimeBar, 0.99f, 1f);
@@ -109,8 +141,8 @@ namespace Game.Tests
             Run("click HiddenObject_4", "wait 1.5");
             Assert.False(Exists("HiddenObject_4"));
             PlayerProfile.I.Load();
-            Assert.Equal(1, PlayerProfile.I.data.ids["Ann"].hiddenObjectsCounter);
-            Assert.Equal(1, PlayerProfile.I.data.ids["Ann"].achievements[(int)AchievementType.Scout]);
+            Assert.Equal(10, PlayerProfile.I.data.ids["Ann"].hiddenObjectsCounter);
+            Assert.Equal(new[] { AchievementType.Builder, AchievementType.Scout, AchievementType.Spy, AchievementType.Agent107 }, Earned());
             Assert.Empty(EngineLoop.Errors);
         }
     }
