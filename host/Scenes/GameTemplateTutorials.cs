@@ -15,6 +15,7 @@ namespace Host
             manager.Set("implementationsPrefabsDescriptions", new[]
             {
                 TutorialTemplate(-9, HiddenObjectTutorial()),
+                TutorialTemplate(21, SpeedBoostTutorial()),
             });
         }
 
@@ -42,6 +43,17 @@ namespace Host
             var time = TutorialStep(tutorial, "Time", "tutorial_18_time");
             Button("Ok", time.transform, tutorial, "Next");
             return tutorial.Set("tutorials", new List<GameObject> { find, time }).Set("hiddenButton", button.transform).Set("waitOnStep", 0);
+        }
+
+        /// Level 31's boost tutorial: a note pointing at the movement speed boost (ready at once), then, once the boost
+        /// runs, a note on its effect closed with Ok.
+        static TutorialImplementation SpeedBoostTutorial()
+        {
+            var tutorial = Add<TutorialImplementation07>("Tutorial07");
+            var boost = TutorialStep(tutorial, "Boost", "tutorial_07_boost");
+            var speed = TutorialStep(tutorial, "Speed", "tutorial_07_speed");
+            Button("Ok", speed.transform, tutorial, "Next");
+            return tutorial.Set("tutorials", new List<GameObject> { boost, speed });
         }
     }
 }

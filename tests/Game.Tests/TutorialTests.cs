@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// The in-level tutorials, each from the start of game time through the event it waits for.
+    public class TutorialTests : LevelFixture
+    {
+        /// Starts the level with hints on; the tutorial's first step shows once game time starts.
+        void StartWithTutorial(int level, string tutorial, string firstStep)
+        {
+            StartLevel(level, play: false);
+            Player.I.TutorialEnabled = true;
+            SceneManager.Load("GameTemplate");
+            Run("wait 1", "click StartPanel/Ok", "wait 1");
+            Assert.False(Exists(tutorial + "/" + firstStep));
+            Run("click StartMessage/Ok", "wait 1");
+            Assert.True(Exists(tutorial + "/" + firstStep) && Exists("UIBlocker"));
+        }
+
+        [Fact]
+        public void TheBoostTutorialStepsOnWhenTheSpeedBoostRuns()
+        {
+            StartWithTutorial(31, "Tutorial07(Clone)", "Boost");
+            Run("click BoostMovementSpeed/Button", "wait 1");
+            Assert.True(Exists("Tutorial07(Clone)/Speed") && !Exists("Tutorial07(Clone)/Boost"));
+            Run("click Speed/Ok");
+            Assert.False(Exists("Tutorial07(Clone)/Speed") || Exists("UIBlocker"));
+            Assert.Empty(EngineLoop.Errors);
+        }
+    }
+}
