@@ -16,6 +16,7 @@ namespace Host
             {
                 TutorialTemplate(-9, HiddenObjectTutorial()),
                 TutorialTemplate(21, SpeedBoostTutorial()),
+                TutorialTemplate(22, GremlinTutorial()),
             });
         }
 
@@ -54,6 +55,20 @@ namespace Host
             var speed = TutorialStep(tutorial, "Speed", "tutorial_07_speed");
             Button("Ok", speed.transform, tutorial, "Next");
             return tutorial.Set("tutorials", new List<GameObject> { boost, speed });
+        }
+
+        /// Level 32's gremlin tutorial: a note that leaves the level running; when the gremlin appears an arrow marks it
+        /// and a tip (its click goes on to what lies under it) leads to the wizard note, which closes when the gremlin is gone.
+        static TutorialImplementation GremlinTutorial()
+        {
+            var tutorial = Add<TutorialImplementation12>("Tutorial12");
+            var gremlin = TutorialStep(tutorial, "Gremlin", "tutorial_12_gremlin");
+            var wizard = TutorialStep(tutorial, "Wizard", "tutorial_12_wizard");
+            var tip = Button("Tip", tutorial.transform, tutorial, "OnTip_clicked");
+            LocalizedText("Text", tip.transform, "tutorial_12_tip");
+            tip.transform.localPosition = new Vector3(0, 300, 0);
+            var arrow = Sprite("Arrow", tutorial.transform, "tutorial_arrow");
+            return tutorial.Set("tutorials", new List<GameObject> { gremlin, wizard }).Set("tip", tip.transform).Set("arrow", arrow.transform);
         }
     }
 }

@@ -16,17 +16,32 @@ namespace Game.Tests
             Run("wait 1", "click StartPanel/Ok", "wait 1");
             Assert.False(Exists(tutorial + "/" + firstStep));
             Run("click StartMessage/Ok", "wait 1");
-            Assert.True(Exists(tutorial + "/" + firstStep) && Exists("UIBlocker"));
+            Assert.True(Exists(tutorial + "/" + firstStep));
         }
 
         [Fact]
         public void TheBoostTutorialStepsOnWhenTheSpeedBoostRuns()
         {
             StartWithTutorial(31, "Tutorial07(Clone)", "Boost");
+            Assert.True(Exists("UIBlocker"));
             Run("click BoostMovementSpeed/Button", "wait 1");
             Assert.True(Exists("Tutorial07(Clone)/Speed") && !Exists("Tutorial07(Clone)/Boost"));
             Run("click Speed/Ok");
             Assert.False(Exists("Tutorial07(Clone)/Speed") || Exists("UIBlocker"));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void TheGremlinTutorialMarksTheGremlinAndFinishesWhenAWizardDrivesItOff()
+        {
+            StartWithTutorial(32, "Tutorial12(Clone)", "Gremlin");
+            Assert.False(Exists("UIBlocker") || Exists("Tutorial12(Clone)/Tip"));
+            Run("wait 2");
+            Assert.True(Exists("Tip") && Exists("Gremlin(Clone)/Arrow") && Exists("UIBlocker"));
+            Run("click Tip");
+            Assert.True(Exists("Tutorial12(Clone)/Wizard"));
+            Run("click Gremlin(Clone)", "wait 2");
+            Assert.False(Exists("Gremlin(Clone)") || Exists("Tutorial12(Clone)/Wizard") || Exists("UIBlocker"));
             Assert.Empty(EngineLoop.Errors);
         }
     }
