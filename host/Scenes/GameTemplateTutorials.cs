@@ -17,6 +17,7 @@ namespace Host
                 TutorialTemplate(-9, HiddenObjectTutorial()),
                 TutorialTemplate(21, SpeedBoostTutorial()),
                 TutorialTemplate(22, GremlinTutorial()),
+                TutorialTemplate(5, HallTutorial()),
             });
         }
 
@@ -69,6 +70,18 @@ namespace Host
             tip.transform.localPosition = new Vector3(0, 300, 0);
             var arrow = Sprite("Arrow", tutorial.transform, "tutorial_arrow");
             return tutorial.Set("tutorials", new List<GameObject> { gremlin, wizard }).Set("tip", tip.transform).Set("arrow", arrow.transform);
+        }
+
+        /// Level 15's market tutorial: a button over the Hall (the click goes to it), then, when the Hall's work is done,
+        /// a note closed with Ok.
+        static TutorialImplementation HallTutorial()
+        {
+            var tutorial = Add<TutorialImplementation10>("Tutorial10");
+            var hall = TutorialStep(tutorial, "Hall", "tutorial_10_hall");
+            Button("HallButton", hall.transform, tutorial, "OnHallBtn_clicked").transform.localPosition = new Vector3(0, -140, 0);
+            var done = TutorialStep(tutorial, "Done", "tutorial_10_done");
+            Button("Ok", done.transform, tutorial, "Next");
+            return tutorial.Set("tutorials", new List<GameObject> { hall, done });
         }
     }
 }

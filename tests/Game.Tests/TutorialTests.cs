@@ -44,5 +44,19 @@ namespace Game.Tests
             Assert.False(Exists("Gremlin(Clone)") || Exists("Tutorial12(Clone)/Wizard") || Exists("UIBlocker"));
             Assert.Empty(EngineLoop.Errors);
         }
+
+        [Fact]
+        public void TheMarketTutorialPassesTheClickToTheHallAndStepsOnWhenItsWorkIsDone()
+        {
+            StartWithTutorial(15, "Tutorial10(Clone)", "Hall");
+            Run("click HallButton", "wait 1");
+            Assert.False(Exists("Tutorial10(Clone)/Hall") || Exists("UIBlocker"));
+            Run("wait 11");
+            Assert.Equal(new[] { 35, 12 }, new[] { Have.food, Have.gem });
+            Assert.True(Exists("Tutorial10(Clone)/Done"));
+            Run("click Done/Ok");
+            Assert.False(Exists("Tutorial10(Clone)/Done") || Exists("UIBlocker"));
+            Assert.Empty(EngineLoop.Errors);
+        }
     }
 }
