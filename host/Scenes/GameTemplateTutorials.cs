@@ -18,6 +18,7 @@ namespace Host
                 TutorialTemplate(21, SpeedBoostTutorial()),
                 TutorialTemplate(22, GremlinTutorial()),
                 TutorialTemplate(5, HallTutorial()),
+                TutorialTemplate(1, QueueTutorial()),
             });
         }
 
@@ -82,6 +83,20 @@ namespace Host
             var done = TutorialStep(tutorial, "Done", "tutorial_10_done");
             Button("Ok", done.transform, tutorial, "Next");
             return tutorial.Set("tutorials", new List<GameObject> { hall, done });
+        }
+
+        /// Level 11's queue tutorial: buttons over the two piles and the stone (each click goes on to its object and queues
+        /// its work), then a button over the stone that takes it out of the queue again.
+        static TutorialImplementation QueueTutorial()
+        {
+            var tutorial = Add<TutorialImplementation09>("Tutorial09");
+            var queue = TutorialStep(tutorial, "Queue", "tutorial_09_queue");
+            var piles = new[] { new Vector3(-200, 180, 0), new Vector3(-200, -180, 0), new Vector3(0, 20, 0) };
+            for (int i = 0; i < piles.Length; i++)
+                Button("Pile" + (i + 1), queue.transform, tutorial, "OnActionQueueButton_Clicked").transform.localPosition = piles[i];
+            var cancel = TutorialStep(tutorial, "Cancel", "tutorial_09_cancel");
+            Button("Pile", cancel.transform, tutorial, "OnActionDequeuButton_Clicked").transform.localPosition = piles[2];
+            return tutorial.Set("tutorials", new List<GameObject> { queue, cancel });
         }
     }
 }

@@ -1,3 +1,4 @@
+using TimeManagerEngine;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -56,6 +57,22 @@ namespace Game.Tests
             Assert.True(Exists("Tutorial10(Clone)/Done"));
             Run("click Done/Ok");
             Assert.False(Exists("Tutorial10(Clone)/Done") || Exists("UIBlocker"));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void TheQueueTutorialStepsOnAfterThreeQueuedClicksAndEndsWhenOneIsTakenOut()
+        {
+            StartWithTutorial(11, "Tutorial09(Clone)", "Queue");
+            Run("click Queue/Pile1", "click Queue/Pile2");
+            Assert.True(Exists("Tutorial09(Clone)/Queue"));
+            Run("click Queue/Pile3");
+            Assert.Equal(3, ActionsQueueManager.I.actionsQueue.Count + ActionsQueueManager.I.actionsInProgress.Count);
+            Assert.True(Exists("Tutorial09(Clone)/Cancel"));
+            Run("click Cancel/Pile");
+            Assert.DoesNotContain(ActionsQueueManager.I.actionsQueue, a => a.target.name == "Stone01_4");
+            Assert.Equal(1, Have.food);
+            Assert.False(Exists("Tutorial09(Clone)/Cancel") || Exists("UIBlocker"));
             Assert.Empty(EngineLoop.Errors);
         }
     }
