@@ -19,6 +19,7 @@ namespace Host
                 TutorialTemplate(22, GremlinTutorial()),
                 TutorialTemplate(5, HallTutorial()),
                 TutorialTemplate(1, QueueTutorial()),
+                TutorialTemplate(23, ObstacleTutorial()),
             });
         }
 
@@ -97,6 +98,19 @@ namespace Host
             var cancel = TutorialStep(tutorial, "Cancel", "tutorial_09_cancel");
             Button("Pile", cancel.transform, tutorial, "OnActionDequeuButton_Clicked").transform.localPosition = piles[2];
             return tutorial.Set("tutorials", new List<GameObject> { queue, cancel });
+        }
+
+        /// Level 33's obstacle tutorial: a note on the troll closed with Ok (the level plays on), then, when the troll at
+        /// (-200, 160) is gone, a note closed with Ok.
+        static TutorialImplementation ObstacleTutorial()
+        {
+            var tutorial = Add<TutorialImplementation11>("Tutorial11");
+            var obstacle = TutorialStep(tutorial, "Obstacle", "tutorial_11_obstacle");
+            Button("Ok", obstacle.transform, tutorial, "Next");
+            var done = TutorialStep(tutorial, "Done", "tutorial_11_done");
+            Button("Ok", done.transform, tutorial, "Next");
+            return tutorial.Set("tutorials", new List<GameObject> { obstacle, done })
+                .Set("targetObstaclesPositions", new List<Vector3> { new Vector3(-200, 160, 0) }).Set("pauseAfterStep", 0);
         }
     }
 }

@@ -75,5 +75,19 @@ namespace Game.Tests
             Assert.False(Exists("Tutorial09(Clone)/Cancel") || Exists("UIBlocker"));
             Assert.Empty(EngineLoop.Errors);
         }
+
+        [Fact]
+        public void TheObstacleTutorialWaitsAfterItsNoteUntilTheTrollIsRemoved()
+        {
+            StartWithTutorial(33, "Tutorial11(Clone)", "Obstacle");
+            Run("click Obstacle/Ok");
+            Assert.False(Exists("Tutorial11(Clone)/Obstacle") || Exists("UIBlocker"));
+            Run("click Troll_2", "wait 4.5");
+            Assert.False(Exists("Troll_2"));
+            Assert.True(Exists("Tutorial11(Clone)/Done"));
+            Run("click Done/Ok");
+            Assert.False(Exists("Tutorial11(Clone)/Done") || Exists("UIBlocker"));
+            Assert.Empty(EngineLoop.Errors);
+        }
     }
 }
