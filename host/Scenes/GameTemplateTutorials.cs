@@ -20,6 +20,7 @@ namespace Host
                 TutorialTemplate(5, HallTutorial()),
                 TutorialTemplate(1, QueueTutorial()),
                 TutorialTemplate(23, ObstacleTutorial()),
+                TutorialTemplate(24, StoneAndGremlinTutorial()),
             });
         }
 
@@ -111,6 +112,21 @@ namespace Host
             Button("Ok", done.transform, tutorial, "Next");
             return tutorial.Set("tutorials", new List<GameObject> { obstacle, done })
                 .Set("targetObstaclesPositions", new List<Vector3> { new Vector3(-200, 160, 0) }).Set("pauseAfterStep", 0);
+        }
+
+        /// Level 34's tutorial: a note, then a note on the stone at (0, -180) that lets the level play on until the stone
+        /// is gone; the last step, the gremlin tip, shows with an arrow on the gremlin when it appears.
+        static TutorialImplementation StoneAndGremlinTutorial()
+        {
+            var tutorial = Add<TutorialImplementation16>("Tutorial16");
+            var steps = new List<GameObject>();
+            foreach (string step in new[] { "Intro", "Stone", "GremlinTip" })
+            {
+                steps.Add(TutorialStep(tutorial, step, "tutorial_16_" + step.ToLower()));
+                Button("Ok", steps[steps.Count - 1].transform, tutorial, "Next");
+            }
+            var arrow = Sprite("Arrow", tutorial.transform, "tutorial_arrow");
+            return tutorial.Set("tutorials", steps).Set("arrow", arrow.transform).Set("targetPosition", new Vector2(0, -180));
         }
     }
 }

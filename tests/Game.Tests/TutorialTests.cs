@@ -89,5 +89,20 @@ namespace Game.Tests
             Assert.False(Exists("Tutorial11(Clone)/Done") || Exists("UIBlocker"));
             Assert.Empty(EngineLoop.Errors);
         }
+
+        [Fact]
+        public void TheStoneTutorialWaitsForTheStoneThenShowsTheGremlinTipWhenTheGremlinComes()
+        {
+            StartWithTutorial(34, "Tutorial16(Clone)", "Intro");
+            Run("click Intro/Ok", "click Stone/Ok");
+            Assert.False(Exists("Tutorial16(Clone)/Stone") || Exists("UIBlocker"));
+            Run("click Stone01_4", "wait 5");
+            Assert.False(Exists("Stone01_4") || Exists("UIBlocker"));
+            Run("wait 3.5");
+            Assert.True(Exists("Tutorial16(Clone)/GremlinTip") && Exists("Gremlin(Clone)/Arrow"));
+            Run("click GremlinTip/Ok");
+            Assert.False(Exists("GremlinTip") || Exists("Arrow") || Exists("UIBlocker"));
+            Assert.Empty(EngineLoop.Errors);
+        }
     }
 }
