@@ -41,6 +41,7 @@ namespace Host
             Register(mill.gameObject, ObjectType.Obj_Mill01);
 
             Register(Prefab(MapObject<Obstacle>("Stone01", null, 3)).gameObject, ObjectType.Obst_Stone01);
+            Register(Prefab(MapObject<Obstacle>("Bridge01", null, 3)).gameObject, ObjectType.Obst_Bridge01);
             Register(Prefab(MapObject<Obstacle>("Food", null, 3)).gameObject, ObjectType.Res_Food);
             Register(Prefab(MapObject<Obstacle>("Wood", null, 3)).gameObject, ObjectType.Res_Wood);
             Register(Prefab(MapObject<Obstacle>("Coins", null, 3)).gameObject, ObjectType.Res_Coins);

@@ -21,6 +21,7 @@ namespace Host
                 TutorialTemplate(1, QueueTutorial()),
                 TutorialTemplate(23, ObstacleTutorial()),
                 TutorialTemplate(24, StoneAndGremlinTutorial()),
+                TutorialTemplate(25, BridgeTutorial()),
             });
         }
 
@@ -127,6 +128,18 @@ namespace Host
             }
             var arrow = Sprite("Arrow", tutorial.transform, "tutorial_arrow");
             return tutorial.Set("tutorials", steps).Set("arrow", arrow.transform).Set("targetPosition", new Vector2(0, -180));
+        }
+
+        /// Level 35's bridge tutorial: a note on the broken bridge closed with Ok (the level plays on), then, when the
+        /// bridge is built, a note closed with Ok.
+        static TutorialImplementation BridgeTutorial()
+        {
+            var tutorial = Add<TutorialImplementation02>("Tutorial02");
+            var bridge = TutorialStep(tutorial, "Bridge", "tutorial_02_bridge");
+            Button("Ok", bridge.transform, tutorial, "Next");
+            var done = TutorialStep(tutorial, "Done", "tutorial_02_done");
+            Button("Ok", done.transform, tutorial, "Next");
+            return tutorial.Set("tutorials", new List<GameObject> { bridge, done }).Set("pauseAfterStep", 0);
         }
     }
 }

@@ -104,5 +104,19 @@ namespace Game.Tests
             Assert.False(Exists("GremlinTip") || Exists("Arrow") || Exists("UIBlocker"));
             Assert.Empty(EngineLoop.Errors);
         }
+
+        [Fact]
+        public void TheBridgeTutorialWaitsAfterItsNoteUntilTheBridgeIsBuilt()
+        {
+            StartWithTutorial(35, "Tutorial02(Clone)", "Bridge");
+            Run("click Bridge/Ok");
+            Assert.False(Exists("Tutorial02(Clone)/Bridge") || Exists("UIBlocker"));
+            Run("click Bridge01_2", "wait 4.5");
+            Assert.Equal(1, Have.wood);
+            Assert.True(Exists("Tutorial02(Clone)/Done"));
+            Run("click Done/Ok");
+            Assert.False(Exists("Tutorial02(Clone)/Done") || Exists("UIBlocker"));
+            Assert.Empty(EngineLoop.Errors);
+        }
     }
 }
