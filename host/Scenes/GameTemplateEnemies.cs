@@ -50,7 +50,7 @@ namespace Host
             return animator;
         }
 
-        /// The gremlin and the chest that the enemy manager brings, the wizard's house and the wizard (granny) who drives
+        /// The gremlin and the chest that the enemy manager brings, the wizard (granny) who drives
         /// enemies off, and the 2D trigger boxes of the resource piles that a gremlin picks up as it passes.
         static void Enemies(EnemyManager enemies, ObjectsManager objects)
         {
@@ -74,9 +74,6 @@ namespace Host
             chest.modelTransfrom.gameObject.AddComponent<ChestAnimationEvents>().Set("m_Target", chest);
             enemies.Set("prefab_chest", chest);
 
-            var house = Prefab(MapObject<House>("WizardHouse01", null, 4));
-            house.iconUnit = Enumerable.Range(1, 3).Select(i => Sprite("UnitIcon" + i, house.transform, "ico_head_mage")).ToArray();
-            objects.prefabs.Add(new ObjectsManager.ObjectPrefab { type = ObjectType.Obj_WizardHouse01, prefab = house.gameObject });
             var granny = Prefab(Unit<Wizard>("Granny"));
             granny.effect_cast = Particles("CastEffect", granny.transform);
             granny.castClip = new AnimationClip("druidCast", 0.5f);
@@ -87,12 +84,12 @@ namespace Host
             var troll = Prefab(MapObject<Troll>("Troll", null, 3));
             troll.animator = troll.gameObject.AddComponent<tk2dSpriteAnimator>();
             troll.Set("render", troll.GetComponent<MeshRenderer>());
-            objects.prefabs.Add(new ObjectsManager.ObjectPrefab { type = ObjectType.Obst_Troll, prefab = troll.gameObject });
+            Register(objects, troll.gameObject, ObjectType.Obst_Troll);
             var sleepyhead = Prefab(MapObject<Sleepyhead>("Sleepyhead", null, 3));
             sleepyhead.modelPivot = New("Model", sleepyhead.transform).transform;
             sleepyhead.animator = new List<Animator> { Animator(sleepyhead.modelPivot, ("sleep", new string[0]), ("sleepDead", new string[0])) };
             sleepyhead.renderer_pathBlocker = Sprite("PathBlocker", sleepyhead.transform).GetComponent<MeshRenderer>();
-            objects.prefabs.Add(new ObjectsManager.ObjectPrefab { type = ObjectType.Obst_Slepyhead, prefab = sleepyhead.gameObject });
+            Register(objects, sleepyhead.gameObject, ObjectType.Obst_Slepyhead);
 
             foreach (var prefab in objects.prefabs.Where(p => p.type.ToString().StartsWith("Res_")))
                 if (prefab.prefab.GetComponent<BoxCollider2D>() == null) prefab.prefab.AddComponent<BoxCollider2D>().size = new Vector2(60, 60);

@@ -13,12 +13,6 @@ namespace Host
     {
         static void LevelObjectFamilies(ObjectsManager manager)
         {
-            void Register(GameObject prefab, params ObjectType[] types)
-            {
-                foreach (ObjectType type in types)
-                    manager.prefabs.Add(new ObjectsManager.ObjectPrefab { type = type, prefab = prefab });
-            }
-
             // Fireman houses and their unit, the mechanic with his bucket, wrench and toolbox.
             foreach (ObjectType type in new[] { ObjectType.Obj_FiremanHouse01, ObjectType.Obj_FiremanHouse02, ObjectType.Obj_FiremanHouse03,
                 ObjectType.Obj_WizardHouse01, ObjectType.Obj_WizardHouse02, ObjectType.Obj_WizardHouse03 })
@@ -26,7 +20,7 @@ namespace Host
                 var house = Prefab(MapObject<House>(type.ToString().Substring(4), null, 4));
                 string head = type <= ObjectType.Obj_WizardHouse03 ? "ico_head_wizard" : "ico_head_fireman";
                 house.iconUnit = Enumerable.Range(1, 3).Select(i => Sprite("UnitIcon" + i, house.transform, head)).ToArray();
-                Register(house.gameObject, type);
+                Register(manager, house.gameObject, type);
             }
             var granny = Unit<Wizard>("Wizard");
             granny.effect_cast = Particles("Cast", granny.transform);
@@ -48,56 +42,56 @@ namespace Host
                 type = crop, destroyedSpriteName = "farm_" + crop + "_destroyed", drySpritrName = "farm_" + crop + "_dry",
                 normalSpriteName = "farm_" + crop, harvestSpriteName = "farm_" + crop + "_harvest"
             }).ToList();
-            Register(farm.gameObject, ObjectType.Obj_Farm01, ObjectType.Obj_Farm02, ObjectType.Obj_Farm03, ObjectType.Obj_Farm04);
+            Register(manager, farm.gameObject, ObjectType.Obj_Farm01, ObjectType.Obj_Farm02, ObjectType.Obj_Farm03, ObjectType.Obj_Farm04);
 
             // Water columns and wells: the water point, one more work point, then the queue points.
             var column = Prefab(MapObject<WaterColumn>("WaterColumn", null, 4));
             column.WaterEffect = New("WaterEffect", column.transform);
             column.bucket = Sprite("Bucket", column.transform).gameObject;
-            Register(column.gameObject, ObjectType.Obj_WaterColumn, ObjectType.Obj_Well);
+            Register(manager, column.gameObject, ObjectType.Obj_WaterColumn, ObjectType.Obj_Well);
 
             var deadTree = Prefab(MapObject<DeadTree>("DeadTree", null, 3));
             deadTree.sprite_flowers = Sprite("Flowers", deadTree.transform);
             deadTree.leafParticles = Particles("Leaves", deadTree.transform);
-            Register(deadTree.gameObject, ObjectType.Obj_DeadTree);
+            Register(manager, deadTree.gameObject, ObjectType.Obj_DeadTree);
 
             var gardenTree = Prefab(MapObject<GardenTree>("GardenTree", null, 3));
             gardenTree.bed = Sprite("Bed", gardenTree.transform, "garden_bed_1").gameObject;
-            Register(gardenTree.gameObject, ObjectType.Obj_GardenTree);
+            Register(manager, gardenTree.gameObject, ObjectType.Obj_GardenTree);
 
             // Restorable sites: each shows its broken sprite until a unit restores it.
             var stones = Prefab(MapObject<Stoneheadge>("Stoneheadge", null, 3));
             stones.sparkleParticles = Particles("Sparkles", stones.transform);
-            Register(stones.gameObject, ObjectType.Obj_Stoneheadge);
+            Register(manager, stones.gameObject, ObjectType.Obj_Stoneheadge);
             var magicTree = Prefab(MapObject<MagicTree>("MagicTree", null, 3));
             magicTree.m_Animator = Anim("Seed", magicTree.transform, "take_seed");
-            Register(magicTree.gameObject, ObjectType.Obj_MagicTree);
+            Register(manager, magicTree.gameObject, ObjectType.Obj_MagicTree);
             var hives = Prefab(MapObject<Beehives>("Beehives", null, 3));
             hives.bees = New("Bees", hives.transform);
             hives.bees.SetActive(false);
             hives.brokenObject = Sprite("Broken", hives.transform).GetComponent<MeshRenderer>();
             hives.restoreObject = Sprite("Restored", hives.transform).gameObject;
-            Register(hives.gameObject, ObjectType.Obj_Behives);
+            Register(manager, hives.gameObject, ObjectType.Obj_Behives);
             var bees = Prefab(MapObject<Bees>("Bees", null, 0));
             bees.bees = New("Swarm", bees.transform);
             bees.beesParticles = Particles("Particles", bees.bees.transform);
-            Register(bees.gameObject, ObjectType.Obst_Bees);
+            Register(manager, bees.gameObject, ObjectType.Obst_Bees);
             var net = Prefab(MapObject<FishNet>("FishNet", null, 3));
             net.Set("ceCollection", new tk2dSpriteCollectionData());
-            Register(net.gameObject, ObjectType.Obj_FishNet, ObjectType.Obj_flower_bed, ObjectType.Obj_flower_dry_bed);
+            Register(manager, net.gameObject, ObjectType.Obj_FishNet, ObjectType.Obj_flower_bed, ObjectType.Obj_flower_dry_bed);
             var tower = Prefab(MapObject<Tower>("Tower", null, 3));
             tower.Set("signal", New("SignalFire", tower.transform));
             tower.transform.Find("SignalFire").gameObject.SetActive(false);
-            Register(tower.gameObject, ObjectType.Obj_Tower);
-            Register(Prefab(MapObject<Wharf>("Wharf", null, 3)).gameObject, ObjectType.Obj_Wharf);
+            Register(manager, tower.gameObject, ObjectType.Obj_Tower);
+            Register(manager, Prefab(MapObject<Wharf>("Wharf", null, 3)).gameObject, ObjectType.Obj_Wharf);
             var statue = Prefab(MapObject<Statue>("Statue", null, 3));
             statue.signal = New("Shine", statue.transform);
             statue.signal.SetActive(false);
-            Register(statue.gameObject, ObjectType.Obj_Statue);
+            Register(manager, statue.gameObject, ObjectType.Obj_Statue);
             var castle = Prefab(MapObject<Castle>("Castle", null, 3));
             castle.m_Particles = Particles("Particles", castle.transform).gameObject;
             castle.m_Particles.SetActive(false);
-            Register(castle.gameObject, ObjectType.Obj_Castle);
+            Register(manager, castle.gameObject, ObjectType.Obj_Castle);
 
             // The market with its trade panel, and the altar that produces by itself once restored.
             var hall = Prefab(MapObject<Hall>("Hall", null, 3));
@@ -111,21 +105,21 @@ namespace Host
             hall.lights = new List<GameObject> { New("Light", hall.transform) };
             hall.enoughColor = Color.white;
             hall.notEnoughColor = Color.red;
-            Register(hall.gameObject, ObjectType.Obj_Hall);
+            Register(manager, hall.gameObject, ObjectType.Obj_Hall);
             var altar = Prefab(MapObject<Altar>("Altar", null, 3));
             altar.m_HumoristIcon = Sprite("HumoristIcon", altar.transform, "ico_head_humorist").gameObject;
             altar.m_ActiveHumoristIcon = Sprite("ActiveHumoristIcon", altar.transform, "ico_humorist_active").gameObject;
             altar.m_ActiveHumoristIcon.SetActive(false);
-            Register(altar.gameObject, ObjectType.Obj_Altar);
-            Register(Prefab(MapObject<Obstacle>("Stone", null, 3)).gameObject, ObjectType.Res_Stone);
-            Register(Prefab(MapObject<Obstacle>("Gem", null, 3)).gameObject, ObjectType.Res_Gem);
+            Register(manager, altar.gameObject, ObjectType.Obj_Altar);
+            Register(manager, Prefab(MapObject<Obstacle>("Stone", null, 3)).gameObject, ObjectType.Res_Stone);
+            Register(manager, Prefab(MapObject<Obstacle>("Gem", null, 3)).gameObject, ObjectType.Res_Gem);
 
             // Multi-step sites: the sprite named here takes "_state_N" at each step.
             void Site<T>(ObjectType type, string sprite) where T : GnomesGarden.Objects.MapObjects.HighGradableObject
             {
                 var site = Prefab(MapObject<T>(typeof(T).Name, null, 4));
                 site.spriteObject.SetSprite(site.objectsAtlas, sprite);
-                Register(site.gameObject, type);
+                Register(manager, site.gameObject, type);
             }
             Site<GnomesGarden.Objects.MapObjects.BigPortal>(ObjectType.Obj_big_portal, "big_portal");
             Site<GnomesGarden.Objects.MapObjects.GrandmaHouse>(ObjectType.Obj_grandma_house, "grandma_house");
@@ -140,7 +134,7 @@ namespace Host
             // Portals of a pair (the same additionalInfo_2) and cableway stations of a pair (the same additionalInfo_1).
             var portal = Prefab(MapObject<Portal>("Portal", null, 3));
             portal.Set("disabled", New("Disabled", portal.transform));
-            Register(portal.gameObject, ObjectType.Obj_Portal01, ObjectType.Obj_Portal02);
+            Register(manager, portal.gameObject, ObjectType.Obj_Portal01, ObjectType.Obj_Portal02);
             var station = Prefab(MapObject<Cableway>("Cableway", null, 3));
             station.StationVisual = Sprite("Station", station.transform).GetComponent<MeshRenderer>();
             station.Cabin = Sprite("Cabin", station.transform).gameObject;
@@ -155,7 +149,7 @@ namespace Host
             station.Door = Add<tk2dSpriteAnimator>("Door", station.transform);
             station.Door.Library = new tk2dSpriteAnimation { clips = new[] { new tk2dSpriteAnimationClip { name = "DoorOpenClose", wrapMode = tk2dSpriteAnimationClip.WrapMode.Once } } };
             station.sparkleParticles = Particles("Sparkles", station.transform);
-            Register(station.gameObject, ObjectType.Obj_Cableway);
+            Register(manager, station.gameObject, ObjectType.Obj_Cableway);
 
             // The sheepfold (broken 01, restored 02), the sheep that a fireman catches, and the sheep that then walks to the fold.
             foreach (ObjectType type in new[] { ObjectType.Obj_Sheepfold01, ObjectType.Obj_Sheepfold02 })
@@ -163,7 +157,7 @@ namespace Host
                 var fold = MapObject<Assets.Scripts.Objects.MapObjects.Sheepfold>(type.ToString().Substring(4), null, 3);
                 manager.sheepFolds.Remove(fold);
                 fold.spriteObject.SetSprite(fold.objectsAtlas, type.ToString().Substring(4).ToLower());
-                Register(Prefab(fold).gameObject, type);
+                Register(manager, Prefab(fold).gameObject, type);
             }
             var walkingSheep = Prefab(Add<Assets.Scripts.Objects.MapObjects.Sheep>("Sheep"));
             walkingSheep.modelTransfrom = Sprite("Model", walkingSheep.transform, "sheep").transform;
@@ -173,7 +167,7 @@ namespace Host
             sheep.spriteObject.SetSprite(sheep.objectsAtlas, "sheep");
             sheep.sheep = walkingSheep;
             sheep.Set("infoPanel", New("InfoPanel", sheep.transform));
-            Register(sheep.gameObject, ObjectType.Obj_Sheep);
+            Register(manager, sheep.gameObject, ObjectType.Obj_Sheep);
 
             // Devocote tiers, each with the sprite of its variant (additionalInfo_1).
             for (int tier = 1; tier <= 3; tier++)
@@ -184,7 +178,7 @@ namespace Host
                 {
                     new Assets.Scripts.Objects.MapObjects.DevocoteSpriteInfo { devocoteType = 0, spriteName = "devocote_0" + tier }
                 };
-                Register(devocote.gameObject, ObjectType.Obj_devocote01 + tier - 1);
+                Register(manager, devocote.gameObject, ObjectType.Obj_devocote01 + tier - 1);
             }
 
             // Obstacles with a twist: the fern a fireman opens, the waterlily with its kraken, the two-pass obstacle and
@@ -193,21 +187,21 @@ namespace Host
             fern.gameObject.AddComponent<MeshCollider>();
             fern.renderer_pathBlocker = Sprite("PathBlocker", fern.transform).GetComponent<MeshRenderer>();
             fern.renderer_pathBlocker.gameObject.SetActive(false);
-            Register(fern.gameObject, ObjectType.Obst_Fern01);
+            Register(manager, fern.gameObject, ObjectType.Obst_Fern01);
             var fernModel = Prefab(New("FernModel"));
             fernModel.AddComponent<Animator>();
             Particles("IdleParticles", fernModel.transform);
             manager.prefab_fern = fernModel;
             manager.prefab_kraken = Prefab(Sprite("Kraken", null, "kraken")).gameObject;
             var lily = Prefab(MapObject<Obstacle>("Waterlily", null, 3));
-            Register(lily.gameObject, ObjectType.Obst_Waterlily);
+            Register(manager, lily.gameObject, ObjectType.Obst_Waterlily);
             var twoPass = Prefab(MapObject<Obstacle>("MultiStage", null, 3));
             twoPass.spriteObject.SetSprite(twoPass.objectsAtlas, "obst_multi_stage");
-            Register(twoPass.gameObject, ObjectType.Obst_multi_stage);
+            Register(manager, twoPass.gameObject, ObjectType.Obst_multi_stage);
             var movable = Prefab(MapObject<Assets.Scripts.Objects.MapObjects.MovableObstacle>("MovableObstacle", null, 3));
             movable.Set("collider", movable.GetComponent<Collider>());
             movable.Set("animator", movable.gameObject.AddComponent<Animator>());
-            Register(movable.gameObject, ObjectType.Obst_MovableObst);
+            Register(manager, movable.gameObject, ObjectType.Obst_MovableObst);
         }
     }
 }

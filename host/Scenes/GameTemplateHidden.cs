@@ -25,7 +25,7 @@ namespace Host
             anim.enabled = false;
             hidden.Set("anim", anim).Set("hiddenSprites", Enumerable.Range(0, 3)
                 .Select(i => new HiddenSprite { index = i, spriteName = "hidden_object0" + (i + 1) }).ToList());
-            objects.prefabs.Add(new ObjectsManager.ObjectPrefab { type = ObjectType.Obj_Hidden, prefab = hidden.gameObject });
+            Register(objects, hidden.gameObject, ObjectType.Obj_Hidden);
         }
     }
 }

@@ -12,39 +12,33 @@ namespace Host
     {
         static void LevelObjects(ObjectsManager manager)
         {
-            void Register(GameObject prefab, params ObjectType[] types)
-            {
-                foreach (ObjectType type in types)
-                    manager.prefabs.Add(new ObjectsManager.ObjectPrefab { type = type, prefab = prefab });
-            }
-
             foreach (ObjectType type in new[] { ObjectType.Obj_House01, ObjectType.Obj_House02, ObjectType.Obj_House03 })
             {
                 var house = Prefab(MapObject<House>(type.ToString().Substring(4), null, 4));
                 house.iconUnit = Enumerable.Range(1, 3).Select(i => Sprite("UnitIcon" + i, house.transform, "ico_head_builder")).ToArray();
-                Register(house.gameObject, type);
+                Register(manager, house.gameObject, type);
             }
             var humorists = Prefab(MapObject<House>("HumoristHouse01", null, 4));
             humorists.iconUnit = Enumerable.Range(1, 3).Select(i => Sprite("UnitIcon" + i, humorists.transform, "ico_head_humorist")).ToArray();
-            Register(humorists.gameObject, ObjectType.Obj_HumoristHouse01);
+            Register(manager, humorists.gameObject, ObjectType.Obj_HumoristHouse01);
 
             var place = Prefab(MapObject<BuildingArea>("BuildingPlace", null, 3));
             place.icon = Sprite("Icon", place.transform);
             place.WorldSprites = Enumerable.Range(1, 5).Select(world => new WorldSprite { collection = place.objectsAtlas, worldId = world }).ToList();
-            Register(place.gameObject, ObjectType.Obj_BuildingPlace);
+            Register(manager, place.gameObject, ObjectType.Obj_BuildingPlace);
 
             var mill = Prefab(MapObject<ProductionBuilding>("Mill01", null, 3));
             mill.product_type = ResourceType.Res_Food;
             mill.m_HumoristIcon = Sprite("HumoristIcon", mill.transform, "ico_head_humorist").gameObject;
             mill.m_ActiveHumoristIcon = Sprite("ActiveHumoristIcon", mill.transform, "ico_humorist_active").gameObject;
             mill.m_ActiveHumoristIcon.SetActive(false);
-            Register(mill.gameObject, ObjectType.Obj_Mill01);
+            Register(manager, mill.gameObject, ObjectType.Obj_Mill01);
 
-            Register(Prefab(MapObject<Obstacle>("Stone01", null, 3)).gameObject, ObjectType.Obst_Stone01);
-            Register(Prefab(MapObject<Obstacle>("Bridge01", null, 3)).gameObject, ObjectType.Obst_Bridge01);
-            Register(Prefab(MapObject<Obstacle>("Food", null, 3)).gameObject, ObjectType.Res_Food);
-            Register(Prefab(MapObject<Obstacle>("Wood", null, 3)).gameObject, ObjectType.Res_Wood);
-            Register(Prefab(MapObject<Obstacle>("Coins", null, 3)).gameObject, ObjectType.Res_Coins);
+            Register(manager, Prefab(MapObject<Obstacle>("Stone01", null, 3)).gameObject, ObjectType.Obst_Stone01);
+            Register(manager, Prefab(MapObject<Obstacle>("Bridge01", null, 3)).gameObject, ObjectType.Obst_Bridge01);
+            Register(manager, Prefab(MapObject<Obstacle>("Food", null, 3)).gameObject, ObjectType.Res_Food);
+            Register(manager, Prefab(MapObject<Obstacle>("Wood", null, 3)).gameObject, ObjectType.Res_Wood);
+            Register(manager, Prefab(MapObject<Obstacle>("Coins", null, 3)).gameObject, ObjectType.Res_Coins);
 
             manager.prefab_worker = Prefab(Worker("Worker")).gameObject;
             manager.prefab_worker_girl = Prefab(Worker("WorkerGirl")).gameObject;
@@ -53,6 +47,13 @@ namespace Host
             aristocrat.isAristocrat = true;
             manager.prefab_aristocrat = aristocrat.gameObject;
             LevelObjectFamilies(manager);
+        }
+
+        /// Lists a prefab for the object types it stands for, as the Inspector fills ObjectsManager.prefabs.
+        static void Register(ObjectsManager manager, GameObject prefab, params ObjectType[] types)
+        {
+            foreach (ObjectType type in types)
+                manager.prefabs.Add(new ObjectsManager.ObjectPrefab { type = type, prefab = prefab });
         }
 
         /// A map object template: its sprite and click item on the root, a collider, and work points around it.

@@ -17,11 +17,10 @@ namespace UnityEngine
         public static string version { get; set; } = "1.0";
         public static int targetFrameRate { get; set; }
         public static bool isQuitting { get; private set; }
-        public static event Action quitting;
         public static string loadedLevelName { get { return SceneManagement.SceneManager.GetActiveScene().name; } }
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
-        public static void Quit() { isQuitting = true; quitting?.Invoke(); }
+        public static void Quit() { isQuitting = true; }
         /// Starts a new run of the program (the host calls it), as a fresh start of the player would be.
         public static void Reset() { isQuitting = false; }
     }
@@ -66,7 +65,6 @@ namespace UnityEngine
         public static void Log(object message) { Output(message?.ToString()); }
         public static void LogWarning(object message) { Output("Warning: " + message); }
         public static void LogError(object message) { Output("Error: " + message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
     }
 
     public static class Input
@@ -114,8 +112,7 @@ namespace UnityEngine
 
     public static class Cursor
     {
-        public static Texture2D texture { get; private set; }
-        public static void SetCursor(Texture2D t, Vector2 hotspot, CursorMode mode) { texture = t; }
+        public static void SetCursor(Texture2D t, Vector2 hotspot, CursorMode mode) { }
     }
 
     public static class Resources

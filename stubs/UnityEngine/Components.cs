@@ -42,7 +42,6 @@ namespace UnityEngine
         }
         public void Stop() { playing = null; }
         public bool isPlaying { get { return playing != null && Time.time - playedAt < playing.length; } }
-        public bool IsPlaying(string name) { return isPlaying && playing.name == name; }
     }
 
     public struct AnimatorStateInfo

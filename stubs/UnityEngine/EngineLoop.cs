@@ -11,7 +11,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static float timeScale { get; set; } = 1f;
@@ -179,7 +178,7 @@ namespace UnityEngine
         {
             DestroyAll();
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); pendingDestroy.Clear(); invokes.Clear(); Errors.Clear();
-            Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0f;
+            Time.time = Time.deltaTime = Time.realtimeSinceStartup = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
             Random.InitState(0);
@@ -265,7 +264,6 @@ namespace UnityEngine
         {
             BeforeFrame?.Invoke();
             Time.frameCount++;
-            Time.unscaledDeltaTime = FixedStep;
             Time.deltaTime = FixedStep * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += FixedStep;
@@ -327,7 +325,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject source, Dictionary<object, object> map)
         {
-            var go = new GameObject(source.name) { layer = source.layer, tag = source.tag };
+            var go = new GameObject(source.name) { layer = source.layer };
             go.activeOwn = source.activeOwn;
             map[source] = go;
             map[source.transform] = go.transform;

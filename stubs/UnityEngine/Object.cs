@@ -42,8 +42,7 @@ namespace UnityEngine
             return EngineLoop.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return EngineLoop.Clone(original, parent, null, null); }
+        public static T Instantiate<T>(T original) where T : Object { return EngineLoop.Clone(original, null, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return EngineLoop.Clone(original, null, position, rotation); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return EngineLoop.Clone(original, parent, position, rotation); }
     }
@@ -58,21 +57,15 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeOwn = true, keepOnLoad, isPrefab;
         public int layer { get; set; }
-        public string tag { get; set; } = "Untagged";
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
             transform = new Transform();
             Attach(transform);
             EngineLoop.objects.Add(this);
-        }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
         }
 
         internal void Attach(Component c) { c.gameObject = this; components.Add(c); if (c is Behaviour b) EngineLoop.behaviours.Add(b); }
@@ -168,7 +161,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
@@ -217,6 +209,5 @@ namespace UnityEngine
         public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, c => true); }
 
         public void Invoke(string methodName, float time) { EngineLoop.InvokeLater(this, methodName, time); }
-        public static void print(object message) { Debug.Log(message); }
     }
 }

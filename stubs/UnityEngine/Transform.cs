@@ -70,7 +70,6 @@ namespace UnityEngine
 
         // Euler angles in Unity's convention (z, then x, then y), in degrees within [0, 360).
         public Vector3 localEulerAngles { get { return ToEuler(localRotation); } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 eulerAngles { get { return ToEuler(rotation); } set { rotation = Quaternion.Euler(value); } }
         static Vector3 ToEuler(Quaternion q)
         {
             double sx = Math.Clamp(2.0 * (q.w * q.x - q.y * q.z), -1.0, 1.0);
