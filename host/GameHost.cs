@@ -92,8 +92,8 @@ namespace Host
                     case "show": output.Write(Show()); return;
                     case "wait": Wait(float.Parse(rest, CultureInfo.InvariantCulture)); return;
                     case "quit": Application.Quit(); return;
-                    case "click": Click(Find(rest)); break;
-                    case "hover": Find(rest).GetComponent<tk2dUIItem>().SimulateHoverOver(); break;
+                    case "click": Click(Reach(Find(rest))); break;
+                    case "hover": Reach(Find(rest)).GetComponent<tk2dUIItem>().SimulateHoverOver(); break;
                     case "unhover": Find(rest).GetComponent<tk2dUIItem>().SimulateHoverOut(); break;
                     case "type":
                         int cut = rest.IndexOf(' ');
@@ -103,7 +103,7 @@ namespace Host
                     case "folder": SFB.StandaloneFileBrowser.AnsweredFolder = rest; return;
                     case "drag": Drag(rest.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray()); break;
                     case "wheel": Input.SetAxis("Mouse ScrollWheel", float.Parse(rest, CultureInfo.InvariantCulture)); break;
-                    case "press": Find(rest).GetComponent<tk2dUIItem>().SimulateDown(); break;
+                    case "press": Reach(Find(rest)).GetComponent<tk2dUIItem>().SimulateDown(); break;
                     case "release": Find(rest).GetComponent<tk2dUIItem>().SimulateRelease(); break;
                     case "level":
                         int level = int.Parse(rest);
@@ -141,8 +141,17 @@ namespace Host
             var item = go.GetComponent<tk2dUIItem>();
             if (item != null) { item.SimulateClick(); return; }
             var button = go.GetComponent<UnityEngine.UI.Button>();
-            if (button != null && button.interactable && button.isActiveAndEnabled) { button.onClick.Invoke(); return; }
-            throw new ArgumentException(go.name + " has nothing to click");
+            if (button != null && button.interactable && button.isActiveAndEnabled && button.image != null && button.image.raycastTarget) { button.onClick.Invoke(); return; }
+            throw new ArgumentException(go.name + (button != null ? " takes no click" : " has nothing to click"));
+        }
+
+        /// The object itself when the pointer can reach it: shown, and no window, panel or blocker in front of it.
+        static GameObject Reach(GameObject go)
+        {
+            if (!go.activeInHierarchy) throw new ArgumentException("not shown");
+            var front = tk2dUIManager.InFrontOf(go);
+            if (front != null) throw new ArgumentException("behind " + front.name);
+            return go;
         }
 
         static string PathOf(GameObject go)

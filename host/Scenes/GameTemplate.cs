@@ -51,6 +51,7 @@ namespace Host
             LevelExtras();
             LevelHints();
             LevelSettings();
+            GuiLayers();
             LevelDrawing();
         }
 

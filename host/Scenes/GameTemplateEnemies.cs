@@ -95,6 +95,12 @@ namespace Host
                 if (prefab.prefab.GetComponent<BoxCollider2D>() == null) prefab.prefab.AddComponent<BoxCollider2D>().size = new Vector2(60, 60);
         }
 
+        /// Where the boosts panel shows its i-th boost.
+        static Vector3 BoostPosition(int i)
+        {
+            return new Vector3(400f + 100f * i, -320f, 0f);
+        }
+
         /// A walking enemy: its model, shadow and click item with its collider.
         static void Moveable(BaseMoveableObject enemy, float size)
         {
@@ -109,11 +115,14 @@ namespace Host
         {
             var panel = Add<BoostsPanel>("BoostsPanel", gui);
             var items = new List<UIBoostItem>();
-            foreach (BoostsManager.BoostType type in new[] { BoostsManager.BoostType.FreezeTime, BoostsManager.BoostType.MovementSpeed, BoostsManager.BoostType.WorkSpeed })
+            var types = new[] { BoostsManager.BoostType.FreezeTime, BoostsManager.BoostType.MovementSpeed, BoostsManager.BoostType.WorkSpeed };
+            for (int i = 0; i < types.Length; i++)
             {
+                var type = types[i];
                 var item = Add<UIBoostItem>("Boost" + type, panel.transform);
                 item.boostType = type;
-                Button("Button", item.transform, item, "OnClick");
+                item.transform.localPosition = BoostPosition(i);
+                Button("Button", item.transform, item, "OnClick").gameObject.AddComponent<BoxCollider>().size = new Vector3(80, 80, 1);
                 var fillGo = New("Fill", item.transform);
                 fillGo.AddComponent<MeshRenderer>();
                 fillGo.AddComponent<MeshFilter>();

@@ -23,7 +23,7 @@ namespace Host
 
             var shadow = Sprite("Shadow", root);
             shadow.gameObject.SetActive(false);
-            var blocker = New("UIBlocker", root);
+            var blocker = Cover(New("UIBlocker", root), -15f);
             blocker.SetActive(false);
 
             var bottom = Anim("BottomPanel", root, "bottom_panel_show", "bottom_panel_hide");
@@ -73,6 +73,23 @@ namespace Host
             windows.windows.Add(FinishPanel(root));
             windows.windows.Add(PausePanel(root));
             windows.windows.Add(ConfirmPanel(root));
+        }
+
+        /// The GUI in front of the level: its windows stacked, all of it on the UI layer that the UI camera casts first,
+        /// but for the blocker, which the level's camera casts (GameGUIManager lifts it to the UI layer while the panels come in).
+        static void GuiLayers()
+        {
+            var gui = Object.FindObjectOfType<GameGUIManager>();
+            Stack(gui.windowManager);
+            UiLayer(gui.gameObject);
+            gui.transform.Find("UIBlocker").gameObject.layer = 0;
+        }
+
+        /// Puts an object and all under it on the UI layer (5).
+        static void UiLayer(GameObject go)
+        {
+            go.layer = 5;
+            foreach (Transform child in go.transform) UiLayer(child.gameObject);
         }
 
         static wqWindowCustomClip StartPanel(Transform parent)

@@ -27,6 +27,8 @@ namespace Host
 
         static TutorialsManager.ImplementationPrefabDescription TutorialTemplate(int level, TutorialImplementation tutorial)
         {
+            UiLayer(tutorial.gameObject);
+            tutorial.transform.localPosition = new Vector3(0, 0, -1);
             return new TutorialsManager.ImplementationPrefabDescription { targetLevel = level, targetPrefab = Prefab(tutorial.gameObject) };
         }
 
@@ -51,28 +53,30 @@ namespace Host
             return tutorial.Set("tutorials", new List<GameObject> { find, time }).Set("hiddenButton", button.transform).Set("waitOnStep", 0);
         }
 
-        /// Level 31's boost tutorial: a note pointing at the movement speed boost (ready at once), then, once the boost
-        /// runs, a note on its effect closed with Ok.
+        /// Level 31's boost tutorial: a note with a button over the movement speed boost (ready at once; the click goes on
+        /// to it), then, once the boost runs, a note on its effect closed with Ok.
         static TutorialImplementation SpeedBoostTutorial()
         {
             var tutorial = Add<TutorialImplementation07>("Tutorial07");
             var boost = TutorialStep(tutorial, "Boost", "tutorial_07_boost");
+            Button("BoostButton", boost.transform, tutorial, "OnTutorialButton_Clicked").transform.localPosition = BoostPosition(1);
             var speed = TutorialStep(tutorial, "Speed", "tutorial_07_speed");
             Button("Ok", speed.transform, tutorial, "Next");
             return tutorial.Set("tutorials", new List<GameObject> { boost, speed });
         }
 
         /// Level 32's gremlin tutorial: a note that leaves the level running; when the gremlin appears an arrow marks it
-        /// and a tip (its click goes on to what lies under it) leads to the wizard note, which closes when the gremlin is gone.
+        /// and a tip over the gremlin's way in (its click goes on to the gremlin, which calls the wizard) leads to the
+        /// wizard note, which closes when the gremlin is gone. The tip and arrow belong to the first note.
         static TutorialImplementation GremlinTutorial()
         {
             var tutorial = Add<TutorialImplementation12>("Tutorial12");
             var gremlin = TutorialStep(tutorial, "Gremlin", "tutorial_12_gremlin");
             var wizard = TutorialStep(tutorial, "Wizard", "tutorial_12_wizard");
-            var tip = Button("Tip", tutorial.transform, tutorial, "OnTip_clicked");
+            var tip = Button("Tip", gremlin.transform, tutorial, "OnTip_clicked");
             LocalizedText("Text", tip.transform, "tutorial_12_tip");
-            tip.transform.localPosition = new Vector3(0, 300, 0);
-            var arrow = Sprite("Arrow", tutorial.transform, "tutorial_arrow");
+            tip.transform.localPosition = new Vector3(200, 0, 0);
+            var arrow = Sprite("Arrow", gremlin.transform, "tutorial_arrow");
             return tutorial.Set("tutorials", new List<GameObject> { gremlin, wizard }).Set("tip", tip.transform).Set("arrow", arrow.transform);
         }
 

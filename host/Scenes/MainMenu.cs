@@ -39,6 +39,7 @@ namespace Host
             var gameName = Text("GameName", root);
 
             var extra = Add<ExtraWindow>("ExtraWindow", root).Set("hideOnAwake", true);
+            Cover(extra.gameObject, -10f);
             var extraButton = Button("Extras", buttons, extra, "Show");
 
             menu.Set("bottomPanelAnim", bottom).Set("shadowScene", shadow).Set("exitButton", exit.gameObject)
@@ -51,9 +52,16 @@ namespace Host
             windows.windows.Add(MessagePanel(root));
             MainMenuSettings(menu, windows);
             MainMenuExtras(menu, extra);
+            Stack(windows);
 
             var copyright = Add<CopyrightText>("Copyright");
             copyright.copyrightText = Text("CopyrightText", copyright.transform);
+        }
+
+        /// Puts the manager's windows in front of the scene, each in front of those before it in the list.
+        static void Stack(wqWindowManager windows)
+        {
+            for (int i = 0; i < windows.windows.Count; i++) Cover(windows.windows[i].gameObject, -20f - 10f * i);
         }
 
         static T Window<T>(Transform parent) where T : wqWindowCustomClip

@@ -17,7 +17,7 @@ namespace Host
             var shown = new[] { root.Find("BottomPanel"), root.Find("WelcomeLabel"), root.Find("BottomPanel/Extras") }.Select(t => t.gameObject).ToArray();
 
             var music = Add<MusicWindow>("MusicWindow", root);
-            music.Set("objectsToHide", music.gameObject).gameObject.SetActive(false);
+            Cover(music.Set("objectsToHide", music.gameObject).gameObject, -10f).SetActive(false);
             var clips = new[] { "music_main_menu", "music_01", "music_02" }.Select(n => AudioClip.Create(n, 60 * 44100, 1, 44100, false)).ToList();
             var rows = Enumerable.Range(1, clips.Count).Select(i => TrackRow("Track" + i, music.transform)).ToList();
             Button("Close", music.transform, music, "Hide");
@@ -25,7 +25,7 @@ namespace Host
                 .Set("audioViews", rows).Set("showObject1", shown[0]).Set("showObject2", shown[1]).Set("showObject3", shown[2]);
 
             var art = Add<ConceptArtWindow>("ConceptArtWindow", root);
-            art.Set("objectsToHide", art.gameObject).gameObject.SetActive(false);
+            Cover(art.Set("objectsToHide", art.gameObject).gameObject, -10f).SetActive(false);
             var icon = Add<tk2dSprite>("Picture", art.transform);
             icon.Collection = new tk2dSpriteCollectionData
             {
@@ -77,7 +77,7 @@ namespace Host
         static LevelHit StrategyGuide(Transform parent, Component menu, string closeMethod = "CloseStrategyGuidePanel")
         {
             var guide = Add<LevelHit>("StrategyGuide", parent);
-            Transform panel = New("Panel", guide.transform).transform;
+            Transform panel = Cover(New("Panel", guide.transform), -10f).transform;
             panel.gameObject.SetActive(false);
             var close = Button("Close", panel, menu, closeMethod);
             Transform body = New("Body", panel).transform;

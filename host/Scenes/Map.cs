@@ -72,13 +72,13 @@ namespace Host
             var infoPanel = New("InfoPanel", root);
             LocalizedText("Text", infoPanel.transform, "metamap_txt_extra_locked");
             Button("Close", infoPanel.transform, map, "DisableInfoPanel");
-            infoPanel.SetActive(false);
+            Cover(infoPanel, -10f).SetActive(false);
             var levelInfo = MapInfoPanel("LevelInfoPanel", root, map, "hidden_txt_info", true);
             var worldInfo = MapInfoPanel("WorldInfoPanel", root, map, null, false);
             var message = New("MessagePanel", root);
             LocalizedText("Text", message.transform, "metamap_txt_extra_hint");
             message.SetActive(false);
-            var blocker = New("UIBlocker", root);
+            var blocker = Cover(New("UIBlocker", root), -5f);
             blocker.SetActive(false);
             var select = Sprite("SelectEffect", root, "mainmap_select");
 
@@ -87,6 +87,7 @@ namespace Host
             map.m_RestoreButton = Button("Restore", root, map, "OnButtonRestore_Clicked").gameObject.AddComponent<tk2dSpriteButton>();
             map.m_RestoreButtonLabel = LocalizedText("Label", map.m_RestoreButton.transform, "metamap_btn_restore");
             map.m_ShadowBack = Sprite("LoadingShadow", root);
+            Cover(map.m_ShadowBack.gameObject, -100f);
             map.m_SpriteAnim = Sprite("LoadingSpinner", root, "loading");
             map.m_ShadowBack.gameObject.SetActive(false);
             map.m_SpriteAnim.gameObject.SetActive(false);
@@ -101,6 +102,7 @@ namespace Host
             windows.windows.Add(settings.creditsWindow.GetComponent<CreditsPanel>());
             windows.windows.Add(AchievementsPanel(root));
             windows.windows.Add(UnlockLevelsPanel(root));
+            Stack(windows);
             return map;
         }
 
@@ -118,7 +120,7 @@ namespace Host
             Text("Levels", counter.transform);
             Text("Level", content);
             Button("Close", panel.transform, map, "DisableInfoPanel");
-            panel.SetActive(false);
+            Cover(panel, -10f).SetActive(false);
             return panel;
         }
 
@@ -143,6 +145,7 @@ namespace Host
             wnd.m_PlayAnim = Sprite("Spinner", wnd.m_PlayButton.transform).gameObject.AddComponent<tk2dSpriteAnimator>();
             Button("Close", t, wnd, "OnButtonClose_Clicked");
             wnd.m_ShadowBack = Sprite("LoadingShadow", t);
+            Cover(wnd.m_ShadowBack.gameObject, -5f);
             wnd.m_SpriteAnim = Sprite("LoadingSpinner", t, "loading");
             wnd.m_ShadowBack.gameObject.SetActive(false);
             wnd.m_SpriteAnim.gameObject.SetActive(false);
@@ -243,6 +246,7 @@ namespace Host
             StarsTotal(root);
 
             var rate = Add<Rate>("RatePanel", root);
+            Cover(rate.gameObject, -10f);
             LocalizedText("Text", rate.transform, "rate_txt_question");
             Button("Estimate", rate.transform, rate, "Estimate");
             Button("Never", rate.transform, rate, "NeverAsk");

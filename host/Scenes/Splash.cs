@@ -19,7 +19,7 @@ namespace Host
             var messagePanel = New("MessagePanel", settings.transform);
             Text("Message", messagePanel.transform, "This copy of the game cannot be started here.");
             Button("ExitButton", messagePanel.transform, settings, "OnExit_Click");
-            messagePanel.SetActive(false);
+            Cover(messagePanel, -10f).SetActive(false);
             settings.messagePanel = messagePanel;
 
             Audio();

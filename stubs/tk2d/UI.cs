@@ -1,5 +1,6 @@
 // Plain stand-in for 2D Toolkit (UI: items, buttons, toggles, scrollbars, progress bars, text input), written from the game's callers.
 using System;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>Owns tk2d UI input. While an instance exists and is disabled, no tk2dUIItem takes input.</summary>
@@ -19,6 +20,31 @@ public class tk2dUIManager : MonoBehaviour
     public static tk2dUIManager Instance__NoCreate
     {
         get { return instance; }
+    }
+
+    /// <summary>The collider that the pointer hits before `target` at the target's point, or null when the target takes
+    /// the pointer. The UI camera (the UI layer, 5) casts before the scene's camera (the other layers); within a camera
+    /// the nearest collider (lowest z of its centre) is hit, and colliders no nearer than the target (its collider, or
+    /// itself) lie beside or behind it. Colliders of the target and its children don't count.</summary>
+    public static Collider InFrontOf(GameObject target)
+    {
+        const int uiLayer = 5;
+        bool ui = target.layer == uiLayer;
+        var own = target.GetComponent<Collider>();
+        float depth = own != null && own.enabled ? own.bounds.center.z : target.transform.position.z;
+        return Physics.RaycastAll(target.transform.position, Vector3.forward, float.PositiveInfinity)
+            .Select(hit => hit.collider)
+            .Where(c => !IsIn(c.transform, target.transform))
+            .Where(c => (c.gameObject.layer == uiLayer && !ui) || ((c.gameObject.layer == uiLayer) == ui && c.bounds.center.z < depth - 0.001f))
+            .OrderBy(c => c.gameObject.layer == uiLayer ? 0 : 1).ThenBy(c => c.bounds.center.z)
+            .FirstOrDefault();
+    }
+
+    private static bool IsIn(Transform t, Transform root)
+    {
+        for (; t != null; t = t.parent)
+            if (t == root) return true;
+        return false;
     }
 
     private void Awake()

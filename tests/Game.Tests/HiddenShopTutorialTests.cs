@@ -41,6 +41,8 @@ namespace Game.Tests
         public void TheShopTutorialStepsThenAVariantIsPreviewedBoughtForCoinsAndKeptInTheProfile()
         {
             OpenShop(13, 25, tutorial: true);
+            Run("click Store", "click Fountain/Activate");
+            Assert.Contains("cannot click Fountain/Activate: Activate takes no click", Output.ToString());
             Run("click ShopTutorial/Shop/Ok", "click Variant/Variant");
             Assert.Equal("Fountain_02", Host.Find("Variant/Icon").GetComponent<UnityEngine.UI.Image>().sprite.name);
             Run("click ShopTutorial/Buy/Ok");

@@ -198,7 +198,7 @@ namespace Game.Tests
         public void TheExtraMapOpensOnlyFromLevel51WithComics10TheFirstTime()
         {
             Open("MetaMap", () => { Player.I.comicsShowed[0] = 1; Player.I.CurrentLevel = 50; });
-            Run("hover ExtraLevels");
+            Run("click Later", "hover ExtraLevels");
             Assert.True(Active("MessagePanel"));
             Run("click ExtraLevels", "wait 1");
             Assert.Equal("MetaMap", Scene);

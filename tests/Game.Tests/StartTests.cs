@@ -39,6 +39,9 @@ namespace Game.Tests
 
             Assert.False(ProjectSettings.I.isInit);
             Assert.True(ProjectSettings.I.messagePanel.activeSelf);
+            Run("click LauncherButton", "wait 1");
+            Assert.Contains("cannot click LauncherButton: behind MessagePanel", Output.ToString());
+            Assert.Equal("Splash", SceneManager.GetActiveScene().name);
 
             Run("click ExitButton");
 

@@ -25,7 +25,7 @@ namespace Game.Tests
         {
             StartWithTutorial(31, "Tutorial07(Clone)", "Boost");
             Assert.True(Exists("UIBlocker"));
-            Run("click BoostMovementSpeed/Button", "wait 1");
+            Run("click Boost/BoostButton", "wait 1");
             Assert.True(Exists("Tutorial07(Clone)/Speed") && !Exists("Tutorial07(Clone)/Boost"));
             Run("click Speed/Ok");
             Assert.False(Exists("Tutorial07(Clone)/Speed") || Exists("UIBlocker"));
@@ -36,12 +36,12 @@ namespace Game.Tests
         public void TheGremlinTutorialMarksTheGremlinAndFinishesWhenAWizardDrivesItOff()
         {
             StartWithTutorial(32, "Tutorial12(Clone)", "Gremlin");
-            Assert.False(Exists("UIBlocker") || Exists("Tutorial12(Clone)/Tip"));
-            Run("wait 2");
+            Assert.False(Exists("UIBlocker") || Exists("Tip"));
+            for (int i = 0; i < 50 && !Exists("Tip"); i++) Run("wait 0.1");
             Assert.True(Exists("Tip") && Exists("Gremlin(Clone)/Arrow") && Exists("UIBlocker"));
             Run("click Tip");
-            Assert.True(Exists("Tutorial12(Clone)/Wizard"));
-            Run("click Gremlin(Clone)", "wait 2");
+            Assert.True(Exists("Tutorial12(Clone)/Wizard") && !Exists("Tip") && !Exists("Arrow"));
+            Run("wait 2");
             Assert.False(Exists("Gremlin(Clone)") || Exists("Tutorial12(Clone)/Wizard") || Exists("UIBlocker"));
             Assert.Empty(EngineLoop.Errors);
         }
@@ -64,6 +64,8 @@ namespace Game.Tests
         public void TheQueueTutorialStepsOnAfterThreeQueuedClicksAndEndsWhenOneIsTakenOut()
         {
             StartWithTutorial(11, "Tutorial09(Clone)", "Queue");
+            Run("click Food_2");
+            Assert.Contains("cannot click Food_2: behind UIBlocker", Output.ToString());
             Run("click Queue/Pile1", "click Queue/Pile2");
             Assert.True(Exists("Tutorial09(Clone)/Queue"));
             Run("click Queue/Pile3");
