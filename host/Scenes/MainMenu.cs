@@ -36,7 +36,7 @@ namespace Host
 
             var welcome = Add<WelcomeLabel>("WelcomeLabel", root);
             welcome.label = Text("Label", welcome.transform);
-            var gameName = Text("GameName", root);
+            var gameName = LocalizedText("GameName", root, "title_txt_game_name");
 
             var extra = Add<ExtraWindow>("ExtraWindow", root).Set("hideOnAwake", true);
             var extraButton = Button("Extras", buttons, extra, "Show");

@@ -96,8 +96,8 @@ namespace Game.Tests
             Run("click Standard", "click Level02");
 
             string screen = Host.Show();
-            Assert.Contains("TaskText  text \"Build a farm (1)\n Gather food (5)\"", screen.Replace("\r", ""));
-            Assert.Contains("TipText  text \"1. Build the second house early.\n2. Keep both gnomes busy.\n\"", screen.Replace("\r", ""));
+            Assert.Contains("TaskText  text \"Gather food (6)\"", screen.Replace("\r", ""));
+            Assert.Contains("TipText  text \"1. Send the humorist to the mill to speed it up.\n2. Pick up the coins while the mill works.\n\"", screen.Replace("\r", ""));
             Assert.Contains("Image  sprite lvl2", screen);
 
             Run("click StrategyGuide/Panel/Close");

@@ -116,7 +116,6 @@ namespace Game.Tests
             Run("wait 4", "click MushroomHouse_6", "wait 9", "click MushroomHouse_6", "wait 9");
             Assert.Equal("mushroom_house_state_2", Sprite("MushroomHouse_6"));
             Assert.Equal(97, Have.gem);
-            Assert.Equal(1, TaskManager.I.taskHaveAmount[2]);
         }
 
         [Fact]
@@ -201,15 +200,8 @@ namespace Game.Tests
             Assert.True(Get<Obstacle>("Fern_3").IsOpened);
             Assert.Equal(33, Have.food);
 
-            Run("click Waterlily_5", "wait 6");
-            Assert.False(Exists("Waterlily_5/kraken"));
-            Assert.Equal(new[] { 31, 0 }, new[] { Have.food, TaskManager.I.taskHaveAmount[0] });
-            Run("click Waterlily_5", "wait 6");
-            Assert.Equal(new[] { 30, 1 }, new[] { Have.food, TaskManager.I.taskHaveAmount[0] });
-
             Run("click MultiStage_6", "wait 6");
             Assert.True(Get<Obstacle>("MultiStage_6").ReadyToDestroy);
-            Assert.Equal(0, TaskManager.I.taskHaveAmount[1]);
 
             var movable = Get<Assets.Scripts.Objects.MapObjects.MovableObstacle>("MovableObstacle_7");
             Run("click MovableObstacle_7", "wait 6");
@@ -221,7 +213,13 @@ namespace Game.Tests
 
             Run("click MultiStage_6", "wait 6");
             Assert.False(Exists("MultiStage_6"));
-            Assert.Equal(new[] { 18, 8, 1 }, new[] { Have.wood, Have.gem, TaskManager.I.taskHaveAmount[1] });
+            Assert.Equal(new[] { 18, 8 }, new[] { Have.wood, Have.gem });
+
+            Run("click Waterlily_5", "wait 6");
+            Assert.False(Exists("Waterlily_5/kraken"));
+            Assert.Equal(new[] { 31, 0 }, new[] { Have.food, TaskManager.I.taskHaveAmount[0] });
+            Run("click Waterlily_5", "wait 6");
+            Assert.Equal(new[] { 30, 1 }, new[] { Have.food, TaskManager.I.taskHaveAmount[0] });
         }
     }
 }

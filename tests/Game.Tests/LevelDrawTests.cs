@@ -14,7 +14,7 @@ namespace Game.Tests
             StartLevel();
             Run("click HintsButton");
             string screen = Host.Show().Replace("\r", "");
-            Assert.Contains("TaskText  text \"Build a house (1)\n Gather wood (2)\"", screen);
+            Assert.Contains("TaskText  text \"Remove stones (1)\n Build a house (1)\"", screen);
             Assert.Contains("Image  sprite lvl1", screen);
             Assert.Equal(0f, AppTimer.I.gameTimeScale);
             Assert.True(Host.Find("UIBlocker").activeSelf);

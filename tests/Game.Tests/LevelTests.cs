@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using TimeManagerEngine;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -60,6 +61,36 @@ namespace Game.Tests
             Assert.Equal(1f, AppTimer.I.gameTimeScale);
             Assert.InRange(Host.Find("Progress").GetComponent<tk2dUIProgressBar>().Value, 0.94f, 0.96f);
             Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void EveryLevelTheMapsOfferLoadsWithTasksAndObjectsAndItsPanelsShowNoRawKey()
+        {
+            // A text key shown as it is ("start_txt_level21") or a task without a name ("(1)").
+            var rawKey = new Regex(@"[a-z0-9]_[a-z]|^\s*\(", RegexOptions.Multiline);
+            StartLevel(1, play: false);
+            for (int level = 1; level <= Player.MAX_LEVEL; level++)
+            {
+                if (level > 1)
+                {
+                    Player.I.CurrentLevel = level;
+                    SceneManager.Load("GameTemplate");
+                    Run("wait 1");
+                }
+                string start = Texts("StartPanel");
+                Run("click StartPanel/Ok", "wait 1", "click StartMessage/Ok", "wait 1");
+                string tasks = Texts("TasksPanel");
+
+                Assert.DoesNotMatch(rawKey, start + "\n" + tasks);
+                Assert.True(TaskManager.I.taskType.Any(t => t != 0) && tasks.Trim().Length > 0, "level " + level + " has no task");
+                Assert.True(ObjectsManager.I.objectsList.Count > 0, "level " + level + " has no object");
+                Assert.Empty(EngineLoop.Errors);
+            }
+        }
+
+        string Texts(string panel)
+        {
+            return string.Join("\n", Host.Find(panel).GetComponentsInChildren<tk2dTextMesh>().Select(t => t.text));
         }
 
         [Fact]
