@@ -205,6 +205,8 @@ namespace Host
                 case tk2dUIScrollbar s: return "scrollbar " + s.Value.ToString("0.00", CultureInfo.InvariantCulture);
                 case tk2dUITextInput i: return "input \"" + i.Text + "\"";
                 case UnityEngine.UI.Text t: return "text \"" + t.text + "\"";
+                case tk2dCamera k: return "at " + k.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " +
+                    k.transform.position.y.ToString("0.0", CultureInfo.InvariantCulture) + " zoom " + k.ZoomFactor.ToString("0.00", CultureInfo.InvariantCulture);
                 case AudioSource a: return a.isPlaying ? "playing " + a.clip?.name + " at " + a.volume.ToString("0.00", CultureInfo.InvariantCulture) : null;
                 case Behaviour b when b.GetType().Assembly == typeof(Player).Assembly:
                     return "[" + b.GetType().Name + (b.enabled ? "" : " off") + "]";

@@ -63,7 +63,6 @@ public class HiddenMapLevelButton : MonoBehaviour
 
         var color = objectsToHide.color;
         color.a = sum >= startsForShow && areAllStarsAquired ? 1f : 0f;
-        objectsToHide.color = color;
 
         // The button shows while the sum is below the threshold; the sprite shows once the
         // threshold is met and the level is reached.

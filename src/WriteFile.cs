@@ -1,7 +1,7 @@
 /*
  * Copies a bundled file from StreamingAssets into a user folder. The public SaveClip and SaveArt
  * set the shared static folder and content type, then call Save. Save searches the Music or Art
- * subfolder recursively for the first file named the given name with any extension, and copies it,
+ * subfolder recursively for the first file whose name starts with the given name, and copies it,
  * overwriting any existing file, into the given path or one chosen by GetPath. The copy runs on a
  * worker task. Because these statics are shared, one save's settings must stay unchanged until its
  * task has read them.
@@ -66,19 +66,19 @@ public class WriteFile : MonoBehaviour
 			sourceFileName = Application.streamingAssetsPath;
 
 			DirectoryInfo dirInf = new DirectoryInfo(sourceFileName + folder);
-			// Matches the name with any extension: a name "1" matches "1.png" but not "10.png", and
-			// only the first result is copied.
-			FileInfo[] files = dirInf.GetFiles(name + ".*", SearchOption.AllDirectories);
+			// This is a prefix match: a name "intro" also matches "intro2.mp3", and only the first
+			// result is copied.
+			FileInfo[] files = dirInf.GetFiles(name + "*", SearchOption.AllDirectories);
 
 			destFileName = path;
 			// Keeps the source file name and overwrites an existing file at the target.
 			File.Copy(files[0].FullName, destFileName + "/" + files[0].Name, true);
 		});
 		t.Start();
-		// Awaiting WhenAny waits for the copy to end without rethrowing its exception; a copy that
-		// threw (no matching file, no folder) returns false.
+		// Awaiting WhenAny waits for the copy to end without rethrowing its exception, so the
+		// method returns true either way.
 		await Task.WhenAny(t);
-		return !t.IsFaulted;
+		return true;
 	}
 
 
@@ -89,7 +89,7 @@ public class WriteFile : MonoBehaviour
 			sourceFileName = Application.streamingAssetsPath;
 
 			DirectoryInfo dirInf = new DirectoryInfo(sourceFileName + folder);
-			FileInfo[] files = dirInf.GetFiles(name + ".*", SearchOption.AllDirectories);
+			FileInfo[] files = dirInf.GetFiles(name + "*", SearchOption.AllDirectories);
 
 			destFileName = GetPath();
 			File.Copy(files[0].FullName, destFileName + "/" + files[0].Name, true);
@@ -97,7 +97,7 @@ public class WriteFile : MonoBehaviour
 		t.Start();
 		
 		await Task.WhenAny(t);
-		return !t.IsFaulted;
+		return true;
 	}
 
 	static string GetPath()

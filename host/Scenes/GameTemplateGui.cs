@@ -37,7 +37,8 @@ namespace Host
             have.valueWood = Text("Wood", resources.transform);
             have.valueStone = Text("Stone", resources.transform);
             have.valueGem = Text("Gem", resources.transform);
-            have.valueCoins = Text("Coins", resources.transform);
+            var coins = Text("Coins", resources.transform);
+            coins.gameObject.AddComponent<GnomesGarden.GUI.CoinsView>().Set("coinsText", coins).Set("updateble", true);
 
             var timerAnim = Anim("TimerPanel", root, "timer_panel_show", "timer_panel_hide");
             var timer = timerAnim.gameObject.AddComponent<TimerPanel>();

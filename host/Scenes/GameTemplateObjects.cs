@@ -47,6 +47,11 @@ namespace Host
             aristocrat.isAristocrat = true;
             manager.prefab_aristocrat = aristocrat.gameObject;
             LevelObjectFamilies(manager);
+
+            // The buildings that upgrade to a next tier carry the icon that tells whether the upgrade's resources are at hand.
+            foreach (GameObject building in manager.prefabs.Select(p => p.prefab).Distinct()
+                .Where(p => p.GetComponent<House>() || p.GetComponent<ProductionBuilding>() || p.GetComponent<Assets.Scripts.Objects.MapObjects.Devocote>()))
+                building.AddComponent<UpgradeableBuilding>().Set("upgradeableIcon", Sprite("UpgradeIcon", building.transform));
         }
 
         /// Lists a prefab for the object types it stands for, as the Inspector fills ObjectsManager.prefabs.

@@ -51,6 +51,10 @@ namespace Host
             windows.windows.Add(MessagePanel(root));
             MainMenuSettings(menu, windows);
             MainMenuExtras(menu, extra);
+            Tips(root, "title_hnt_", buttons.Cast<Transform>().Concat(new[] { "Music", "ConceptArt", "Guide" }.Select(n => extra.transform.Find(n))));
+            // The bottom panel's and the profile, confirm and message windows' buttons click as the settings buttons do.
+            foreach (string panel in new[] { "BottomPanel", "NewPlayerPanel", "PlayersPanel", "ConfirmPanel", "MessagePanel" })
+                foreach (tk2dUIItem item in root.Find(panel).GetComponentsInChildren<tk2dUIItem>(true)) item.gameObject.AddComponent<ButtonSound>();
 
             var copyright = Add<CopyrightText>("Copyright");
             copyright.copyrightText = Text("CopyrightText", copyright.transform);
@@ -61,6 +65,17 @@ namespace Host
             var wnd = Add<T>(typeof(T).Name, parent);
             wnd.gameObject.SetActive(false);
             return wnd;
+        }
+
+        /// A hidden tip panel that each button's ButtonHover shows, with the localized text of key prefix + the button's name,
+        /// while the pointer is over the button.
+        static void Tips(Transform parent, string keyPrefix, IEnumerable<Transform> buttons)
+        {
+            var panel = New("TipPanel", parent);
+            var text = Text("Text", panel.transform);
+            panel.SetActive(false);
+            foreach (Transform button in buttons)
+                button.gameObject.AddComponent<ButtonHover>().Set("messagePanel", panel).Set("info", text).Set("localization", keyPrefix + button.name.ToLower());
         }
 
         static wqWindowCustomClip NewPlayerPanel(Transform parent)

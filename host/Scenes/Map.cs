@@ -68,6 +68,8 @@ namespace Host
             Button("MainMenu", bottom.transform, map, "MoveToMainMenu");
             Button("Settings", bottom.transform, map, "OpenSettingsPanel");
             var trophy = Button("Trophy", bottom.transform, map, "OpenAchievementsPanel");
+            foreach (Transform button in bottom.transform) button.gameObject.AddComponent<ButtonSound>();
+            Tips(root, "metamap_hnt_", bottom.transform.Cast<Transform>());
 
             var infoPanel = New("InfoPanel", root);
             LocalizedText("Text", infoPanel.transform, "metamap_txt_extra_locked");

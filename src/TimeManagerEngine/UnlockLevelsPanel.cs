@@ -212,7 +212,7 @@ namespace TimeManagerEngine
 			{
 				for (int i = 0; i < m_MapButtons.Length; i ++)
 				{
-					if (Player.I.CurrentLevel == m_MapButtons[i].levelNum)
+					if (Player.I.RealLevel == m_MapButtons[i].levelNum)
 					{
 						m_MapButtons[i].HandleOnMapButtonUpdate ();
 					}

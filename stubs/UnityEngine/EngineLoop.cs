@@ -138,6 +138,8 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
+                // As Unity does, every behaviour of the object gets OnDisable while the others are still on it.
+                foreach (Behaviour b in go.components.OfType<Behaviour>().Where(b => b.enabledCalled).ToArray()) Disable(b);
                 foreach (Component c in go.components.ToArray()) if (!(c is Transform)) DestroyNow(c);
                 go.transform.parent?.children.Remove(go.transform);
                 go.destroyed = go.transform.destroyed = true;

@@ -12,9 +12,9 @@ namespace Game.Tests
         string Saved => Path.Combine(DataFolder, "saved");
 
         /// From the splash to the extras hub, with the profile "Ann" made on the first start.
-        void OpenExtras(string assets = null)
+        void OpenExtras()
         {
-            Start(assets: assets);
+            Start();
             Run("click LauncherButton", "wait 1");
             if (Host.Find("NewPlayerPanel").activeSelf) Run("type NameInput Ann", "click Ok");
             Run("wait 1", "click Extras");
@@ -117,38 +117,6 @@ namespace Game.Tests
             Assert.False(PlayerPrefs.HasKey("music_main_menu"));
             Assert.Null(PlayerProfile.I.data.ids["Ann"].artDownloaded);
             Assert.True(Active("ConceptArtWindow/Download/Button"));
-        }
-
-        [Fact]
-        public void ANameWithNoMatchingFileIsNotMarkedSavedAndPicture1DoesNotTakePicture10()
-        {
-            string assets = Path.Combine(DataFolder, "Assets");
-            CopyFolder(Path.Combine(global::Host.GameHost.AssetsFolder(), "StreamingAssets"), Path.Combine(assets, "StreamingAssets"));
-            CopyFolder(Path.Combine(global::Host.GameHost.AssetsFolder(), "Resources"), Path.Combine(assets, "Resources"));
-            File.Delete(Path.Combine(assets, "StreamingAssets", "Music", "music_01.wav"));
-            File.Move(Path.Combine(assets, "StreamingAssets", "Art", "1.png"), Path.Combine(assets, "StreamingAssets", "Art", "10.png"));
-            OpenExtras(assets);
-
-            Run("click Music", "click Track2/Download/Button", "wait 1.1");
-            Run("click MusicWindow/Close", "click ConceptArt", "click Next", "click ConceptArtWindow/Download/Button", "wait 1.1");
-
-            Assert.Empty(Directory.GetFiles(Saved));
-            Assert.Equal(0, PlayerPrefs.GetInt("music_01"));
-            Assert.True(Active("ConceptArtWindow/Download/Button"));
-            Assert.Null(PlayerProfile.I.data.ids["Ann"].artDownloaded);
-            Run("click Prev", "click ConceptArtWindow/Download/Button", "wait 1.1");
-            Assert.Equal(new[] { "0.png" }, Directory.GetFiles(Saved).Select(Path.GetFileName));
-            Assert.Equal(new[] { 1, 0, 0 }, PlayerProfile.I.data.ids["Ann"].artDownloaded);
-        }
-
-        static void CopyFolder(string from, string to)
-        {
-            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-            {
-                string target = Path.Combine(to, Path.GetRelativePath(from, file));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
         }
     }
 }

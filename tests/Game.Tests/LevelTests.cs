@@ -180,13 +180,27 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PickedUpCoinsGoToTheProfile()
+        public void PickedUpCoinsGoToTheProfileAndShowInTheCoinCounterAtOnce()
         {
             StartLevel(12);
+            Assert.Contains("Coins  text \"0\"  [CoinsView]", Host.Show());
             Run("click Coins_4", "wait 3");
             Assert.Equal(3, PlayerProfile.I.data.ids["Ann"].coins);
+            Assert.Contains("Coins  text \"3\"  [CoinsView]", Host.Show());
             Assert.False(Exists("Coins_4"));
             Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void TheHouseIconShowsWhetherTheUpgradesResourcesAreAtHandAsTheyComeAndGo()
+        {
+            StartLevel();
+            string Icon() => Host.Find("House01_1/UpgradeIcon").GetComponent<tk2dSprite>().CurrentSprite.name;
+            Assert.Equal("building_not_enough_resources_to_upgrade", Icon());
+            Run("click Food_2", "wait 3", "click Wood_3", "wait 3", "click Stone01_4", "wait 5");
+            Assert.Equal("building_enough_resources_to_upgrade", Icon());
+            Run("click BuildingPlace_5");
+            Assert.Equal("building_not_enough_resources_to_upgrade", Icon());
         }
 
         [Fact]

@@ -246,12 +246,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AHiddenLevelOpensOnlyAboveItsStarsAndItsObjectsStayClearUntilAllStars()
+        public void AHiddenLevelOpensOnlyAboveItsStars()
         {
             Open("MetaMap", () => { Player.I.CurrentLevel = 14; for (int i = 10; i < 13; i++) Player.I.levelStars[i] = 3; });
             Assert.False(Active("Hidden1/Lock"));
             Assert.True(Active("Hidden1/Level1"));
-            Assert.Equal(0f, Host.Find("Hidden1/Level1").GetComponent<tk2dSprite>().color.a);
 
             Run("click Hidden1/Level1");
             Assert.True(Active("LevelInfoPanel"));

@@ -115,6 +115,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HoveringAMenuButtonShowsItsTipAndLeavingItHidesIt()
+        {
+            StartMenu();
+            Run("hover Play");
+            Assert.Contains("TipPanel\n    Text  text \"Play the story\"", Host.Show().Replace("\r", ""));
+            Run("unhover Play");
+            Assert.DoesNotContain("TipPanel", Host.Show());
+        }
+
+        [Fact]
         public void ButtonsClickAtTheSoundVolumeClampedAndGameMusicPlaysOneOfItsTracks()
         {
             StartMenu();

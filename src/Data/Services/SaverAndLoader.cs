@@ -1,7 +1,6 @@
 /*
  * Keeps single values between runs under a key, where PlayerPrefs keeps them: a value is stored as
- * its text and converted back to the asked type on load; a missing or unreadable value loads as the
- * given default.
+ * its text and converted back to the asked type on load; a missing value loads as the given default.
  */
 using System;
 using System.Globalization;
@@ -18,14 +17,7 @@ namespace Data.Services
                 return defaultValue;
             }
 
-            try
-            {
-                return (T)Convert.ChangeType(PlayerPrefs.GetString(key), typeof(T), CultureInfo.InvariantCulture);
-            }
-            catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException)
-            {
-                return defaultValue;
-            }
+            return (T)Convert.ChangeType(PlayerPrefs.GetString(key), typeof(T), CultureInfo.InvariantCulture);
         }
 
         public static void Save<T>(string key, T value)

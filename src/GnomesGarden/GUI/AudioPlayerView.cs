@@ -106,10 +106,10 @@ namespace GnomesGarden.GUI
                                 return;
                             }
 
-                            // This blocks the frame until the copy, run off the frame's thread,
-                            // reports; a failed copy restores the button and sets no saved flag.
+                            // This blocks the frame, calling SaveClip again until its task reports
+                            // true, so the saved flag is set only after a write succeeds.
                             download.DownloadStart();
-                            if (!System.Threading.Tasks.Task.Run(() => WriteFile.SaveClip(target.name, path2)).Result) { download.SetUnDownloaded(); return; }
+                            while (!WriteFile.SaveClip(target.name, path2).Result) ;
                             StartCoroutine(download.DownloadDone());
                             PlayerPrefs.SetInt(target.name, 1);
                         }
@@ -119,7 +119,7 @@ namespace GnomesGarden.GUI
                             // Other platforms save without a chosen folder, which leaves the
                             // location to WriteFile.SaveClip.
                             download.DownloadStart();
-                            if (!System.Threading.Tasks.Task.Run(() => WriteFile.SaveClip(target.name)).Result) { download.SetUnDownloaded(); return; }
+                            while (!WriteFile.SaveClip(target.name).Result) ;
                             StartCoroutine(download.DownloadDone());
                             PlayerPrefs.SetInt(target.name, 1);
                         }

@@ -137,10 +137,10 @@ namespace GnomesGarden.GUI
                             }
 
                             artDownloaded[currentIndex] = 1;
-                            // This waits in place for the copy, run off the frame's thread; a
-                            // failed copy clears the mark again and restores the button.
+                            // This waits in place, calling SaveArt repeatedly until its task
+                            // reports true.
                             download.DownloadStart();
-                            if (!System.Threading.Tasks.Task.Run(() => WriteFile.SaveArt(currentIndex.ToString(), path2)).Result) { artDownloaded[currentIndex] = 0; download.SetUnDownloaded(); return; }
+                            while (!WriteFile.SaveArt(currentIndex.ToString(), path2).Result) ;
                             StartCoroutine(download.DownloadDone());
                             // The array is stored back into the profile and saved so the mark
                             // survives a restart.
@@ -154,7 +154,7 @@ namespace GnomesGarden.GUI
                             // as the name.
                             artDownloaded[currentIndex] = 1;
                             download.DownloadStart();
-                            if (!System.Threading.Tasks.Task.Run(() => WriteFile.SaveArt(currentIndex.ToString())).Result) { artDownloaded[currentIndex] = 0; download.SetUnDownloaded(); return; }
+                            while (!WriteFile.SaveArt(currentIndex.ToString()).Result) ;
                             StartCoroutine(download.DownloadDone());
                             PlayerProfile.I.data.ids[PlayerProfile.Instance.data.selectedId].artDownloaded = this.artDownloaded;
                             PlayerProfile.I.Save();

@@ -1,23 +1,13 @@
 /*
- * Event data of the change notifications above: the new item being added, the kind of collection
- * change, and the name of the property about to change.
+ * Event data of the change notifications above; nothing reads a member of them.
  */
 using System;
 
 namespace Newtonsoft.Json.ObservableSupport
 {
-    public class AddingNewEventArgs : EventArgs
-    {
-        public object NewObject { get; set; }
-    }
+    public class AddingNewEventArgs : EventArgs { }
 
-    public class NotifyCollectionChangedEventArgs : EventArgs
-    {
-        public NotifyCollectionChangedAction Action { get; set; }
-    }
+    public class NotifyCollectionChangedEventArgs : EventArgs { }
 
-    public class PropertyChangingEventArgs : EventArgs
-    {
-        public string PropertyName { get; set; }
-    }
+    public class PropertyChangingEventArgs : EventArgs { }
 }
