@@ -200,6 +200,7 @@ namespace Host
                 case TimeManagerEngine.tk2dFilledSprite f: return "sprite " + f.CurrentSprite?.name + " fill " + f.fillValue.ToString("0.00", CultureInfo.InvariantCulture);
                 case tk2dBaseSprite s: return "sprite " + (s.CurrentSprite?.name ?? "-") + (s.GetComponent<Renderer>() is Renderer r && !r.enabled ? " (hidden)" : "");
                 case tk2dSpriteButton b: return "button " + b.ButtonState;
+                case TimeManagerEngine.MPCbutton m: return "[MPCbutton] " + m.ButtonState;
                 case tk2dUIToggleButton t: return "toggle " + (t.IsOn ? "on" : "off");
                 case tk2dUIProgressBar p: return "progress " + p.Value.ToString("0.00", CultureInfo.InvariantCulture);
                 case tk2dUIScrollbar s: return "scrollbar " + s.Value.ToString("0.00", CultureInfo.InvariantCulture);

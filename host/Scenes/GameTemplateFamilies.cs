@@ -31,6 +31,8 @@ namespace Host
             mechanic.bucket_idle = Sprite("BucketIdle", mechanic.modelTransfrom).gameObject;
             mechanic.wrench = Sprite("Wrench", mechanic.modelTransfrom).gameObject;
             mechanic.toolbox = Sprite("Toolbox", mechanic.modelTransfrom).gameObject;
+            mechanic.animator = Animator(mechanic.modelTransfrom, ("Work", new[] { "Work", "WaterHitFinished" }), ("honk", new[] { "HonkOnEnemyDone", "HonkFinished" }));
+            mechanic.modelTransfrom.gameObject.AddComponent<FiremanAnimationEvents>().target = mechanic;
             manager.prefab_mechanic = Prefab(mechanic).gameObject;
 
             // Farms: one template for the four crops, with the sprites of each crop's states.

@@ -45,6 +45,14 @@ namespace Host
             manager.prefab_worker_guy = Prefab(Worker("WorkerGuy")).gameObject;
             var aristocrat = Prefab(Unit<Humorist>("Aristocrat"));
             aristocrat.isAristocrat = true;
+            aristocrat.animator = Animator(aristocrat.modelTransfrom, ("Work", new[] { "StunObject", "StunAnimFinished" }));
+            aristocrat.modelTransfrom.gameObject.AddComponent<HumoristAnimationEvents>().target = aristocrat;
+            // The box that gives a production building its humorist while he stands in it.
+            var humoristCollider = Add<HumoristCollider>("HumoristCollider", aristocrat.transform);
+            humoristCollider.m_UnitReference = aristocrat;
+            var trigger = humoristCollider.gameObject.AddComponent<BoxCollider>();
+            trigger.size = new Vector3(20, 20, 10);
+            trigger.isTrigger = true;
             manager.prefab_aristocrat = aristocrat.gameObject;
             LevelObjectFamilies(manager);
         }
@@ -98,6 +106,9 @@ namespace Host
             worker.axeEffectTransform = worker.axe.transform;
             worker.ico_res = Sprite("ResourceIcon", worker.transform);
             worker.ico_res.Collection = new tk2dSpriteCollectionData();
+            worker.animator = Animator(worker.modelTransfrom, ("Pick", new[] { "Spawn_PickEffect", "Spawn_TakeEffect" }),
+                ("Work", new[] { "Spawn_AxeEffect" }), ("WorkHammer", new[] { "Spawn_HummerEffect" }));
+            worker.modelTransfrom.gameObject.AddComponent<WorkerAnimationEvents>().target = worker;
             return worker;
         }
     }

@@ -54,6 +54,14 @@ namespace Host
 
             var copyright = Add<CopyrightText>("Copyright");
             copyright.copyrightText = Text("CopyrightText", copyright.transform);
+
+            // The partner logo of IXVOTRA builds, in a corner: its item and collider on the root, the textured quad below.
+            var partner = Add<tk2dUIItem>("MPCButton");
+            partner.transform.localPosition = new Vector3(-440f, 320f, 0f);
+            var logo = partner.gameObject.AddComponent<MPCbutton>();
+            logo.buttonCollider = partner.gameObject.AddComponent<BoxCollider>();
+            logo.buttonTransform = New("Logo", partner.transform).transform;
+            logo.buttonMaterial = logo.buttonTransform.gameObject.AddComponent<MeshRenderer>().material;
         }
 
         static T Window<T>(Transform parent) where T : wqWindowCustomClip

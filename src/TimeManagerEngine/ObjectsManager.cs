@@ -150,15 +150,11 @@ namespace TimeManagerEngine
 
         /// <summary>
         /// Called when all the units needed have arrived: the object takes no clicks while it is
-        /// worked on (WorkFinished enables it again), and a humorist doing a speed-up becomes the
-        /// production building's humorist.
+        /// worked on (WorkFinished enables it again).
         /// </summary>
         public void HandleWorkStarted(BaseMapObject obj, ActionType action)
         {
             obj.uiItem.enabled = false;
-
-            if (action == ActionType.Act_Obj_SpeedUpProduction)
-                ((ProductionBuilding)obj).CurrentHumorist = (Humorist)obj.workPoints.First(p => p.CurrentWorker is Humorist).CurrentWorker;
         }
 
         /// <summary>
@@ -180,9 +176,6 @@ namespace TimeManagerEngine
                     break;
                 case ActionType.Act_Obj_Work:
                     WorkOnObject(obj);
-                    break;
-                case ActionType.Act_Obj_SpeedUpProduction:
-                    ((ProductionBuilding)obj).CurrentHumorist = null;
                     break;
                 case ActionType.Act_Movable_Catch:
                     // The unit sends the sheep to the fold, and the sheep obstacle goes.

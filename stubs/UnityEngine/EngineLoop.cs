@@ -277,6 +277,7 @@ namespace UnityEngine
                 }
             Resume(c => c.waitFor is WaitForFixedUpdate);
             Collider2D.Triggers();
+            Collider.Triggers();
             Message("Update");
             Resume(ReadyAfterUpdate);
             foreach (var inv in invokes.Where(i => i.at <= Time.time + 1e-4f).ToArray())

@@ -118,6 +118,29 @@ namespace UnityEngine
                 return new Bounds(transform.position + Vector3.Scale(local.center, s), Vector3.Scale(local.size, abs));
             }
         }
+
+        /// A trigger: each frame the scripts on its object get OnTriggerEnter(other) when another enabled collider's bounds start
+        /// to overlap its own in x and y (the game is 2D, as for rays), and OnTriggerExit(other) when they stop.
+        public bool isTrigger { get; set; }
+        readonly List<Collider> inside = new List<Collider>();
+
+        internal static void Triggers()
+        {
+            var all = FindObjectsOfType<Collider>().Where(c => c.enabled && c.gameObject.activeInHierarchy).ToList();
+            foreach (Collider t in all.Where(c => c.isTrigger))
+            {
+                t.inside.RemoveAll(o => !all.Contains(o));
+                Bounds a = t.bounds;
+                foreach (Collider o in all)
+                {
+                    if (o == t) continue;
+                    Bounds b = o.bounds;
+                    bool now = a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y, before = t.inside.Contains(o);
+                    if (now && !before) { t.inside.Add(o); t.gameObject.SendMessage("OnTriggerEnter", o, SendMessageOptions.DontRequireReceiver); }
+                    else if (!now && before) { t.inside.Remove(o); t.gameObject.SendMessage("OnTriggerExit", o, SendMessageOptions.DontRequireReceiver); }
+                }
+            }
+        }
     }
 
     public class BoxCollider : Collider

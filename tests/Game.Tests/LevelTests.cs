@@ -164,10 +164,7 @@ namespace Game.Tests
             Run("wait 10.5");
             var mill = Host.Find("Mill01_2").GetComponent<ProductionBuilding>();
             Assert.NotNull(mill.product);
-            Run("click Mill01_2", "wait 1");
-            Assert.Same(mill.CurrentHumorist, ObjectsManager.I.objectsList.OfType<House>().First(h => h.IsHumoristHouse).workers[0]);
-            Assert.True(Host.Find("ActiveHumoristIcon").activeSelf);
-            Run("click " + mill.product.name, "wait 3");
+            Run("click Mill01_2", "wait 1", "click " + mill.product.name, "wait 3");
             Assert.Equal(2, Have.food);
             Run("wait 4.5");
             Assert.NotNull(mill.product);
@@ -177,6 +174,25 @@ namespace Game.Tests
             Assert.Equal(6, Have.food);
             Run("wait 5");
             Assert.True(Host.Find("FinishPanel").activeSelf);
+        }
+
+        [Fact]
+        public void TheHumoristsColliderGivesTheMillItsSpeedUpWhileHeStandsInIt()
+        {
+            StartLevel(12);
+            var mill = Host.Find("Mill01_2").GetComponent<ProductionBuilding>();
+            var humorist = ObjectsManager.I.objectsList.OfType<House>().First(h => h.IsHumoristHouse).workers[0];
+            Run("click Mill01_2", "wait 1");
+            Assert.Same(humorist, mill.CurrentHumorist);
+            Assert.True(Host.Find("ActiveHumoristIcon").activeSelf);
+
+            // His 20 s are over, but he stands in the box until he walks home.
+            Run("wait 21");
+            Assert.True(humorist.IsFree);
+            Assert.Same(humorist, mill.CurrentHumorist);
+            Run("wait 2");
+            Assert.Null(mill.CurrentHumorist);
+            Assert.False(Host.Find("ActiveHumoristIcon").activeSelf);
         }
 
         [Fact]

@@ -47,6 +47,46 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APartnerBuildWithItsFilesShowsThePartnerLogoThatOpensItsSiteAndOtherwiseHidesIt()
+        {
+            string assets = Path.Combine(DataFolder, "Assets"), fsdata = Path.Combine(DataFolder, "fsdata");
+            Directory.CreateDirectory(Path.Combine(assets, "StreamingAssets", "Localization"));
+            File.Copy(Path.Combine(global::Host.GameHost.AssetsFolder(), "StreamingAssets", "Localization", "strings.tsv"), Path.Combine(assets, "StreamingAssets", "Localization", "strings.tsv"));
+            File.WriteAllText(Path.Combine(assets, "StreamingAssets", "settings.txt"), "launch_type = 1\nIXVOTRA_build = 1\n");
+            Directory.CreateDirectory(fsdata);
+            File.WriteAllText(Path.Combine(fsdata, "website.url"), "[InternetShortcut]\nURL=http://partner.example/\n");
+            foreach (string logo in new[] { "logo_na.png", "logo_a.png" })
+                File.Copy(Path.Combine(global::Host.GameHost.AssetsFolder(), "StreamingAssets", "Art", "0.png"), Path.Combine(fsdata, logo));
+            OpenMainMenu(assets);
+
+            Assert.Contains("MPCButton  [MPCbutton] kNormal", Host.Show());
+            Run("hover MPCButton");
+            Assert.Contains("MPCButton  [MPCbutton] kHoverOver", Host.Show());
+            Run("press MPCButton");
+            Assert.Contains("MPCButton  [MPCbutton] kPressed", Host.Show());
+            Run("click MPCButton");
+            Assert.Contains("OpenURL http://partner.example/", Output.ToString());
+            Assert.Contains("MPCButton  [MPCbutton] kNormal", Host.Show());
+
+            Host.Stop();
+            File.Delete(Path.Combine(fsdata, "logo_a.png"));
+            OpenMainMenu(assets);
+            Assert.False(Host.Find("MPCButton").activeSelf);
+            Host.Stop();
+            OpenMainMenu(null);
+            Assert.False(Host.Find("MPCButton").activeSelf);
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        void OpenMainMenu(string assets)
+        {
+            Start(assets: assets);
+            if (!Player.I.Ids.Contains("Ann")) Player.I.AddPlayer("Ann");
+            Player.I.Save();
+            Run("click LauncherButton", "wait 1");
+        }
+
+        [Fact]
         public void AProfileIsSavedInPlayerDatAndLoadedOnTheNextStart()
         {
             Start();
