@@ -145,10 +145,13 @@ namespace Host
             throw new ArgumentException(go.name + (button != null ? " takes no click" : " has nothing to click"));
         }
 
-        /// The object itself when the pointer can reach it: shown, and no window, panel or blocker in front of it.
+        /// The object itself when the pointer can reach it: shown, a collider switched on (if it has any), and no window, panel
+        /// or blocker in front of it.
         static GameObject Reach(GameObject go)
         {
             if (!go.activeInHierarchy) throw new ArgumentException("not shown");
+            var colliders = go.GetComponents<Collider>();
+            if (colliders.Length > 0 && colliders.All(c => !c.enabled)) throw new ArgumentException("its collider is switched off");
             var front = tk2dUIManager.InFrontOf(go);
             if (front != null) throw new ArgumentException("behind " + front.name);
             return go;

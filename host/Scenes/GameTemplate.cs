@@ -123,6 +123,7 @@ namespace Host
             var fly = Prefab(Add<EffectItemFly>("EffectItemFly"));
             fly.starParticles = Particles("Stars", fly.transform);
             fly.obstacle = MapObject<Obstacle>("Item", fly.transform, 0);
+            Object.DestroyImmediate(fly.obstacle.GetComponent<BoxCollider>());
             manager.effectItemFly = fly.gameObject;
             manager.effectSeed = Default("EffectSeed");
             manager.effectCommonMagic = Default("EffectCommonMagic");

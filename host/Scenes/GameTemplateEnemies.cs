@@ -101,13 +101,13 @@ namespace Host
             return new Vector3(400f + 100f * i, -320f, 0f);
         }
 
-        /// A walking enemy: its model, shadow and click item with its collider.
+        /// A walking enemy: its model, shadow and, on a child that the enemy hides as it leaves, its click item with its collider.
         static void Moveable(BaseMoveableObject enemy, float size)
         {
             enemy.modelTransfrom = Sprite("Model", enemy.transform).transform;
             enemy.modelShadow = Sprite("Shadow", enemy.transform).gameObject;
-            enemy.gameObject.AddComponent<BoxCollider>().size = new Vector3(size, size, 10);
-            enemy.uiItem = enemy.gameObject.AddComponent<tk2dUIItem>();
+            enemy.uiItem = Add<tk2dUIItem>("Click", enemy.transform);
+            enemy.uiItem.gameObject.AddComponent<BoxCollider>().size = new Vector3(size, size, 10);
         }
 
         /// The boosts panel: one item per boost type, each a button with its cooldown fill and its work-time bar.

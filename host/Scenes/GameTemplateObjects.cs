@@ -45,8 +45,6 @@ namespace Host
             manager.prefab_worker_guy = Prefab(Worker("WorkerGuy")).gameObject;
             var aristocrat = Prefab(Unit<Humorist>("Aristocrat"));
             aristocrat.isAristocrat = true;
-            aristocrat.animator = Animator(aristocrat.modelTransfrom, ("Work", new[] { "StunObject", "StunAnimFinished" }));
-            aristocrat.modelTransfrom.gameObject.AddComponent<HumoristAnimationEvents>().target = aristocrat;
             // The box that gives a production building its humorist while he stands in it.
             var humoristCollider = Add<HumoristCollider>("HumoristCollider", aristocrat.transform);
             humoristCollider.m_UnitReference = aristocrat;

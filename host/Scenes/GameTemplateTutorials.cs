@@ -54,15 +54,16 @@ namespace Host
         }
 
         /// Level 31's boost tutorial: a note with a button over the movement speed boost (ready at once; the click goes on
-        /// to it), then, once the boost runs, a note on its effect closed with Ok.
+        /// to it and steps on), a step that closes once the boost runs, then a note on its effect closed with Ok.
         static TutorialImplementation SpeedBoostTutorial()
         {
             var tutorial = Add<TutorialImplementation07>("Tutorial07");
             var boost = TutorialStep(tutorial, "Boost", "tutorial_07_boost");
             Button("BoostButton", boost.transform, tutorial, "OnTutorialButton_Clicked").transform.localPosition = BoostPosition(1);
+            var running = New("Running", tutorial.transform);
             var speed = TutorialStep(tutorial, "Speed", "tutorial_07_speed");
             Button("Ok", speed.transform, tutorial, "Next");
-            return tutorial.Set("tutorials", new List<GameObject> { boost, speed });
+            return tutorial.Set("tutorials", new List<GameObject> { boost, running, speed });
         }
 
         /// Level 32's gremlin tutorial: a note that leaves the level running; when the gremlin appears an arrow marks it

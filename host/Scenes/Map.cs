@@ -52,8 +52,9 @@ namespace Host
 
         /// The parts every map scene shares: the manager with its window manager, the fades, the bottom panel with the
         /// menu, settings and trophy buttons, the info panels, the input blocker, the buy/restore buttons with their
-        /// loading overlay, and the settings, achievements and unlock windows.
-        static MetaMapManager MapManager(bool extra)
+        /// loading overlay, and the settings, achievements and unlock windows. The scene's own bottom buttons (name, the
+        /// manager's method) join the shared ones, with their click sound and tip.
+        static MetaMapManager MapManager(bool extra, params (string name, string method)[] buttons)
         {
             Add<Camera>("Camera").gameObject.AddComponent<tk2dCamera>();
             var map = Add<MetaMapManager>("MetaMapManager");
@@ -68,6 +69,7 @@ namespace Host
             Button("MainMenu", bottom.transform, map, "MoveToMainMenu");
             Button("Settings", bottom.transform, map, "OpenSettingsPanel");
             var trophy = Button("Trophy", bottom.transform, map, "OpenAchievementsPanel");
+            foreach (var (name, method) in buttons) Button(name, bottom.transform, map, method);
             foreach (Transform button in bottom.transform) button.gameObject.AddComponent<ButtonSound>();
             Tips(root, "metamap_hnt_", bottom.transform.Cast<Transform>());
 
@@ -209,13 +211,9 @@ namespace Host
         /// ambience, the star total, the rate prompt, and the buttons to play, to the meta scene and to the extra map.
         static void MetaMap()
         {
-            var map = MapManager(false);
+            var map = MapManager(false, ("Play", "MoveToGame"), ("MetaScene", "MoveToMetaScene"), ("ExtraLevels", "MoveToExtraLevels"));
             Transform root = map.transform;
-            var bottom = root.Find("BottomPanel");
-            Button("Play", bottom, map, "MoveToGame");
-            Button("MetaScene", bottom, map, "MoveToMetaScene");
-            var extraButton = Button("ExtraLevels", bottom, map, "MoveToExtraLevels");
-            map.Set("extraLevelsButton", extraButton.gameObject);
+            map.Set("extraLevelsButton", root.Find("BottomPanel/ExtraLevels").gameObject);
 
             var levelInfo = root.Find("LevelInfoPanel").gameObject;
             var atlas = new tk2dSpriteCollectionData { name = "MapButtonsAtlas" };
@@ -258,11 +256,8 @@ namespace Host
         /// The map of the collector levels (51-60): their markers, world 5's info, and the way back to the main map.
         static void MetaMapExtra()
         {
-            var map = MapManager(true);
+            var map = MapManager(true, ("Play", "MoveToGame"), ("MetaMap", "MoveToMetaMap"));
             Transform root = map.transform;
-            var bottom = root.Find("BottomPanel");
-            Button("Play", bottom, map, "MoveToGame");
-            Button("MetaMap", bottom, map, "MoveToMetaMap");
             var atlas = new tk2dSpriteCollectionData { name = "MapButtonsAtlas" };
             var levels = New("Levels", root).transform;
             for (int n = 51; n <= 60; n++) LevelButton(n, levels, atlas, false);
@@ -274,8 +269,7 @@ namespace Host
         /// The meta scene's map part: the manager and its way back to the map (the coin shop is built by its own code).
         static void MetaScene()
         {
-            var map = MapManager(false);
-            Button("MetaMap", map.transform.Find("BottomPanel"), map, "MoveToMetaMap");
+            var map = MapManager(false, ("MetaMap", "MoveToMetaMap"));
             MetaSceneShop(map.transform);
         }
 

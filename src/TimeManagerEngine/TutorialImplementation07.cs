@@ -13,6 +13,7 @@ namespace TimeManagerEngine
         private void OnTutorialButton_Clicked(tk2dUIItem btn)
         {
             ObjButton_Clicked(btn);
+            Next();
         }
 
         private void Update()

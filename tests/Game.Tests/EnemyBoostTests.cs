@@ -50,9 +50,9 @@ namespace Game.Tests
         public void AGremlinStealsAPileAWizardDrivesItOffForATrophyAndAChestOpensAfterThreeClicks()
         {
             StartLevel(32);
-            Run("wait 5.5");
+            Run("wait 15");
             Assert.False(Exists("Food_3"));
-            Run("click Gremlin(Clone)", "wait 2");
+            Run("click Gremlin(Clone)/Click", "wait 3");
             Assert.False(Exists("Gremlin(Clone)"));
             Assert.Contains("Trophy  [AchievementElement]  sprite KeepThief", Host.Show());
             PlayerProfile.I.Load();
@@ -61,12 +61,25 @@ namespace Game.Tests
             Assert.False(Exists("Chest(Clone)"));
             Run("click Stone01_4", "wait 6");
             Assert.Equal(1, Have.stone);
-            Run("click Chest(Clone)", "click Chest(Clone)", "wait 1");
+            Run("click Chest(Clone)/Click", "click Chest(Clone)/Click", "wait 1");
             Assert.True(Exists("Chest(Clone)"));
-            Run("click Chest(Clone)", "wait 1");
+            Run("click Chest(Clone)/Click", "wait 1");
             Assert.False(Exists("Chest(Clone)"));
             Assert.InRange(Have.gem, 3, 6);
             Assert.InRange(Have.stone, 4, 7);
+        }
+
+        [Fact]
+        public void AGremlinAndAChestThatAreLeftAloneWalkBackAndAreDestroyedThere()
+        {
+            StartLevel(32);
+            Run("click Stone01_4", "wait 19");
+            Assert.Equal(new Vector3(200, 0, 200), Host.Find("Gremlin(Clone)").transform.position);
+            Assert.True(Exists("Gremlin(Clone)/ResourceIcon") && Exists("Chest(Clone)"));
+            Run("wait 12");
+            Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => Host.Find("Gremlin(Clone)"));
+            Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => Host.Find("Chest(Clone)"));
+            Assert.DoesNotContain("Error", Output.ToString());
         }
 
         [Fact]

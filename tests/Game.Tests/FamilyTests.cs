@@ -199,6 +199,8 @@ namespace Game.Tests
             Run("click Fern_3", "wait 5", "click Food_4", "wait 5");
             Assert.True(Get<Obstacle>("Fern_3").IsOpened);
             Assert.Equal(33, Have.food);
+            Run("hover Fern_3");
+            Assert.Contains("cannot hover Fern_3: its collider is switched off", Output.ToString());
 
             Run("click MultiStage_6", "wait 6");
             Assert.True(Get<Obstacle>("MultiStage_6").ReadyToDestroy);

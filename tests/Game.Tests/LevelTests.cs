@@ -192,7 +192,7 @@ namespace Game.Tests
         public void TheMillProducesFoodAndTheHumoristSpeedsItUp()
         {
             StartLevel(12);
-            Run("wait 10.5");
+            Run("wait 10.2", "hover Mill01_2", "unhover Mill01_2", "wait 0.3");
             var mill = Host.Find("Mill01_2").GetComponent<ProductionBuilding>();
             Assert.NotNull(mill.product);
             Run("click Mill01_2", "wait 1", "click " + mill.product.name, "wait 3");
@@ -205,6 +205,7 @@ namespace Game.Tests
             Assert.Equal(6, Have.food);
             Run("wait 5");
             Assert.True(Host.Find("FinishPanel").activeSelf);
+            Assert.DoesNotContain("cannot", Output.ToString());
         }
 
         [Fact]
@@ -248,6 +249,14 @@ namespace Game.Tests
             Assert.Equal("building_enough_resources_to_upgrade", Icon());
             Run("click BuildingPlace_5");
             Assert.Equal("building_not_enough_resources_to_upgrade", Icon());
+        }
+
+        [Fact]
+        public void AWorkerIsHeardBuildingTheHouseThroughHisAnimationEvents()
+        {
+            StartLevel();
+            Run("click Food_2", "wait 3", "click Wood_3", "wait 3", "click Stone01_4", "wait 5", "click BuildingPlace_5", "wait 2.5");
+            Assert.Contains("playing city_sound_building", Host.Show());
         }
 
         [Fact]

@@ -200,6 +200,7 @@ namespace Game.Tests
             Open("MetaMap", () => { Player.I.comicsShowed[0] = 1; Player.I.CurrentLevel = 50; });
             Run("click Later", "hover ExtraLevels");
             Assert.True(Active("MessagePanel"));
+            Assert.Contains("TipPanel\n    Text  text \"The extra levels\"", Host.Show().Replace("\r", ""));
             Run("click ExtraLevels", "wait 1");
             Assert.Equal("MetaMap", Scene);
             Assert.True(Active("InfoPanel"));

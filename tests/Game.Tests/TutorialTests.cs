@@ -33,16 +33,27 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheGremlinTutorialMarksTheGremlinAndFinishesWhenAWizardDrivesItOff()
+        public void TheGremlinTutorialMarksTheGremlinAndFinishesWhenAWizardDrivesItOffThoughTheTipIsClickedLate()
         {
             StartWithTutorial(32, "Tutorial12(Clone)", "Gremlin");
             Assert.False(Exists("UIBlocker") || Exists("Tip"));
             for (int i = 0; i < 50 && !Exists("Tip"); i++) Run("wait 0.1");
             Assert.True(Exists("Tip") && Exists("Gremlin(Clone)/Arrow") && Exists("UIBlocker"));
-            Run("click Tip");
+            Run("wait 7", "click Tip");
             Assert.True(Exists("Tutorial12(Clone)/Wizard") && !Exists("Tip") && !Exists("Arrow"));
-            Run("wait 2");
+            Run("wait 3");
             Assert.False(Exists("Gremlin(Clone)") || Exists("Tutorial12(Clone)/Wizard") || Exists("UIBlocker"));
+            Assert.Empty(EngineLoop.Errors);
+        }
+
+        [Fact]
+        public void TheGremlinTutorialWithItsTipNeverClickedEndsWhenTheNextGremlinHasLeft()
+        {
+            StartWithTutorial(32, "Tutorial12(Clone)", "Gremlin");
+            Run("wait 30");
+            Assert.True(Exists("Tutorial12(Clone)/Wizard") && Exists("UIBlocker") && !Exists("Tip") && !Exists("Gremlin(Clone)"));
+            Run("wait 20");
+            Assert.False(Exists("Tutorial12(Clone)/Wizard") || Exists("UIBlocker") || Exists("Gremlin(Clone)"));
             Assert.Empty(EngineLoop.Errors);
         }
 
