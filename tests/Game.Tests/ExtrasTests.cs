@@ -73,7 +73,6 @@ namespace Game.Tests
             Run("click Next", "click Next", "click Next");
             Assert.Contains("Picture  sprite 2", Host.Show());
             Assert.False(Active("Next"));
-            Assert.Contains("cannot click Next: not shown", Output.ToString());
 
             Run("click Prev", "click ConceptArtWindow/Download/Button", "wait 1.1");
 

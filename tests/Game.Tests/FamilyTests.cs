@@ -112,10 +112,18 @@ namespace Game.Tests
             Assert.Equal(new[] { 230, 135, 165 }, new[] { Have.food, Have.wood, Have.stone });
             Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
             Assert.Contains("text \"^c440FGrade grandma's house\"", Host.Show());
+        }
 
-            Run("wait 4", "click MushroomHouse_6", "wait 9", "click MushroomHouse_6", "wait 9");
+        [Fact]
+        public void TheMushroomHouseOnItsOwnLevelCountsItsOwnGradeTaskWithNoError()
+        {
+            StartLevel(23);
+            Run("click MushroomHouse_6", "wait 9", "click MushroomHouse_6", "wait 9");
             Assert.Equal("mushroom_house_state_2", Sprite("MushroomHouse_6"));
             Assert.Equal(97, Have.gem);
+            Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
+            Assert.Contains("text \"^c440FGrade the mushroom house\"", Host.Show());
+            Assert.DoesNotContain("Error:", Output.ToString());
         }
 
         [Fact]

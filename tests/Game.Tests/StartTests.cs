@@ -53,9 +53,13 @@ namespace Game.Tests
         public void APartnerBuildWithItsFilesShowsThePartnerLogoThatOpensItsSiteAndOtherwiseHidesIt()
         {
             string assets = Path.Combine(DataFolder, "Assets"), fsdata = Path.Combine(DataFolder, "fsdata");
-            Directory.CreateDirectory(Path.Combine(assets, "StreamingAssets", "Localization"));
-            File.Copy(Path.Combine(global::Host.GameHost.AssetsFolder(), "StreamingAssets", "Localization", "strings.tsv"), Path.Combine(assets, "StreamingAssets", "Localization", "strings.tsv"));
-            File.WriteAllText(Path.Combine(assets, "StreamingAssets", "settings.txt"), "launch_type = 1\nIXVOTRA_build = 1\n");
+            foreach (string file in new[] { "StreamingAssets/Localization/strings.tsv", "StreamingAssets/Localization/logo.png", "Resources/TablesDatabase.json" })
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(assets, file)));
+                File.Copy(Path.Combine(global::Host.GameHost.AssetsFolder(), file), Path.Combine(assets, file));
+            }
+            string settings = Path.Combine(assets, "StreamingAssets", "settings.txt");
+            File.WriteAllText(settings, "launch_type = 1\nIXVOTRA_build = 1\n");
             Directory.CreateDirectory(fsdata);
             File.WriteAllText(Path.Combine(fsdata, "website.url"), "[InternetShortcut]\nURL=http://partner.example/\n");
             foreach (string logo in new[] { "logo_na.png", "logo_a.png" })
@@ -76,7 +80,9 @@ namespace Game.Tests
             OpenMainMenu(assets);
             Assert.False(Host.Find("MPCButton").activeSelf);
             Host.Stop();
-            OpenMainMenu(null);
+            File.Copy(Path.Combine(fsdata, "logo_na.png"), Path.Combine(fsdata, "logo_a.png"));
+            File.WriteAllText(settings, "launch_type = 1\n");
+            OpenMainMenu(assets);
             Assert.False(Host.Find("MPCButton").activeSelf);
             Assert.Empty(EngineLoop.Errors);
         }
