@@ -122,8 +122,7 @@ namespace Host
             manager.effectFarmGrow = Default("EffectFarmGrow");
             var fly = Prefab(Add<EffectItemFly>("EffectItemFly"));
             fly.starParticles = Particles("Stars", fly.transform);
-            fly.obstacle = MapObject<Obstacle>("Item", fly.transform, 0);
-            Object.DestroyImmediate(fly.obstacle.GetComponent<BoxCollider>());
+            fly.obstacle = MapObject<Obstacle>("Item", fly.transform, 0, boxCollider: false);
             manager.effectItemFly = fly.gameObject;
             manager.effectSeed = Default("EffectSeed");
             manager.effectCommonMagic = Default("EffectCommonMagic");

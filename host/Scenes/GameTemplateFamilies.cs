@@ -185,8 +185,7 @@ namespace Host
 
             // Obstacles with a twist: the fern a fireman opens, the waterlily with its kraken, the two-pass obstacle and
             // the obstacle that comes back elsewhere.
-            var fern = Prefab(MapObject<Obstacle>("Fern", null, 3));
-            Object.DestroyImmediate(fern.GetComponent<BoxCollider>());
+            var fern = Prefab(MapObject<Obstacle>("Fern", null, 3, boxCollider: false));
             fern.gameObject.AddComponent<MeshCollider>();
             fern.renderer_pathBlocker = Sprite("PathBlocker", fern.transform).GetComponent<MeshRenderer>();
             fern.renderer_pathBlocker.gameObject.SetActive(false);

@@ -67,13 +67,14 @@ namespace Host
                 manager.prefabs.Add(new ObjectsManager.ObjectPrefab { type = type, prefab = prefab });
         }
 
-        /// A map object template: its sprite and click item on the root, a collider, and work points around it.
-        static T MapObject<T>(string name, Transform parent, int workPoints) where T : BaseMapObject
+        /// A map object template: its sprite and click item on the root, a box collider (unless the caller gives it its own
+        /// or none), and work points around it.
+        static T MapObject<T>(string name, Transform parent, int workPoints, bool boxCollider = true) where T : BaseMapObject
         {
             var obj = Add<T>(name, parent);
             obj.spriteObject = obj.gameObject.AddComponent<tk2dSprite>();
             obj.gameObject.AddComponent<MeshRenderer>();
-            obj.gameObject.AddComponent<BoxCollider>().size = new Vector3(80, 80, 10);
+            if (boxCollider) obj.gameObject.AddComponent<BoxCollider>().size = new Vector3(80, 80, 10);
             obj.uiItem = obj.gameObject.AddComponent<tk2dUIItem>();
             obj.objectsAtlas = new tk2dSpriteCollectionData();
             obj.workPoints = new List<WorkPoint>();
