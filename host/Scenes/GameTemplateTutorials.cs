@@ -53,13 +53,16 @@ namespace Host
             return tutorial.Set("tutorials", new List<GameObject> { find, time }).Set("hiddenButton", button.transform).Set("waitOnStep", 0);
         }
 
-        /// Level 31's boost tutorial: a note with a button over the movement speed boost (ready at once; the click goes on
-        /// to it and steps on), a step that closes once the boost runs, then a note on its effect closed with Ok.
+        /// Level 31's boost tutorial: a note with a button over the movement speed boost, the size of the boost's button
+        /// (ready at once; the click goes on to it and steps on), a step that closes once the boost runs, then a note on
+        /// its effect closed with Ok.
         static TutorialImplementation SpeedBoostTutorial()
         {
             var tutorial = Add<TutorialImplementation07>("Tutorial07");
             var boost = TutorialStep(tutorial, "Boost", "tutorial_07_boost");
-            Button("BoostButton", boost.transform, tutorial, "OnTutorialButton_Clicked").transform.localPosition = BoostPosition(1);
+            var boostButton = Button("BoostButton", boost.transform, tutorial, "OnTutorialButton_Clicked");
+            boostButton.transform.localPosition = BoostPosition(1);
+            boostButton.gameObject.AddComponent<BoxCollider>().size = new Vector3(80, 80, 1);
             var running = New("Running", tutorial.transform);
             var speed = TutorialStep(tutorial, "Speed", "tutorial_07_speed");
             Button("Ok", speed.transform, tutorial, "Next");

@@ -25,6 +25,8 @@ namespace Game.Tests
         {
             StartWithTutorial(31, "Tutorial07(Clone)", "Boost");
             Assert.True(Exists("UIBlocker"));
+            Run("click BoostMovementSpeed/Button");
+            Assert.Contains("cannot click BoostMovementSpeed/Button: behind BoostButton", Output.ToString());
             Run("click Boost/BoostButton", "wait 1");
             Assert.True(Exists("Tutorial07(Clone)/Speed") && !Exists("Tutorial07(Clone)/Boost"));
             Run("click Speed/Ok");
