@@ -43,6 +43,7 @@ public class HiddenObject : BaseObject, IClickableObject
 		{
 			uiItem = GetComponent<tk2dUIItem>();
 		}
+		uiItem.OnClick -= HandleOnClick;
 		uiItem.OnClick += HandleOnClick;
 		tutorial = GameObject.Find("TutorialsManager");
 	}

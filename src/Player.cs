@@ -483,7 +483,7 @@ public class PlayerProfile{
 			Debug.Log(Application.persistentDataPath + "/player.dat");
 			var bf = new BinaryFormatter();
 			bf.Binder = new PlayerDataBinder();
-			var file = File.Open(Application.persistentDataPath + "/player.dat", FileMode.Open);
+			using var file = File.Open(Application.persistentDataPath + "/player.dat", FileMode.Open);
 			data = (GameData)bf.Deserialize(file);
 			file.Close();
 		}

@@ -119,7 +119,7 @@ public class ProjectSettings : wqGlobalSingletonBehaviour<ProjectSettings> {
 			isInit = true;
 		} else if (typeOfLaunch == 2) {
 			isInit = true;
-		}else if (typeOfLaunch == 3 && File.Exists (Path.Combine (Application.streamingAssetsPath, "play.url"))) {
+		}else if (typeOfLaunch == 3 && isPlayUrlPresent) {
 			isInit = true;
 		} else {
 			messagePanel.SetActive (true);
@@ -132,10 +132,14 @@ public class ProjectSettings : wqGlobalSingletonBehaviour<ProjectSettings> {
 
 		string resStrings = "";
 		
+		if (!path.Contains("://")){
+			path = "file://" + path;
+		}
 		WWW www = new WWW(path);
 		yield return www;
 
 		if (string.IsNullOrEmpty (www.error)) {
+			isPlayUrlPresent = true;
 			resStrings = www.text;
 		}
 
@@ -168,7 +172,7 @@ public class ProjectSettings : wqGlobalSingletonBehaviour<ProjectSettings> {
 	{
 		base.DoDestroy ();
 
-		if (typeOfLaunch != 1 && !string.IsNullOrEmpty (url) && File.Exists (Path.Combine (Application.streamingAssetsPath, "play.url"))) {
+		if (typeOfLaunch != 1 && !string.IsNullOrEmpty (url) && isPlayUrlPresent) {
 			Application.OpenURL(url);
 		}
 

@@ -35,28 +35,28 @@ public class WriteFile : MonoBehaviour
 	{
 		contentType = ContentType.Audio;
 		folder = "/Music";
-		return await Save(name);
+		return await Save(name).ConfigureAwait(false);
 	}
 
 	public static async Task<bool> SaveClip(string name, string path)
 	{
 		contentType = ContentType.Audio;
 		folder = "/Music";
-		return await Save(name, path);
+		return await Save(name, path).ConfigureAwait(false);
 	}
 
 	public static async Task<bool> SaveArt(string name, string path)
 	{
 		folder = "/Art";
 		contentType = ContentType.Art;
-		return await Save(name, path);
+		return await Save(name, path).ConfigureAwait(false);
 	}
 
 	public static async Task<bool> SaveArt(string name)
 	{
 		folder = "/Art";
 		contentType = ContentType.Art;
-		return await Save(name);
+		return await Save(name).ConfigureAwait(false);
 	}
 
 	static async Task<bool> Save(string name, string path)
@@ -75,10 +75,11 @@ public class WriteFile : MonoBehaviour
 			File.Copy(files[0].FullName, destFileName + "/" + files[0].Name, true);
 		});
 		t.Start();
-		// Awaiting WhenAny waits for the copy to end without rethrowing its exception, so the
-		// method returns true either way.
-		await Task.WhenAny(t);
-		return true;
+		// Awaiting WhenAny waits for the copy to end without rethrowing its exception, and the
+		// method returns true only when the copy did not fail. The awaits here and in the public
+		// methods do not resume on the caller's context, so a caller may block on the result.
+		await Task.WhenAny(t).ConfigureAwait(false);
+		return !t.IsFaulted;
 	}
 
 
@@ -96,8 +97,8 @@ public class WriteFile : MonoBehaviour
 		});
 		t.Start();
 		
-		await Task.WhenAny(t);
-		return true;
+		await Task.WhenAny(t).ConfigureAwait(false);
+		return !t.IsFaulted;
 	}
 
 	static string GetPath()
@@ -129,7 +130,12 @@ public class WriteFile : MonoBehaviour
 			return getDownloadFolderPath();
 		}
 
-		// All other platforms, Android included, reach this line.
+		if (Application.platform == RuntimePlatform.Android)
+		{
+			return GetAndroidInternalFilesDir();
+		}
+
+		// All other platforms reach this line.
 		return path;
 	}
 

@@ -139,7 +139,8 @@ namespace UnityEngine
         {
             this.url = url;
             string path = url.StartsWith("file://") ? url.Substring(7) : url;
-            if (File.Exists(path)) bytes = File.ReadAllBytes(path);
+            if (!url.Contains("://")) error = url + " malformed";
+            else if (File.Exists(path)) bytes = File.ReadAllBytes(path);
             else error = "Couldn't open file " + path;
         }
         public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }

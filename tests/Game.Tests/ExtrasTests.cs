@@ -87,6 +87,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SavingIntoAFolderThatCannotBeWrittenMarksNothingAndAnotherFolderCanBePicked()
+        {
+            OpenExtras();
+            Run("folder " + Path.Combine(DataFolder, "missing"), "click Music", "click Track1/Download/Button", "wait 1.1");
+            Run("click MusicWindow/Close", "click ConceptArt", "click ConceptArtWindow/Download/Button", "wait 1.1");
+
+            Assert.False(PlayerPrefs.HasKey("music_main_menu"));
+            Assert.Null(PlayerProfile.I.data.ids["Ann"].artDownloaded);
+            Assert.True(Active("ConceptArtWindow/Download/Button"));
+
+            Run("folder " + Saved, "click ConceptArtWindow/Download/Button", "wait 1.1");
+
+            Assert.Equal(new[] { "0.png" }, Directory.GetFiles(Saved).Select(Path.GetFileName));
+            Assert.True(Active("ConceptArtWindow/Download/Done"));
+        }
+
+        [Fact]
         public void TheStrategyGuideShowsTheTipsOfTheChosenLevelAndClosesBackToTheExtras()
         {
             OpenExtras();

@@ -50,6 +50,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ALaunchTypeWithItsPlayUrlStartsAndOpensTheAddressOnExit()
+        {
+            string streaming = Path.Combine(DataFolder, "Assets", "StreamingAssets");
+            Directory.CreateDirectory(streaming);
+            File.WriteAllText(Path.Combine(streaming, "settings.txt"), "launch_type = 3\n");
+            File.WriteAllText(Path.Combine(streaming, "play.url"), "[InternetShortcut]\nURL=http://play.example/\n");
+            Start(assets: Path.Combine(DataFolder, "Assets"));
+            Host.Frames(2);
+
+            Assert.True(ProjectSettings.I.isInit);
+            Host.Stop();
+            Assert.Contains("OpenURL http://play.example/", Output.ToString());
+        }
+
+        [Fact]
         public void APartnerBuildWithItsFilesShowsThePartnerLogoThatOpensItsSiteAndOtherwiseHidesIt()
         {
             string assets = Path.Combine(DataFolder, "Assets"), fsdata = Path.Combine(DataFolder, "fsdata");

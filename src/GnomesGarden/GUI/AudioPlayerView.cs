@@ -106,10 +106,14 @@ namespace GnomesGarden.GUI
                                 return;
                             }
 
-                            // This blocks the frame, calling SaveClip again until its task reports
-                            // true, so the saved flag is set only after a write succeeds.
+                            // This blocks the frame until SaveClip's task ends; a failed write
+                            // returns with the button as it was, so the saved flag is set only
+                            // after a write succeeds.
+                            if (!WriteFile.SaveClip(target.name, path2).Result)
+                            {
+                                return;
+                            }
                             download.DownloadStart();
-                            while (!WriteFile.SaveClip(target.name, path2).Result) ;
                             StartCoroutine(download.DownloadDone());
                             PlayerPrefs.SetInt(target.name, 1);
                         }
@@ -118,8 +122,11 @@ namespace GnomesGarden.GUI
                         {
                             // Other platforms save without a chosen folder, which leaves the
                             // location to WriteFile.SaveClip.
+                            if (!WriteFile.SaveClip(target.name).Result)
+                            {
+                                return;
+                            }
                             download.DownloadStart();
-                            while (!WriteFile.SaveClip(target.name).Result) ;
                             StartCoroutine(download.DownloadDone());
                             PlayerPrefs.SetInt(target.name, 1);
                         }

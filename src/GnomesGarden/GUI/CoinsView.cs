@@ -2,7 +2,7 @@
  * Displays the selected profile's coin count in a 2D Toolkit text, a Unity UI text, or both. It
  * can also show the share of shop purchases bought, as a percentage and as a horizontally scaled
  * bar. The purchase total is read from the database each time the object is enabled. The display
- * refreshes on enable and, when updateble is set, on every coinsCountChanged event.
+ * refreshes on enable and, when updateble is set, on every coinsCountChanged event while enabled.
  */
 using UnityEngine;
 using ValviLix.UnityDatabase;
@@ -47,6 +47,14 @@ namespace GnomesGarden.GUI
             }
 
             this.OnCoinsCountChanged();
+        }
+
+        private void OnDisable()
+        {
+            if (this.updateble && wqLocalSingletonBehaviour<GameLogicManager>.Inited)
+            {
+                GameLogicManager.Instance.coinsCountChanged -= this.OnCoinsCountChanged;
+            }
         }
 
         private void OnCoinsCountChanged()

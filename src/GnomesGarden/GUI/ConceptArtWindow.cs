@@ -136,11 +136,14 @@ namespace GnomesGarden.GUI
                                 return;
                             }
 
+                            // This waits in place until SaveArt's task ends; a failed write
+                            // returns before the slot is marked, with the button as it was.
+                            if (!WriteFile.SaveArt(currentIndex.ToString(), path2).Result)
+                            {
+                                return;
+                            }
                             artDownloaded[currentIndex] = 1;
-                            // This waits in place, calling SaveArt repeatedly until its task
-                            // reports true.
                             download.DownloadStart();
-                            while (!WriteFile.SaveArt(currentIndex.ToString(), path2).Result) ;
                             StartCoroutine(download.DownloadDone());
                             // The array is stored back into the profile and saved so the mark
                             // survives a restart.
@@ -152,9 +155,12 @@ namespace GnomesGarden.GUI
                         {
                             // Other platforms save without a folder choice and pass only the index
                             // as the name.
+                            if (!WriteFile.SaveArt(currentIndex.ToString()).Result)
+                            {
+                                return;
+                            }
                             artDownloaded[currentIndex] = 1;
                             download.DownloadStart();
-                            while (!WriteFile.SaveArt(currentIndex.ToString()).Result) ;
                             StartCoroutine(download.DownloadDone());
                             PlayerProfile.I.data.ids[PlayerProfile.Instance.data.selectedId].artDownloaded = this.artDownloaded;
                             PlayerProfile.I.Save();
