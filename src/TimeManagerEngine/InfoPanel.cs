@@ -28,6 +28,7 @@ namespace TimeManagerEngine
 		string giveLabel;
 		ResourcesAmount need;
 		ResourcesAmount give;
+		int rewardMultiplier = 1;
 		Vector3 textPos = Vector3.zero;
 		bool resourcesChangedEventHandlerAssigned = false;
 		
@@ -48,6 +49,7 @@ namespace TimeManagerEngine
 			this.giveLabel = giveLabel;
 			this.need = need;
 			this.give = give;
+			this.rewardMultiplier = 1;
 
 			textTitle.text = LocalizationManager.GetLocalizedString(titleLabel);
 			textTitle.Commit();
@@ -163,6 +165,7 @@ namespace TimeManagerEngine
 			this.giveLabel = giveLabel;
 			this.need = need;
 			this.give = give;
+			this.rewardMultiplier = rewardMultiplier;
             
 			textTitle.text = LocalizationManager.GetLocalizedString(titleLabel);
 			textTitle.Commit();
@@ -283,7 +286,7 @@ namespace TimeManagerEngine
 
 		void UpdatePanel(ResourcesAmount ra = null)
 		{
-			Show(titleLabel, needLabel, giveLabel, need, give);
+			Show(titleLabel, needLabel, giveLabel, need, give, rewardMultiplier);
 		}
 
 	}

@@ -248,9 +248,12 @@ namespace TimeManagerEngine {
 
 			for(int i=0;i < count;i++) {
 
+				this.levelsButton[i].GetComponent<tk2dUIItem>().OnClickUIItem -= this.OnLevelButtonClicked;
 				this.levelsButton[i].GetComponent<tk2dUIItem>().OnClickUIItem += this.OnLevelButtonClicked;
 
+				this.levelsButton[i].GetComponent<tk2dUIItem>().OnHoverOut -= this.HoverOut;
 				this.levelsButton[i].GetComponent<tk2dUIItem>().OnHoverOut += this.HoverOut;
+				this.levelsButton[i].GetComponent<tk2dUIItem>().OnHoverOver -= this.HoverOver;
 				this.levelsButton[i].GetComponent<tk2dUIItem>().OnHoverOver += this.HoverOver;
 					if(this.level != this.ReturnedNumberLevels(i+1)) {
 

@@ -157,10 +157,14 @@ public class MPCbutton : MonoBehaviour
 	/// <summary>
 	/// Hover shows the active image and every other state shows the normal one. The scale vector is
 	/// set to that texture's width and height in pixels, and the collider size is set to the same
-	/// vector.
+	/// vector. Until Start has loaded both textures it changes nothing; Start then applies the state.
 	/// </summary>
 	private void ChangeTexture()
 	{
+		if (this.normalState == null || this.activeState == null)
+		{
+			return;
+		}
 		this.uiItem = base.GetComponent<tk2dUIItem>();
 		this.uiItem.enabled = true;
 		if (this.buttonState == MPCbutton.eIXVOTRAButtonState.kHoverOver)

@@ -202,6 +202,10 @@ namespace TimeManagerEngine
             Player.Instance.SoundVolume = soundVolumeCachedValue;
             Player.Instance.MusicVolume = musicVolumeCachedValue;
             Player.Instance.Fullscreen = fullscreenCachedValue;
+            systemCursorToggle.IsOn = systemCursorCachedValue;
+            OnToggleSystemCursor_Changed(systemCursorToggle);
+            if (Player.I.TutorialEnabled != hintsCachedValue)
+                Player.I.TutorialEnabled = hintsCachedValue;
             Player.Instance.Save();
 
             if (Application.loadedLevelName.Equals("MainMenu"))

@@ -86,10 +86,11 @@ namespace TimeManagerEngine {
                     else if(!isTaskAnimate[i]) {
                         tasksIcons[i].SetSprite(taskIconsAtlas, "gamescreen_icon_quest_on");
 
-                        tasks[i].GetComponent<tk2dTextMesh>().color = new Color(142f, 153f, 146f);
+                        tasks[i].GetComponent<tk2dTextMesh>().color = new Color(142f / 255f, 153f / 255f, 146f / 255f);
                         tasks[i].text = "^c440F" + LocalizationManager.GetLocalizedString(GameConsts.TaskToString(TaskManager.Instance.taskType[i]));
                         TaskManager.I.taskAmount[i] = 0;
                         isTaskAnimate[i] = true;
+                        StartCoroutine(IE_AnimTaskEnd(i));
                         AudioManager.Instance.PlaySound(AudioClipId.sound_task_completed, 0f, 1f);
                     }
                     #endregion

@@ -160,6 +160,11 @@ namespace TimeManagerEngine {
             offLevelTimeToAnim = 5f;
             currIndex = 0;
             alertDelaySeconds = 5f;
+            Player.Instance.currStarsAmount = 3;
+            foreach (GameObject star in stars)
+                star.SetActive(true);
+            timeProgressFiller.SetActive(true);
+            timeProgress.gameObject.SetActive(true);
 
             if (disposable != null)
                 disposable.Dispose();

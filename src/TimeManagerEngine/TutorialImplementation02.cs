@@ -15,6 +15,12 @@ namespace TimeManagerEngine
             wqLocalSingletonBehaviour<GameLogicManager>.Instance.event_bridge_build += OnBridgeBuiled;
         }
 
+        private void OnDisable()
+        {
+            if (wqLocalSingletonBehaviour<GameLogicManager>.Inited)
+                wqLocalSingletonBehaviour<GameLogicManager>.Instance.event_bridge_build -= OnBridgeBuiled;
+        }
+
         protected override void Next()
         {
             if (pauseAfterStep == curTutorialIndex && !bridgeBuild)

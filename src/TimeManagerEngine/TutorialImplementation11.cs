@@ -18,6 +18,12 @@ namespace TimeManagerEngine
             wqLocalSingletonBehaviour<GameLogicManager>.Instance.obstacleRemoved += OnObstacleRemoved;
         }
 
+        private void OnDisable()
+        {
+            if (wqLocalSingletonBehaviour<GameLogicManager>.Inited)
+                wqLocalSingletonBehaviour<GameLogicManager>.Instance.obstacleRemoved -= OnObstacleRemoved;
+        }
+
         protected override void Next()
         {
             if (pauseAfterStep == curTutorialIndex && !bridgeBuild)

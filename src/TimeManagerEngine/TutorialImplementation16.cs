@@ -59,6 +59,14 @@ namespace TimeManagerEngine
             wqLocalSingletonBehaviour<EnemyManager>.I.gremlinWasCreated_event += GremlinWasCreated_handler;
         }
 
+        private void OnDisable()
+        {
+            if (wqLocalSingletonBehaviour<GameLogicManager>.Inited)
+                wqLocalSingletonBehaviour<GameLogicManager>.Instance.obstacleRemoved -= OnObstacleRemoved;
+            if (wqLocalSingletonBehaviour<EnemyManager>.Inited)
+                wqLocalSingletonBehaviour<EnemyManager>.I.gremlinWasCreated_event -= GremlinWasCreated_handler;
+        }
+
         public override void Launch()
         {
             base.Launch();

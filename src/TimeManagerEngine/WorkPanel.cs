@@ -48,6 +48,7 @@ namespace TimeManagerEngine
 
         public void Show(float time)
         {
+            progressTime = time;
             gameObject.SetActive(true);
 
             if (updater != null)
@@ -71,11 +72,12 @@ namespace TimeManagerEngine
 
         public void UpdateTimer(TimeSpan t)
         {
-            timerLabel.text = string.Format("{0:D2}:{1:D2}", t.Minutes, t.Seconds + 1);
+            TimeSpan shown = t + TimeSpan.FromSeconds(1);
+            timerLabel.text = string.Format("{0:D2}:{1:D2}", shown.Minutes, shown.Seconds);
 
             if (t.Minutes == 0 && t.Seconds <= 1)
             {
-                if (delayedCall != null)
+                if (delayedCall == null)
                 {
                     delayedCall = Scheduler.Schedule(Scheduler.MainThreadIgnoreTimeScale, t, _ =>
                     {
@@ -91,7 +93,7 @@ namespace TimeManagerEngine
 
             if (time <= 1)
             {
-                if (delayedCall != null)
+                if (delayedCall == null)
                 {
                     delayedCall = Scheduler.Schedule(Scheduler.MainThreadIgnoreTimeScale, Scheduler.MainThreadIgnoreTimeScale.Now.AddSeconds(time), _ =>
                     {

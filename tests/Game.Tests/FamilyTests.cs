@@ -111,7 +111,7 @@ namespace Game.Tests
             Assert.Equal(3, TaskManager.I.CurrentStep);
             Assert.Equal(new[] { 230, 135, 165 }, new[] { Have.food, Have.wood, Have.stone });
             Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
-            Assert.Contains("text \"^c440FGrade grandma's house\"", Host.Show());
+            Assert.False(Exists("TasksPanel/Task1"));
         }
 
         [Fact]
@@ -122,7 +122,7 @@ namespace Game.Tests
             Assert.Equal("mushroom_house_state_2", Sprite("MushroomHouse_6"));
             Assert.Equal(97, Have.gem);
             Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
-            Assert.Contains("text \"^c440FGrade the mushroom house\"", Host.Show());
+            Assert.False(Exists("TasksPanel/Task1"));
             Assert.DoesNotContain("Error:", Output.ToString());
         }
 

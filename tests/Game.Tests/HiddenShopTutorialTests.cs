@@ -147,5 +147,17 @@ namespace Game.Tests
             Assert.Equal(new[] { AchievementType.Builder, AchievementType.Scout, AchievementType.Spy, AchievementType.Agent107 }, Earned());
             Assert.Empty(EngineLoop.Errors);
         }
+
+        [Fact]
+        public void AHiddenObjectFoundAfterAStarWasLostGivesTheStarBack()
+        {
+            StartLevel(1);
+            Run("wait 42");
+            Assert.False(Exists("TimerPanel/Star1"));
+            Assert.Equal(2, Player.I.currStarsAmount);
+            Run("click HiddenObject_4", "wait 0.5");
+            Assert.True(Exists("TimerPanel/Star1"));
+            Assert.Equal(3, Player.I.currStarsAmount);
+        }
     }
 }

@@ -117,13 +117,17 @@ namespace Game.Tests
 
             Run("click Stone01_4", "wait 0.1");
             Assert.Equal(0, Have.food);
-            Run("wait 5");
+            Run("wait 4");
+            Assert.Contains("Text  text \"^c440FRemove stones\"", Host.Show());
+            Run("wait 1");
 
             Assert.False(Exists("Stone01_4"));
             Assert.Equal(1, Have.stone);
             Assert.True(ObjectsManager.I.PathExists(building, new ResourcesAmount { worker = 1 }));
             Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
-            Assert.Contains("Text  text \"^c440FRemove stones\"", Host.Show());
+            // The done task plays its end and leaves the panel to the next one.
+            Assert.False(Exists("Task1"));
+            Assert.Contains("Text  text \"Build a house(1)\"", Host.Show());
         }
 
         [Fact]
@@ -206,6 +210,30 @@ namespace Game.Tests
             Run("wait 5");
             Assert.True(Host.Find("FinishPanel").activeSelf);
             Assert.DoesNotContain("cannot", Output.ToString());
+        }
+
+        [Fact]
+        public void TheInfoPanelOfADoubledPileKeepsItsDoubledRewardWhenTheResourcesChange()
+        {
+            StartLevel(12);
+            string Give() => Host.Find("InfoPanel1/Give/Value").GetComponent<tk2dTextMesh>().text;
+            Run("wait 10.2", "click Mill01_2", "wait 1", "click Food(Clone)", "wait 7.5", "hover Food(Clone)", "wait 0.5");
+            Assert.Equal("4", Give());
+            // The humorist comes home, and the house adds what he brings to the resources.
+            Run("wait 20");
+            Assert.Equal("4", Give());
+        }
+
+        [Fact]
+        public void TheMillsCountdownShowsAgainAfterEarlierOnesRanOutUnderThePointer()
+        {
+            StartLevel(12);
+            Run("wait 2", "hover Mill01_2", "wait 9.5");
+            Assert.False(Exists("WorkPanel(Clone)"));
+            Run("unhover Mill01_2", "click Food(Clone)", "wait 3", "hover Mill01_2", "wait 10");
+            Assert.False(Exists("WorkPanel(Clone)"));
+            Run("unhover Mill01_2", "click Food(Clone)", "wait 3", "hover Mill01_2", "wait 0.5");
+            Assert.Contains("WorkPanel(Clone)  [WorkPanel]\n  Timer  text \"00:08\"", Host.Show().Replace("\r", ""));
         }
 
         [Fact]

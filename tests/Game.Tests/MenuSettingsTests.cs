@@ -44,10 +44,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void DeclineRestoresOnlySoundMusicAndFullscreenAndSaves()
+        public void DeclineRestoresSoundMusicFullscreenCursorAndHintsAndSaves()
         {
             StartMenu();
-            Run("click Settings", "scroll SoundSlider 0.9", "scroll MusicSlider 0.1", "click Fullscreen", "click Hints",
+            Run("click Settings", "scroll SoundSlider 0.9", "scroll MusicSlider 0.1", "click Fullscreen", "click SystemCursor", "click Hints",
                 "click ModeTab", "click Easy", "click Decline");
 
             Assert.DoesNotContain("SettingsPanel", Host.Show());
@@ -56,7 +56,8 @@ namespace Game.Tests
             Start();
             Assert.Equal(new[] { 50, 50 }, new[] { Player.I.SoundVolume, Player.I.MusicVolume });
             Assert.True(Player.I.Fullscreen);
-            Assert.False(Player.I.TutorialEnabled);
+            Assert.False(Player.I.SystemCursor);
+            Assert.True(Player.I.TutorialEnabled);
             Assert.Equal(Mode.Easy, Player.I.CurrentMode);
         }
 
