@@ -128,7 +128,7 @@ namespace TimeManagerEngine
                 {
                   this.PlayAnimation(ActionType.Act_None, "idle");
                   this.isRunPaused = true;
-                  yield return this.StartCoroutine(this.CheckObstacleRemoved(item));
+                  yield return this.StartCoroutine(this.CheckObstacleRemoved(item, this.curRunCoroutine));
                 }
               }
             }
@@ -168,9 +168,9 @@ namespace TimeManagerEngine
       this.isRunContinued = false;
     }
 
-    private IEnumerator CheckObstacleRemoved(Obstacle targetObstacle)
+    private IEnumerator CheckObstacleRemoved(Obstacle targetObstacle, IEnumerator run)
     {
-      while (!targetObstacle.IsOpened)
+      while (!targetObstacle.IsOpened && run == this.curRunCoroutine)
         yield return (object) null;
       this.isRunPaused = false;
       this.PlayAnimation(ActionType.Act_None, (string) null);

@@ -58,6 +58,8 @@ namespace TimeManagerEngine
             }
             set {
                 if (objectPathPoint != value) {
+					if (objectPathPoint != null)
+						objectPathPoint.PointObjects.Remove(this);
 					objectPathPoint = value;
 					OnPathPointChanged();
 				}

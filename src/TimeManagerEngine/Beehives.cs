@@ -23,7 +23,7 @@ namespace TimeManagerEngine
         public void Restore()
         {
             if (restoreObject != null) restoreObject.SetActive(true);
-            if (brokenObject != null) brokenObject.enabled = true;
+            if (brokenObject != null) brokenObject.enabled = false;
             spriteObject.SetSprite(objectsAtlas, "beehive_" + additionalInfo_2);
             isRestore = true;
 

@@ -46,7 +46,6 @@ namespace TimeManagerEngine
 			}
 
 			Temp();
-            AppTimer.I.event_GameTimeScaleChanged += HandleGameTimeScaleChanged;
 		}
 		
 		private void Update()
@@ -152,6 +151,7 @@ namespace TimeManagerEngine
 					if( coroutine_RunToNextPoint != null )
 						StopCoroutine(coroutine_RunToNextPoint);
 					RunToSpawnPoint();
+					yield break;
 				} 
 			}
 

@@ -161,7 +161,7 @@ namespace TimeManagerEngine
 		protected override IEnumerator AnimateWork(float duration, Action callback)
 		{
 
-			if(target.IsFern || target.IsDevocote || target.IsGrandmaHouse || target.IsFinalBuilding || target.IsMushroom || target.IsFlowerMulti || target.IsFinalStatue)
+			if(target != null && (target.IsFern || target.IsDevocote || target.IsGrandmaHouse || target.IsFinalBuilding || target.IsMushroom || target.IsFlowerMulti || target.IsFinalStatue))
 			{
 				return base.AnimateWork(duration, callback);
 			}

@@ -71,6 +71,7 @@ namespace TimeManagerEngine
 
 		private void OnDestroy()
 		{
+			AppTimer.I.event_GameTimeScaleChanged -= HandleGameTimeScaleChanged;
 			if (ActionsQueueManager.Inited)
 			{
 				ActionsQueueManager.I.RemoveAction(ActionType.Act_Obj_Demolish, this);				
@@ -145,6 +146,7 @@ namespace TimeManagerEngine
 					if( coroutine_RunToNextPoint != null )
 						StopCoroutine(coroutine_RunToNextPoint);
 					RunToSpawnPoint();
+					yield break;
 				}
 			}
 
@@ -277,7 +279,6 @@ namespace TimeManagerEngine
 			m_ResourceIcon.gameObject.SetActive(true);
 			m_ResourceIcon.SetSprite(m_CurrentResource.spriteObject.CurrentSprite.name);
 			isTakenResources = true;
-			DestroyResource();
 			isRunPaused = false;
 			m_IsResourcePickUp = false;
 		}
@@ -294,8 +295,10 @@ namespace TimeManagerEngine
 			ResourcesAmount res = new ResourcesAmount();
 			if (m_CurrentResource.creator == ObjectType.Obj_Altar)
 				res.AddResources(ObjectsDataManager.I.GetAltarReward(m_CurrentResource.ObjectType));
-			else
+			else if (m_CurrentResource.creator != ObjectType.Obj_None)
 				res.AddResources(ObjectsDataManager.I.GetReward(m_CurrentResource.creator, ActionType.Act_Res_Product));
+			else
+				res.AddResources(GameLogicManager.I.GetReward(ActionType.Act_Res_Take, m_CurrentResource));
 			
 			m_IsCanTakeResource = false;
 			m_ResourceIcon.gameObject.SetActive(false);

@@ -74,6 +74,8 @@ namespace TimeManagerEngine
         {
             if (cellPrefab == null) return;
 
+            for (int r = cells.Count; r < rowsCount; r++)
+                cells.Add(new List<HexCell>(new HexCell[columnsCount]));
             for (int i = 0; i < grid_cells.Count; i++)
             {
                 LDGridCell ldc = grid_cells[i];
@@ -88,6 +90,7 @@ namespace TimeManagerEngine
                 cell.column = ldc.index_j;
                 cell.CellType = ldc.cell_type;
                 cell.CellTileIndex = ldc.cell_index;                                
+                cells[ldc.index_i][ldc.index_j] = cell;
             }
 
             Vector3 gridPos = (((rowsCount - 1) * rowsOffset) + ((columnsCount - 1) * columnsOffset)) / -2;

@@ -51,6 +51,7 @@ namespace TimeManagerEngine
             if (!GetComponent<Renderer>().enabled)
             {
                 Destroy(this);
+                return;
             }
             objHighlihter = FindObjectOfType<ObjectsHighlighter>();
             if (objHighlihter == null)
@@ -86,6 +87,12 @@ namespace TimeManagerEngine
             {
                 StartCoroutine(HighlightCoroutine());
             }
+        }
+
+        // A pulse that deactivation stops ends here, so Highlight works again after reactivation.
+        private void OnDisable()
+        {
+            highlightingNow = false;
         }
         #endregion
         #region Public methods

@@ -174,6 +174,8 @@ namespace TimeManagerEngine
 
 				}
 			}
+			if (highlightingCoroutine != null)
+				StopCoroutine(highlightingCoroutine);
 			highlightingCoroutine = animateHighlight();
 			StartCoroutine(highlightingCoroutine);
 		}

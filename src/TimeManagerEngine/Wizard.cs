@@ -120,6 +120,7 @@ namespace TimeManagerEngine
             if (target == null)
             {
                 needToStopWork = true;
+                GameObject.Destroy(eff.gameObject);
                 return;
             }
             eff.transform.position = target.transform.position + new Vector3(0, 0, -10);

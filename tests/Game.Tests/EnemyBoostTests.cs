@@ -54,6 +54,10 @@ namespace Game.Tests
             Assert.False(Exists("Food_3"));
             Run("click Gremlin(Clone)/Click", "wait 3");
             Assert.False(Exists("Gremlin(Clone)"));
+            Assert.Equal(5, Have.food);
+            // The wizard stands listed on the point he reached only, and the gone gremlin on none.
+            Assert.Single(PathGraph.I.pathPoints, p => p.PointObjects.Any(o => o is Wizard));
+            Assert.DoesNotContain(PathGraph.I.pathPoints, p => p.PointObjects.Any(o => o is Gremlin));
             Assert.Contains("Trophy  [AchievementElement]  sprite KeepThief", Host.Show());
             PlayerProfile.I.Load();
             Assert.Equal(1, PlayerProfile.I.data.ids["Ann"].achievements[(int)AchievementType.KeepThief]);
@@ -76,10 +80,20 @@ namespace Game.Tests
             Run("click Stone01_4", "wait 19");
             Assert.Equal(new Vector3(200, 0, 200), Host.Find("Gremlin(Clone)").transform.position);
             Assert.True(Exists("Gremlin(Clone)/ResourceIcon") && Exists("Chest(Clone)"));
-            Run("wait 12");
+            Assert.Equal(new Vector3(0, -160, 200), PlaceWhenGone("Chest(Clone)", 3));
+            Assert.Equal(new Vector3(200, 0, 200), PlaceWhenGone("Gremlin(Clone)", 9));
             Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => Host.Find("Gremlin(Clone)"));
             Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => Host.Find("Chest(Clone)"));
             Assert.DoesNotContain("Error", Output.ToString());
+        }
+
+        /// Where the enemy stood in the last frame before it was destroyed, frame by frame for at most that many seconds.
+        Vector3 PlaceWhenGone(string name, float seconds)
+        {
+            Vector3 place = Host.Find(name).transform.position;
+            for (int i = 0; i < seconds * 30 && Exists(name); i++, Run("wait 0.0333"))
+                place = Host.Find(name).transform.position;
+            return place;
         }
 
         [Fact]

@@ -74,6 +74,7 @@ namespace Game.Tests
             Assert.Equal("stonehenge_part_1_norm", Sprite("Stoneheadge_2"));
             Assert.True(Get<MagicTree>("MagicTree_3").isRestore);
             Assert.Equal(new[] { "beehive_1", "Fishnet", "flower_1" }, new[] { Sprite("Beehives_4"), Sprite("FishNet_5"), Sprite("FishNet_6") });
+            Assert.False(Host.Find("Beehives_4/Broken").GetComponent<MeshRenderer>().enabled);
             Assert.True(Host.Find("Tower_8/SignalFire").activeSelf);
             Assert.Equal(new[] { 1, 1, 1, 1, 1, 1 }, TaskManager.I.taskHaveAmount);
             Run("wait 8");
