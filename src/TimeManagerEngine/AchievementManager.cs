@@ -52,6 +52,7 @@ namespace TimeManagerEngine
 					GameLogicManager.I.event_afterObjectCreated -= Handleevent_afterObjectCreated;
 					GameLogicManager.I.event_beforeObjectDestroyed -= Handleevent_beforeObjectDestroyed;
 					GameLogicManager.I.event_MovableObst -= Handlevent_MovableObst;
+					GameLogicManager.I.event_Fern -= Handlevent_Fern;
 				}
 
 				if (TaskManager.Inited) {
@@ -204,8 +205,8 @@ namespace TimeManagerEngine
 		void Handleevent_tasksCompleted()
 		{
 			counter = 0;
-			for (n = 0; n < Player.I.RealLevel; n++) {
-				if (Player.I.levelStars [n+10] >= 3) {
+			for (n = 10; n < Player.I.levelStars.Length; n++) {
+				if (n != Player.I.CurrentLevel - 1 && Player.I.levelStars [n] >= 3) {
 					counter++;
 				}
 			}
@@ -220,7 +221,7 @@ namespace TimeManagerEngine
 			if (counter >= 15) {
 				EarnAchievement (AchievementType.Expert02);
 			}
-			if (counter >= Player.I.levelStars.Length) {
+			if (counter >= Player.I.levelStars.Length - 10) {
 				EarnAchievement (AchievementType.Expert03);
 			}
 		}

@@ -103,7 +103,7 @@ namespace TimeManagerEngine
 			if (isTutorial) {
 				for (int i = 0; i < actionsQueue.Count; i++) {
 					Destroy (actionsQueue [i].gui_checkmark);
-					Player.Instance.AddResources (actionsQueue [i].cost, null);
+					Player.Instance.AddResources (new ResourcesAmount (actionsQueue [i].cost).ResetWorkers (), null);
 					actionsQueue [i].target.currentAction_passive = ActionType.Act_None;
 				}
 

@@ -66,7 +66,6 @@ namespace TimeManagerEngine
 		public void RollBackTime(float timeScale)
 		{
 			gameTime -= timeScale;
-			_guiTimeScale -= timeScale;
 		}
 	}
 }

@@ -126,7 +126,12 @@ namespace TimeManagerEngine
         {
             if (!delay.Equals(0f))
             {
-                StartCoroutine(PlaySoundDelayed(soundId, delay));
+                StartCoroutine(PlaySoundDelayed(soundId, delay, pitch));
+                return;
+            }
+
+            if (!cachedAudioClipEntities.ContainsKey(soundId))
+            {
                 return;
             }
 
@@ -137,11 +142,6 @@ namespace TimeManagerEngine
 
             AudioSource sourceToUse = freeSoundSources[0];
             freeSoundSources.Remove(sourceToUse);
-
-            if (!cachedAudioClipEntities.ContainsKey(soundId))
-            {
-                return;
-            }
 
             sourceToUse.clip = cachedAudioClipEntities[soundId].TargetAudioClip;
             sourceToUse.pitch = pitch;
@@ -155,11 +155,12 @@ namespace TimeManagerEngine
 
         public void StopPlaySound(AudioClipId soundId)
         {
-            for (int i = 0; i < freeSoundSources.Count; i++)
+            AudioSource[] sources = GetComponents<AudioSource>();
+            for (int i = 0; i < sources.Length; i++)
             {
-                if (freeSoundSources[i].clip == cachedAudioClipEntities[soundId].TargetAudioClip)
+                if (sources[i].clip == cachedAudioClipEntities[soundId].TargetAudioClip)
                 {
-                    freeSoundSources[i].Stop();
+                    sources[i].Stop();
                 }
             }
         }
@@ -173,10 +174,10 @@ namespace TimeManagerEngine
             freeSoundSources.Add(source);
         }
 
-        private IEnumerator PlaySoundDelayed(AudioClipId soundId, float delay)
+        private IEnumerator PlaySoundDelayed(AudioClipId soundId, float delay, float pitch)
         {
             yield return new WaitForSeconds(delay);
-            PlaySound(soundId);
+            PlaySound(soundId, 0f, pitch);
         }
 
         /// <summary>

@@ -43,7 +43,7 @@ namespace TimeManagerEngine
         public void PlayAtPosition(string effectId, Vector3 position, Quaternion rotation, Action onComplete = null)
         {
             if (string.IsNullOrEmpty(effectId)) return;
-            var effect = effectsPools[effectId];
+            var effect = effectsPools.ContainsKey(effectId) ? effectsPools[effectId] : null;
             if (effect == null) return;
             effect.GetItem(position, rotation).Play(onComplete);
         }

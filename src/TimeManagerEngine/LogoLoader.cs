@@ -32,6 +32,7 @@ namespace TimeManagerEngine
 				FileStream fs = new FileStream (sPath, FileMode.Open, FileAccess.Read);
 				byte[] data = new byte[fs.Length];
 				fs.Read(data, 0, (int)fs.Length);
+				fs.Close();
 				myTexture.LoadImage(data);
 			
 				logoRender.material.mainTexture = myTexture;				

@@ -266,7 +266,7 @@ namespace TimeManagerEngine
                     str = "act_restore_castle";
                 if (!GameConsts.IsFarm(obj) && !GameConsts.IsDeadTree(obj) && !GameConsts.IsGardenTree(obj)
                     && !GameConsts.IsStoneheadge(obj) && !GameConsts.IsMagicTree(obj)
-                    && !GameConsts.IsWaterColumn(obj) && !GameConsts.IsWell(obj) && !GameConsts.IsBeeHives(obj) && !GameConsts.IsFlowerBed(obj) && !GameConsts.IsFishNet(obj)
+                    && !GameConsts.IsWaterColumn(obj) && !GameConsts.IsWell(obj) && !GameConsts.IsBeeHives(obj) && !GameConsts.IsFlowerBed(obj) && !GameConsts.IsFlowerDryBed(obj) && !GameConsts.IsFishNet(obj)
                     && !GameConsts.IsTower(obj) && !GameConsts.IsWharf(obj) && !GameConsts.IsPortal(obj) && !GameConsts.IsAltar(obj) && !GameConsts.IsStatue(obj) 
                     && !GameConsts.IsCableway(obj) && !GameConsts.IsCastle(obj))
                 {
@@ -335,7 +335,8 @@ namespace TimeManagerEngine
 
                     string tParam = obj.ToString();
                     // get last two digits from the object, it always match the right upgrade
-                    str += tParam.Substring(tParam.Length - 2, 2);
+                    if (!GameConsts.IsObst_Multi_Stage(obj))
+                        str += tParam.Substring(tParam.Length - 2, 2);
                 }
             }
             else if (act == ActionType.Act_Obj_SpeedUpProduction)

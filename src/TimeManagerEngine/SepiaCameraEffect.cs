@@ -1,6 +1,6 @@
 /*
  * Applies m_SepiaMaterial to the camera's rendered image with Graphics.Blit in OnRenderImage,
- * returning without a blit when no material is assigned.
+ * copying the image unchanged when no material is assigned.
  */
 using UnityEngine;
 
@@ -14,9 +14,9 @@ namespace TimeManagerEngine
         public void OnRenderImage(RenderTexture source, RenderTexture destination)
         {
             if(m_SepiaMaterial == null)
-                return;
-
-            Graphics.Blit(source, destination, m_SepiaMaterial);
+                Graphics.Blit(source, destination);
+            else
+                Graphics.Blit(source, destination, m_SepiaMaterial);
         }
     }
 }

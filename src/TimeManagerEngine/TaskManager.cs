@@ -81,7 +81,7 @@ namespace TimeManagerEngine
             {
                 if (i >= maxNumTasks)
                 {
-                    return;
+                    break;
                 }
 
                 taskType[i] = level_tasks[i].task_type;

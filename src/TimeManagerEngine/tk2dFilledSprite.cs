@@ -91,10 +91,10 @@ namespace TimeManagerEngine {
 			CreateCollider();
 		}
 		
-		public static tk2dSprite AddComponent(GameObject go, tk2dSpriteCollectionData spriteCollection, int spriteId) { return AddComponent<tk2dSprite>(go, spriteCollection, spriteId); }
-		public static tk2dSprite AddComponent(GameObject go, tk2dSpriteCollectionData spriteCollection, string spriteName) { return AddComponent<tk2dSprite>(go, spriteCollection, spriteName); }
+		public static tk2dFilledSprite AddComponent(GameObject go, tk2dSpriteCollectionData spriteCollection, int spriteId) { return AddComponent<tk2dFilledSprite>(go, spriteCollection, spriteId); }
+		public static tk2dFilledSprite AddComponent(GameObject go, tk2dSpriteCollectionData spriteCollection, string spriteName) { return AddComponent<tk2dFilledSprite>(go, spriteCollection, spriteName); }
 		
-		public static GameObject CreateFromTexture(Texture texture, tk2dSpriteCollectionSize size, Rect region, Vector2 anchor) { return CreateFromTexture<tk2dSprite>(texture, size, region, anchor); }
+		public static GameObject CreateFromTexture(Texture texture, tk2dSpriteCollectionSize size, Rect region, Vector2 anchor) { return CreateFromTexture<tk2dFilledSprite>(texture, size, region, anchor); }
 
 		protected override void UpdateGeometry() { UpdateGeometryImpl(); }
 		protected override void UpdateColors() { UpdateColorsImpl(); }

@@ -100,6 +100,21 @@ namespace Game.Tests
             Assert.Contains("Expert03  [AchievementElement]  sprite Expert03_dis", screen);
         }
 
+        [Fact]
+        public void TheTrophyForAllLevelsAtThreeStarsComesWithTheLastLevelNotBefore()
+        {
+            StartLevel(59);
+            for (int i = 10; i < 58; i++) Player.I.levelStars[i] = 3;
+            PlayLevel11();
+            Assert.DoesNotContain(AchievementType.Expert03, Earned());
+
+            Player.I.CurrentLevel = 60;
+            SceneManager.Load("GameTemplate");
+            Run("wait 1", "click StartPanel/Ok", "wait 1", "click StartMessage/Ok");
+            PlayLevel11();
+            Assert.Contains(AchievementType.Expert03, Earned());
+        }
+
         static AchievementType[] Earned()
         {
             PlayerProfile.I.Load();

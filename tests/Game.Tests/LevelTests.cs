@@ -12,9 +12,9 @@ namespace Game.Tests
     public abstract class LevelFixture : GameFixture
     {
         /// Starts the program, makes a profile at the level with the tutorial off, loads the level and starts its time.
-        protected void StartLevel(int level = 11, bool play = true)
+        protected void StartLevel(int level = 11, bool play = true, string assets = null)
         {
-            Start();
+            Start(assets: assets);
             Player.I.AddPlayer("Ann");
             Player.I.CurrentLevel = level;
             Player.I.TutorialEnabled = false;
@@ -22,6 +22,25 @@ namespace Game.Tests
             SceneManager.Load("GameTemplate");
             Run("wait 1");
             if (play) Run("click StartPanel/Ok", "wait 1", "click StartMessage/Ok");
+        }
+
+        /// A copy of the game's assets in the test's folder with texts replaced in data files (paths under StreamingAssets).
+        protected string AssetsWith(params (string file, string from, string to)[] changes)
+        {
+            string source = global::Host.GameHost.AssetsFolder(), assets = Path.Combine(DataFolder, "Assets");
+            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+            {
+                string to = Path.Combine(assets, Path.GetRelativePath(source, file));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(file, to);
+            }
+            foreach (var change in changes)
+            {
+                string path = Path.Combine(assets, "StreamingAssets", change.file), text = File.ReadAllText(path);
+                Assert.Contains(change.from, text);
+                File.WriteAllText(path, text.Replace(change.from, change.to));
+            }
+            return assets;
         }
 
         protected ResourcesAmount Have { get { return Player.I.ResourcesHave; } }
@@ -124,6 +143,15 @@ namespace Game.Tests
             Assert.True(ObjectsManager.I.PathExists(building, new ResourcesAmount { worker = 1 }));
             Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
             Assert.Contains("Text  text \"^c440FRemove stones\"", Host.Show());
+        }
+
+        [Fact]
+        public void ALevelListingMoreThanSixTasksStillCountsItsFirstSix()
+        {
+            string task = "{\"task_type\": 5, \"task_amount\": 1}";
+            StartLevel(assets: AssetsWith(("Levels/level_11.txt", task, string.Join(", ", Enumerable.Repeat(task, 6)))));
+            Run("click Stone01_4", "wait 5");
+            Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
         }
 
         [Fact]
@@ -257,6 +285,16 @@ namespace Game.Tests
             StartLevel();
             Run("click Food_2", "wait 3", "click Wood_3", "wait 3", "click Stone01_4", "wait 5", "click BuildingPlace_5", "wait 2.5");
             Assert.Contains("playing city_sound_building", Host.Show());
+        }
+
+        [Fact]
+        public void TwoWorkersHammeringABridgeAtOnceAreHeardOnceAsTheNextHammerStopsTheLast()
+        {
+            StartLevel(35, assets: AssetsWith(("Levels/level_35.txt", "\"type\": 3,", "\"type\": 4,"),
+                ("Config/config.tsv", "act_remove_bridge01\t0\t1", "act_remove_bridge01\t0\t2")));
+            Run("click Bridge01_2", "wait 1.6");
+            Assert.Equal(2, ActionsQueueManager.I.actionsInProgress[0].usedWorkers.Count);
+            Assert.Single(Regex.Matches(Host.Show(), "playing sound_worker_build"));
         }
 
         [Fact]
