@@ -49,7 +49,7 @@ namespace TimeManagerEngine
 			Vector3 newPos = pathPoints[0].point.PointPosition;
 			newPos.z = BaseMoveableObject.WorkersLayer.z;
 			SetPosition(newPos);
-			Temp();
+			StartRunToNextPoint();
 
 			AppTimer.I.event_GameTimeScaleChanged += HandleGameTimeScaleChanged;
 
@@ -88,7 +88,7 @@ namespace TimeManagerEngine
 			GameLogicManager.I.SelectObject(this);
 		}
 		
-		private void Temp()
+		private void StartRunToNextPoint()
 		{
 			if (isWaitingForFireman)
 				return;
@@ -155,7 +155,7 @@ namespace TimeManagerEngine
 			ObjectPathPoint = oldPP;
 			curPath = GetPathToPoint(newPP);
 
-			StartRunToObject(Temp, curPath, null);
+			StartRunToObject(StartRunToNextPoint, curPath, null);
 		}
 
 		public void PrepareForFireman()
