@@ -30,7 +30,7 @@ namespace TimeManagerEngine
 
 		private AudioSource m_GremlinAudio;
 
-		private bool isWaitingForFireman;
+		private bool isWaitingForWizard;
 		private bool m_IsResourcePickUp;
 		private Obstacle m_CurrentResource;
 		private bool m_IsCanTakeResource = true;
@@ -90,7 +90,7 @@ namespace TimeManagerEngine
 		
 		private void StartRunToNextPoint()
 		{
-			if (isWaitingForFireman)
+			if (isWaitingForWizard)
 				return;
 			if (coroutine_RunToNextPoint != null)
 				StopCoroutine(coroutine_RunToNextPoint);
@@ -119,7 +119,7 @@ namespace TimeManagerEngine
 			while (isRunPaused)
 				yield return new WaitForFixedUpdate();
 
-			if (isWaitingForFireman)
+			if (isWaitingForWizard)
 				yield break;
 
 			PathPoint oldPP = pathPoints[curPathPointInd].point;
@@ -158,9 +158,9 @@ namespace TimeManagerEngine
 			StartRunToObject(StartRunToNextPoint, curPath, null);
 		}
 
-		public void PrepareForFireman()
+		public void PrepareForWizard()
 		{
-			isWaitingForFireman = true;
+			isWaitingForWizard = true;
 			if (coroutine_RunToNextPoint != null)
 				StopCoroutine(coroutine_RunToNextPoint);
 			PlayAnimation(ActionType.Act_None, kIdleAnimationName);
@@ -175,9 +175,9 @@ namespace TimeManagerEngine
 			}
 		}
 
-		public void FiremanReached(Wizard wizard)
+		public void WizardReached(Wizard wizard)
 		{
-			isWaitingForFireman = true;
+			isWaitingForWizard = true;
 			if (coroutine_RunToNextPoint != null)
 				StopCoroutine(coroutine_RunToNextPoint);
 			isRunPaused = true;
@@ -190,7 +190,7 @@ namespace TimeManagerEngine
 
 		public void RunToSpawnPoint()
 		{
-			if (isWaitingForFireman)
+			if (isWaitingForWizard)
 			{
 				DropResource();
 			}
@@ -229,7 +229,7 @@ namespace TimeManagerEngine
 		{
 			DestroyResource();
 			var ret = base.DeInit(destroy, destroyDelay);
-			EnemyManager.I.HandleEnemyDestroyed(this, isWaitingForFireman);
+			EnemyManager.I.HandleEnemyDestroyed(this, isWaitingForWizard);
 			return ret;
 		}
 

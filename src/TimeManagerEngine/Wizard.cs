@@ -35,7 +35,7 @@ namespace TimeManagerEngine
 			Gremlin _grTarget = target as Gremlin;
 			if (target && _grTarget != null)
 			{
-				_grTarget.PrepareForFireman();
+				_grTarget.PrepareForWizard();
 			}
 			curPath = GetPathToObject(target);
             if (_grTarget != null)
@@ -57,7 +57,7 @@ namespace TimeManagerEngine
             }
             if (target.IsGremlin)
             {
-                (target as Gremlin).FiremanReached(this);
+                (target as Gremlin).WizardReached(this);
                 return EmptyAnimateWork(duration, callback);
             }
             return base.AnimateWork(duration, callback);
