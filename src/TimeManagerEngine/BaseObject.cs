@@ -141,7 +141,7 @@ namespace TimeManagerEngine
 					objectPathPoint.PointObjects.Remove(this);
 			}
 
-			if (GameConsts.Sheep(objectType)) {
+			if (GameConsts.IsSheep(objectType)) {
 				if (objectPathPoint != null)
 					objectPathPoint.PointObjects.Remove(this);
 			}
@@ -477,7 +477,7 @@ namespace TimeManagerEngine
 		}
 
 		public bool IsSleep {
-			get { return GameConsts.Sheep(this.ObjectType); }
+			get { return GameConsts.IsSheep(this.ObjectType); }
 		}
 
 		public bool IsTroll {

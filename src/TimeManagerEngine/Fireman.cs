@@ -214,7 +214,7 @@ namespace TimeManagerEngine
 				return;
 			}
 
-			if(target.IsWaterlily || target.IsFern || GameConsts.Sheep(target.ObjectType))
+			if(target.IsWaterlily || target.IsFern || GameConsts.IsSheep(target.ObjectType))
 			{
 				if(target.IsFern)
 				{

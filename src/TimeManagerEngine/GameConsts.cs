@@ -61,12 +61,12 @@ namespace TimeManagerEngine
 			return objType >= ObjectType.Obj_devocote01 && objType <= ObjectType.Obj_devocote03;
 		}
 
-		public static bool Sheepfold (ObjectType objType)
+		public static bool IsSheepfold (ObjectType objType)
 		{
 			return objType == ObjectType.Obj_Sheepfold01 || objType == ObjectType.Obj_Sheepfold02;
 		}
 
-		public static bool Sheep (ObjectType objType)
+		public static bool IsSheep (ObjectType objType)
 		{
 			return objType == ObjectType.Obj_Sheep;
 		}
@@ -319,7 +319,7 @@ namespace TimeManagerEngine
 			{
 				return ObjectType.Obj_Farm01;
 			}
-			if (!IsHouse (type) && !IsFiremanHouse (type) && !IsWizardHouse (type) && !IsProductionBuilding (type) && !IsHumoristHouse (type) && !IsDevocote (type) && !IsPortal (type) && !Sheepfold (type))
+			if (!IsHouse (type) && !IsFiremanHouse (type) && !IsWizardHouse (type) && !IsProductionBuilding (type) && !IsHumoristHouse (type) && !IsDevocote (type) && !IsPortal (type) && !IsSheepfold (type))
 			{
 				return ObjectType.Obj_None;
 			}

@@ -630,13 +630,13 @@ namespace TimeManagerEngine
 			if (obj.currentAction_passive != ActionType.Act_None && !ignoreCurrentAction)
 				return result;
 
-			if (GameConsts.Sheepfold(obj.ObjectType))
+			if (GameConsts.IsSheepfold(obj.ObjectType))
 			{
 				Assets.Scripts.Objects.MapObjects.Sheepfold sheepFold = (Assets.Scripts.Objects.MapObjects.Sheepfold)obj;
 				if (sheepFold.ObjectType == ObjectType.Obj_Sheepfold01)
 					return ActionType.Act_Obj_Upgrade;
 			}
-			if (GameConsts.Sheep(obj.ObjectType))
+			if (GameConsts.IsSheep(obj.ObjectType))
 				return ActionType.Act_Movable_Catch;
 
 			if (obj.IsObstacle)

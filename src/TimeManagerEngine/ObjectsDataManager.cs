@@ -234,7 +234,7 @@ namespace TimeManagerEngine
                     else if (act == ActionType.Act_Obj_Upgrade)
                         str = "act_water_seedbed";
                 }
-                else if (GameConsts.Sheepfold(obj))
+                else if (GameConsts.IsSheepfold(obj))
                     return Act_Type_Raw.act_restore_sheepfold01;
                 else if (GameConsts.IsStoneheadge(obj))
                     str = "act_build_megalith";
