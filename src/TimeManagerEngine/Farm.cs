@@ -45,7 +45,7 @@ namespace TimeManagerEngine
 
 		public override void Init (ObjectType objType)
 		{
-			farmType = (FarmType)((int)objType - 43);
+			farmType = (FarmType)(objType - ObjectType.Obj_Farm01);
 			if (Player.Instance.RealLevel >= 65 && farmType == FarmType.pumpkin)
 			{
 				actualSpriteInfo = farmSpritesInfo.Last();
