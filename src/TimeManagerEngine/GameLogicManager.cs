@@ -648,7 +648,7 @@ namespace TimeManagerEngine
 			else if (obj.IsProductionBuilding || obj.IsHouse || obj.IsFiremanHouse || obj.IsWizardHouse || obj.IsHumoristHouse ||
 			         obj.IsDevocote)
 			{
-				if ((obj as BaseBuilding).level < (obj as BaseBuilding).maxLevel && wqLocalSingletonBehaviour<LevelDataManager>.I.IsBuildingPresent((ObjectType)(int)obj.ObjectType + 1))
+				if ((obj as BaseBuilding).level < (obj as BaseBuilding).maxLevel && wqLocalSingletonBehaviour<LevelDataManager>.I.IsBuildingPresent(obj.ObjectType + 1))
 					result = ActionType.Act_Obj_Upgrade;
 			}
 			else if (obj.IsFarm)

@@ -20,7 +20,7 @@ namespace TimeManagerEngine
 		}
 
 		public int workersCount {
-			get { return (int) level; }
+			get { return level; }
 		}
 
 		public int workersAtHomeCount {
