@@ -62,7 +62,7 @@ namespace TimeManagerEngine
 
 			counter = 0;
 
-			for (i = 0; i < 10; ++i)
+			for (i = 0; i < (int)ResourceType.Res_MaxIndex; ++i)
 			{
 				if (give[i] > 0)
 				{
@@ -81,9 +81,9 @@ namespace TimeManagerEngine
 
 			resIndexes.Clear();
 
-			for (i = 0; i < 10; ++i)
+			for (i = 0; i < (int)ResourceType.Res_MaxIndex; ++i)
 				if (need[i] > 0){
-					if (i == 4 || i == 5 || i == 6){
+					if (i == (int)ResourceType.Res_Worker || i == (int)ResourceType.Res_Fireman || i == (int)ResourceType.Res_Wizard){
 						resIndexes.Insert(0, i);
 					}
 					else{
@@ -178,7 +178,7 @@ namespace TimeManagerEngine
             
 			counter = 0;
             
-			for (i = 0; i < 10; ++i)
+			for (i = 0; i < (int)ResourceType.Res_MaxIndex; ++i)
 			{
 				if (give[i] > 0)
 				{
@@ -197,9 +197,9 @@ namespace TimeManagerEngine
             
 			resIndexes.Clear();
             
-			for (i = 0; i < 10; ++i){
+			for (i = 0; i < (int)ResourceType.Res_MaxIndex; ++i){
 				if (need[i] > 0){
-					if (i == 4 || i == 5 || i == 6){
+					if (i == (int)ResourceType.Res_Worker || i == (int)ResourceType.Res_Fireman || i == (int)ResourceType.Res_Wizard){
 						resIndexes.Insert(0, i);
 					}
 					else{

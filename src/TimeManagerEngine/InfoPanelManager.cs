@@ -424,7 +424,7 @@ namespace TimeManagerEngine
             }
 
             counter = 0;
-            for (i = 0; i < 10; i++)
+            for (i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
             {
                 if (resNeed[i] > 0)
                     counter++;
