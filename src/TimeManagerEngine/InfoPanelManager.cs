@@ -241,8 +241,8 @@ namespace TimeManagerEngine
 
         public void ShowInfoSheep(BaseMapObject obj)
         {
-            BaseMapObject Sheepfold = wqLocalSingletonBehaviour<ObjectsManager>.I.sheepFolds.Find(p => p.isRestored == true);
-            if (Sheepfold == null)
+            BaseMapObject restoredSheepfold = wqLocalSingletonBehaviour<ObjectsManager>.I.sheepFolds.Find(p => p.isRestored == true);
+            if (restoredSheepfold == null)
             {
                 InfoPanel(obj, "Oвца", "Отогнать: ", "");
             }
@@ -447,15 +447,15 @@ namespace TimeManagerEngine
 
         private void SetPosition(BaseMapObject obj)
         {
-            Vector3 panelposwq = obj.transform.position;
+            Vector3 panelPos = obj.transform.position;
 
             if (obj.transform.position.x > Screen.width / 3)
-                panelposwq.x -= 250f;
+                panelPos.x -= 250f;
 
             if (obj.transform.position.x < -Screen.width / 3)
-                panelposwq.x += 250f;
+                panelPos.x += 250f;
 
-            pos = panelposwq;
+            pos = panelPos;
             pos += panelOffset;
             pos.z = panelsContainer.transform.position.z;
             panelsContainer.transform.position = pos;
