@@ -106,11 +106,11 @@ namespace TimeManagerEngine
             SetCellTile();
             if (newIndex != prevIndex)
             {
-                foreach (HexCell neighbou in neighbourCells)
+                foreach (HexCell neighbour in neighbourCells)
                 {
-                    if (neighbou != null && neighbou != excludeNeighbour)
+                    if (neighbour != null && neighbour != excludeNeighbour)
                     {
-                        neighbou.UpdateCellTile(this);
+                        neighbour.UpdateCellTile(this);
                     }
                 }
             }
