@@ -30,8 +30,8 @@ namespace TimeManagerEngine
             Debug.Log("Intersential Start");
             base.OnStartShow();
 
-            buttonGroupNormal.SetActive((Player.Instance.currStarsAmount < 3));
-            buttonGroupExpert.SetActive((Player.Instance.currStarsAmount >= 3));
+            buttonGroupNormal.SetActive((Player.Instance.currStarsAmount < Player.MAX_STARS));
+            buttonGroupExpert.SetActive((Player.Instance.currStarsAmount >= Player.MAX_STARS));
 
             counter = 0;
             for (i = 0; i < trophies.Length; ++i)
