@@ -630,13 +630,13 @@ namespace TimeManagerEngine
 			if (obj.currentAction_passive != ActionType.Act_None && !ignoreCurrentAction)
 				return result;
 
-			if (GameConsts.Sheepfold(obj.ObjectType))
+			if (GameConsts.IsSheepfold(obj.ObjectType))
 			{
 				Assets.Scripts.Objects.MapObjects.Sheepfold sheepFold = (Assets.Scripts.Objects.MapObjects.Sheepfold)obj;
 				if (sheepFold.ObjectType == ObjectType.Obj_Sheepfold01)
 					return ActionType.Act_Obj_Upgrade;
 			}
-			if (GameConsts.Sheep(obj.ObjectType))
+			if (GameConsts.IsSheep(obj.ObjectType))
 				return ActionType.Act_Movable_Catch;
 
 			if (obj.IsObstacle)
@@ -648,7 +648,7 @@ namespace TimeManagerEngine
 			else if (obj.IsProductionBuilding || obj.IsHouse || obj.IsFiremanHouse || obj.IsWizardHouse || obj.IsHumoristHouse ||
 			         obj.IsDevocote)
 			{
-				if ((obj as BaseBuilding).level < (obj as BaseBuilding).maxLevel && wqLocalSingletonBehaviour<LevelDataManager>.I.IsBuildingPresent((ObjectType)(int)obj.ObjectType + 1))
+				if ((obj as BaseBuilding).level < (obj as BaseBuilding).maxLevel && wqLocalSingletonBehaviour<LevelDataManager>.I.IsBuildingPresent(obj.ObjectType + 1))
 					result = ActionType.Act_Obj_Upgrade;
 			}
 			else if (obj.IsFarm)
