@@ -29,10 +29,10 @@ public class Vector3Converter : JsonConverter
             // The names follow the token's property order, not the order in the filter. For a
             // token with x, y and z, the object is written as Keys ["x","y","z"] followed by the
             // original properties.
-            IList<string> value2 = (from p in jobject.Properties()
+            IList<string> propertyNames = (from p in jobject.Properties()
                                     where p.Name == "x" || p.Name == "y" || p.Name == "z"
                                     select p.Name).ToList<string>();
-            jobject.AddFirst(new JProperty("Keys", new JArray(value2)));
+            jobject.AddFirst(new JProperty("Keys", new JArray(propertyNames)));
             jobject.WriteTo(writer, Array.Empty<JsonConverter>());
         }
     }
@@ -73,10 +73,10 @@ public class Vector4Converter : JsonConverter
         {
             JObject jobject = (JObject)jtoken;
             // Same as the Vector3 case, except that w is also accepted as a component name.
-            IList<string> value2 = (from p in jobject.Properties()
+            IList<string> propertyNames = (from p in jobject.Properties()
                                     where p.Name == "w" || p.Name == "x" || p.Name == "y" || p.Name == "z"
                                     select p.Name).ToList<string>();
-            jobject.AddFirst(new JProperty("Keys", new JArray(value2)));
+            jobject.AddFirst(new JProperty("Keys", new JArray(propertyNames)));
             jobject.WriteTo(writer, Array.Empty<JsonConverter>());
         }
     }
