@@ -21,7 +21,7 @@ public class Vector3Converter : JsonConverter
         JToken jtoken = JToken.FromObject(value);
         if (jtoken.Type != JTokenType.Object)
         {
-            jtoken.WriteTo(writer, Array.Empty<JsonConverter>());
+            jtoken.WriteTo(writer);
         }
         else
         {
@@ -33,7 +33,7 @@ public class Vector3Converter : JsonConverter
                                     where p.Name == "x" || p.Name == "y" || p.Name == "z"
                                     select p.Name).ToList<string>();
             jobject.AddFirst(new JProperty("Keys", new JArray(propertyNames)));
-            jobject.WriteTo(writer, Array.Empty<JsonConverter>());
+            jobject.WriteTo(writer);
         }
     }
 
@@ -67,7 +67,7 @@ public class Vector4Converter : JsonConverter
         JToken jtoken = JToken.FromObject(value);
         if (jtoken.Type != JTokenType.Object)
         {
-            jtoken.WriteTo(writer, Array.Empty<JsonConverter>());
+            jtoken.WriteTo(writer);
         }
         else
         {
@@ -77,7 +77,7 @@ public class Vector4Converter : JsonConverter
                                     where p.Name == "w" || p.Name == "x" || p.Name == "y" || p.Name == "z"
                                     select p.Name).ToList<string>();
             jobject.AddFirst(new JProperty("Keys", new JArray(propertyNames)));
-            jobject.WriteTo(writer, Array.Empty<JsonConverter>());
+            jobject.WriteTo(writer);
         }
     }
 
