@@ -15,7 +15,7 @@ namespace G.Environment {
 
         public override void Init(EnvironmentType objType) {
             this.objectType = objType;
-            var model = UDB.RuntimeInstance.GetTable<AnimatedEnvObjectRecord>().Records.FirstOrDefault(animatedObject => animatedObject.ObjectType == this.objectType);
+            var model = UDB.RuntimeInstance.GetTable<AnimatedEnvObjectRecord>().Records.FirstOrDefault(record => record.ObjectType == this.objectType);
             if (model != null && model.Prefab != null) {
                 this.animatedObject = Object.Instantiate(model.Prefab);
                 this.animatedObject.transform.SetParent(this.transform);
