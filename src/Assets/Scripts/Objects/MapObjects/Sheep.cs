@@ -44,7 +44,7 @@ namespace Assets.Scripts.Objects.MapObjects {
             this.PlayAnimation(ActionType.Act_None, "run");
 
             var shortestPath = ShortestPath();
-            shortestPath.sheepFold.AddShip(this);
+            shortestPath.sheepFold.AddSheep(this);
             wqLocalSingletonBehaviour<GameLogicManager>.I.BeforeObjectDestroyed(this);
             wqLocalSingletonBehaviour<ObjectsManager>.I.objectsList.Remove(this);
             this.StartCoroutine(this.RunToObject(() => {

@@ -14,11 +14,11 @@ namespace Assets.Scripts.Objects.MapObjects {
 
         public Sheep RunToSheepfold() {
             if (wqLocalSingletonBehaviour<ObjectsManager>.I.sheepFolds.Find(p => p.isRestored)) {
-                var ship = Instantiate(this.sheep);
-                ship.transform.parent = this.transform.parent;
-                ship.transform.localScale = this.transform.localScale;
-                ship.transform.localPosition = this.transform.localPosition;
-                var s = ship.GetComponent<Sheep>();
+                var sheepCopy = Instantiate(this.sheep);
+                sheepCopy.transform.parent = this.transform.parent;
+                sheepCopy.transform.localScale = this.transform.localScale;
+                sheepCopy.transform.localPosition = this.transform.localPosition;
+                var s = sheepCopy.GetComponent<Sheep>();
                 s.ObjectPathPoint = this.ObjectPathPoint;
                 s.RunToSheepfold();
 

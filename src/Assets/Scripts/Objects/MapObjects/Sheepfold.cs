@@ -11,8 +11,8 @@ namespace Assets.Scripts.Objects.MapObjects {
             wqLocalSingletonBehaviour<ObjectsManager>.I.sheepFolds.Add(this);
         }
 
-        public void AddShip(Sheep ship) {
-            sheps.Add(ship);
+        public void AddSheep(Sheep sheep) {
+            sheps.Add(sheep);
         }
 
         public bool isRestored {
