@@ -89,7 +89,7 @@ public class Player {
 
 		if(effPos != Vector3.zero)
 		{
-			GameObject efxRes = ((GameObject)(EffectManager.I.CreateEffect(EffectType.kEffect_ResourceGroup, false)).gameObject);
+			GameObject efxRes = EffectManager.I.CreateEffect(EffectType.kEffect_ResourceGroup, false).gameObject;
 			EffectResourcesGroup effRes = efxRes.GetComponent<EffectResourcesGroup>();
 			effRes.Play(resources, effPos, EffectType.kEffect_FlyUpResurces);
 		}
@@ -347,7 +347,7 @@ public class Player {
 
 		if(effPos != Vector3.zero)
 		{
-			GameObject efxRes = ((GameObject)(EffectManager.I.CreateEffect(EffectType.kEffect_ResourceGroup, false)).gameObject);
+			GameObject efxRes = EffectManager.I.CreateEffect(EffectType.kEffect_ResourceGroup, false).gameObject;
 			EffectResourcesGroup effRes = efxRes.GetComponent<EffectResourcesGroup>();
 			effRes.Play(resourcesToDecrease, effPos, EffectType.kEffect_FallDownResource);
 		}
