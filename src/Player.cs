@@ -394,9 +394,9 @@ public class Player {
 		}
 
 
-		data.achievements = new int[31];
+		data.achievements = new int[(int)AchievementType.MAX];
 
-		for (i = 0; i < 31; i++) {
+		for (i = 0; i < (int)AchievementType.MAX; i++) {
 			data.achievements [i] = 0;			
 		}
 
