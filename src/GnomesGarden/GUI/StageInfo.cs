@@ -37,8 +37,8 @@ namespace GnomesGarden.GUI
             // Levels with a non-negative star value count as done, and the maximum stars shown is
             // three per level in the slice.
             this.levels.text = string.Format("{0}/{1}", level.Where(s => s >= 0).Count(), level.Count());
-            this.stars.text = string.Format("{0}/{1}", starsCount, level.Count() * 3);
-            this.stars.text = string.Format("{0}/{1}", starsCount, level.Count() * 3);
+            this.stars.text = string.Format("{0}/{1}", starsCount, level.Count() * Player.MAX_STARS);
+            this.stars.text = string.Format("{0}/{1}", starsCount, level.Count() * Player.MAX_STARS);
             // The header is the localized header_info_panel string followed by the world number.
             worldText.text = LocalizationManager.GetLocalizedString("header_info_panel") + " " + world.ToString();
             // The panel is the grandparent object of the stars text.
