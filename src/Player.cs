@@ -89,7 +89,7 @@ public class Player {
 
 		if(effPos != Vector3.zero)
 		{
-			GameObject efxRes = ((GameObject)(EffectManager.I.CreateEffect(EffectType.kEffect_ResourceGroup, false)).gameObject);
+			GameObject efxRes = EffectManager.I.CreateEffect(EffectType.kEffect_ResourceGroup, false).gameObject;
 			EffectResourcesGroup effRes = efxRes.GetComponent<EffectResourcesGroup>();
 			effRes.Play(resources, effPos, EffectType.kEffect_FlyUpResurces);
 		}
@@ -347,7 +347,7 @@ public class Player {
 
 		if(effPos != Vector3.zero)
 		{
-			GameObject efxRes = ((GameObject)(EffectManager.I.CreateEffect(EffectType.kEffect_ResourceGroup, false)).gameObject);
+			GameObject efxRes = EffectManager.I.CreateEffect(EffectType.kEffect_ResourceGroup, false).gameObject;
 			EffectResourcesGroup effRes = efxRes.GetComponent<EffectResourcesGroup>();
 			effRes.Play(resourcesToDecrease, effPos, EffectType.kEffect_FallDownResource);
 		}
@@ -394,9 +394,9 @@ public class Player {
 		}
 
 
-		data.achievements = new int[31];
+		data.achievements = new int[(int)AchievementType.MAX];
 
-		for (i = 0; i < 31; i++) {
+		for (i = 0; i < (int)AchievementType.MAX; i++) {
 			data.achievements [i] = 0;			
 		}
 
