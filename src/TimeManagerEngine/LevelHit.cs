@@ -123,7 +123,7 @@ namespace TimeManagerEngine {
 			this.level = this.bonusLevels[0];
 			this.menuLevels.gameObject.SetActive(false);
 			this._scrollableAreaLevels.gameObject.SetActive(true);
-			this.EnableLevels(10);
+			this.EnableLevels(BONUS_LEVEL);
 			this.ChangedText();
 			this.ShowButton(this.bonusLevels[0], this.bonusLevels.Count);
 
@@ -147,7 +147,7 @@ namespace TimeManagerEngine {
 			this.level = this.collectLevels[0];
 			this.menuLevels.gameObject.SetActive(false);
 			this._scrollableAreaLevels.gameObject.SetActive(true);
-			this.EnableLevels(10);
+			this.EnableLevels(COLLECTOR_LEVEL);
 			this.ChangedText();
 			this.ShowButton(this.collectLevels[0], this.collectLevels.Count);
 
