@@ -95,7 +95,7 @@ namespace TimeManagerEngine {
 			this._scrollableAreaLevels.ContentLength = this._scrollableAreaLevels.MeasureContentLength();
 			this.OnDownList();
 			
-			level = (Player.Instance.RealLevel <= 0) ? Player.Instance.RealLevel : Player.Instance.RealLevel;
+			level = Player.Instance.RealLevel;
 			this.ChangedText(); 	
 			
 		}
