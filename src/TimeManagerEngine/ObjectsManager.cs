@@ -64,7 +64,7 @@ namespace TimeManagerEngine
                 GameObject prefab = GetPrefab(type);
 
                 Vector3 position = new Vector3(ldObject.pos_x, ldObject.pos_y, transform.position.z + (ldObject.pos_y * 0.0001f));
-                GameObject go = (GameObject)Instantiate(prefab, position, prefab.transform.rotation);
+                GameObject go = Instantiate(prefab, position, prefab.transform.rotation);
                 go.transform.parent = transform;
                 go.name = prefab.name + "_" + ldObject.id;
 
@@ -313,7 +313,7 @@ namespace TimeManagerEngine
         private void ReplaceObject(BaseMapObject oldObject, ObjectType newType)
         {
             GameObject prefab = GetPrefab(newType);
-            GameObject go = (GameObject)Instantiate(prefab, oldObject.transform.position, prefab.transform.rotation);
+            GameObject go = Instantiate(prefab, oldObject.transform.position, prefab.transform.rotation);
             go.transform.parent = transform;
             go.name = prefab.name + "_" + oldObject.ObjectID;
 

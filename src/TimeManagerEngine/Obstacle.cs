@@ -46,7 +46,7 @@ namespace TimeManagerEngine
 			{
 				renderer_pathBlocker.gameObject.SetActive(true);
 				
-				Transform fern = ((GameObject)GameObject.Instantiate(ObjectsManager.I.prefab_fern)).transform;
+				Transform fern = GameObject.Instantiate(ObjectsManager.I.prefab_fern).transform;
 				fern.parent = transform;
 
 				fern.localPosition = new Vector3(0, 0, 20);
@@ -101,11 +101,11 @@ namespace TimeManagerEngine
 				
 				bool showKraken = additionalInfo_1 == 1;
 				
-				((Renderer) this.GetComponent<MeshRenderer>()).enabled = !showKraken;
+				this.GetComponent<MeshRenderer>().enabled = !showKraken;
 				
 				if (showKraken)
 				{
-					Transform kraken = ((GameObject)GameObject.Instantiate(ObjectsManager.I.prefab_kraken)).transform;
+					Transform kraken = GameObject.Instantiate(ObjectsManager.I.prefab_kraken).transform;
 					kraken.parent = transform;
 					kraken.name = "kraken";
                     kraken.localPosition = new Vector3(-8.5f, 12.8f, 25.3f);
