@@ -169,8 +169,8 @@ public class MPCbutton : MonoBehaviour
 		this.uiItem.enabled = true;
 		if (this.buttonState == MPCbutton.eIXVOTRAButtonState.kHoverOver)
 		{
-			this.scale.x = (float)this.activeState.width;
-			this.scale.y = (float)this.activeState.height;
+			this.scale.x = this.activeState.width;
+			this.scale.y = this.activeState.height;
 			this.buttonTransform.localScale = this.scale;
 			this.buttonCollider.size = this.scale;
 			this.buttonMaterial.mainTexture = this.activeState;
@@ -179,8 +179,8 @@ public class MPCbutton : MonoBehaviour
 		}
 		if (this.buttonState == MPCbutton.eIXVOTRAButtonState.kPressed)
 		{
-			this.scale.x = (float)this.normalState.width;
-			this.scale.y = (float)this.normalState.height;
+			this.scale.x = this.normalState.width;
+			this.scale.y = this.normalState.height;
 			this.buttonTransform.localScale = this.scale;
 			this.buttonCollider.size = this.scale;
 			this.buttonMaterial.mainTexture = this.normalState;
@@ -189,8 +189,8 @@ public class MPCbutton : MonoBehaviour
 		}
 		if (this.buttonState == MPCbutton.eIXVOTRAButtonState.kDisabled)
 		{
-			this.scale.x = (float)this.normalState.width;
-			this.scale.y = (float)this.normalState.height;
+			this.scale.x = this.normalState.width;
+			this.scale.y = this.normalState.height;
 			this.buttonTransform.localScale = this.scale;
 			this.buttonCollider.size = this.scale;
 			this.buttonMaterial.mainTexture = this.normalState;
@@ -199,8 +199,8 @@ public class MPCbutton : MonoBehaviour
 			this.uiItem.enabled = false;
 			return;
 		}
-		this.scale.x = (float)this.normalState.width;
-		this.scale.y = (float)this.normalState.height;
+		this.scale.x = this.normalState.width;
+		this.scale.y = this.normalState.height;
 		this.buttonTransform.localScale = this.scale;
 		this.buttonCollider.size = this.scale;
 		this.buttonMaterial.mainTexture = this.normalState;
