@@ -40,10 +40,10 @@ namespace TimeManagerEngine
             wqLocalSingletonBehaviour<GameGUIManager>.I.UIBlockerSetActive(false);
 
             tip.gameObject.SetActive(false);
-            var object2 = Object.FindObjectOfType<TimerPanel>();
-            if (object2)
+            var timerPanel = Object.FindObjectOfType<TimerPanel>();
+            if (timerPanel)
             {
-                object2.PauseTimer = false;
+                timerPanel.PauseTimer = false;
             }
         }
 
