@@ -7,19 +7,19 @@ namespace TimeManagerEngine
     public class ResourcesAmount
     {
         int i;
-        int[] resources = new int[10];
+        int[] resources = new int[(int)ResourceType.Res_MaxIndex];
 
         public ResourcesAmount() {
             Clear();
         }
 
         public ResourcesAmount(ResourcesAmount clone) : this() {
-            for(i = 0 ; i < 10 ; i++)
+            for(i = 0 ; i < (int)ResourceType.Res_MaxIndex ; i++)
                 resources[i] = clone[i];
         }
 
         public void Clear() {
-            for(i = 0 ; i < 10 ; i++)
+            for(i = 0 ; i < (int)ResourceType.Res_MaxIndex ; i++)
                 resources[i] = 0;
         }
 
@@ -36,7 +36,7 @@ namespace TimeManagerEngine
         }
 
         public bool IsEnoughResources(ResourcesAmount resourcesToDecrease, bool ignoreWorkers = false) {
-            for(i = 0 ; i < 10 ; i++)
+            for(i = 0 ; i < (int)ResourceType.Res_MaxIndex ; i++)
             {
                 if(resources[i] < resourcesToDecrease[i])
                 {
@@ -55,13 +55,13 @@ namespace TimeManagerEngine
         }
 
         public void AddResources(ResourcesAmount resourcesToAdd) {
-            for(i = 0 ; i < 10 ; i++)
+            for(i = 0 ; i < (int)ResourceType.Res_MaxIndex ; i++)
                 resources[i] += resourcesToAdd[i];
         }
 
         public bool DecreaseResources(ResourcesAmount resourcesToDecrease, bool forced = false) {
             if(IsEnoughResources(resourcesToDecrease) || forced) {
-                for(i = 0 ; i < 10 ; i++)
+                for(i = 0 ; i < (int)ResourceType.Res_MaxIndex ; i++)
                     resources[i] -= resourcesToDecrease[i];
                 return true;
             }
@@ -77,7 +77,7 @@ namespace TimeManagerEngine
         }
 
         public ResourcesAmount ResetAllButWorkers() {
-            for(i = 0 ; i < 10 ; i++)
+            for(i = 0 ; i < (int)ResourceType.Res_MaxIndex ; i++)
                 if(i <= (int)ResourceType.Res_Gem 
                         || i == (int)ResourceType.Res_Sheepfold
                         || i == (int)ResourceType.Res_Coins)

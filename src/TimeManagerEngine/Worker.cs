@@ -82,7 +82,7 @@ namespace TimeManagerEngine
             }
             if (reward.haveResources)
             {
-                for (int i = 0; i <= 3; i++)
+                for (int i = 0; i <= (int)ResourceType.Res_Gem; i++)
                 {
                     if (reward[(ResourceType)i] != 0)
                     {
