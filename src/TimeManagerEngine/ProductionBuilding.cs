@@ -15,7 +15,7 @@ namespace TimeManagerEngine
         public GameObject m_HumoristIcon;
         public GameObject m_ActiveHumoristIcon;
         public bool isProductionAnimationPlaying = false;
-        private Humorist m_CurrentHumorist = (Humorist)null;
+        private Humorist m_CurrentHumorist = null;
         private float timeLeft;
 
         public event Action productCreated_event;
@@ -29,8 +29,8 @@ namespace TimeManagerEngine
             set
             {
                 this.m_CurrentHumorist = value;
-                if ((bool)(UnityEngine.Object)this.m_ActiveHumoristIcon)
-                    this.m_ActiveHumoristIcon.SetActive((UnityEngine.Object)this.m_CurrentHumorist != (UnityEngine.Object)null);
+                if (this.m_ActiveHumoristIcon)
+                    this.m_ActiveHumoristIcon.SetActive(this.m_CurrentHumorist != null);
             }
         }
 
@@ -38,7 +38,7 @@ namespace TimeManagerEngine
         {
             get
             {
-                if (!((UnityEngine.Object)this.CurrentHumorist == (UnityEngine.Object)null))
+                if (!(this.CurrentHumorist == null))
                     return 2f;
                 return 1f;
             }
@@ -61,7 +61,7 @@ namespace TimeManagerEngine
         protected override void ShowPanel()
         {
             base.ShowPanel();
-            if ((UnityEngine.Object)this.WorkPanel == (UnityEngine.Object)null)
+            if (this.WorkPanel == null)
             {
                 this.workPanelPosition = this.transform.position;
                 if (this.transform.position.x > Screen.width / 3)
@@ -73,7 +73,7 @@ namespace TimeManagerEngine
             }
             else
                 this.WorkPanel.transform.position = this.workPanelPosition;
-            if (!this.isProductionAnimationPlaying || (double)this.timeLeft <= 0.100000001490116)
+            if (!this.isProductionAnimationPlaying || this.timeLeft < 0.1f)
                 return;
             this.WorkPanel.Show(this.timeLeft);
         }
@@ -86,9 +86,9 @@ namespace TimeManagerEngine
 
         private void Main()
         {
-            if (!(bool)(UnityEngine.Object)this.m_HumoristIcon)
+            if (!this.m_HumoristIcon)
                 return;
-            this.m_HumoristIcon.SetActive(GameLogicManager.I.GetAvailableAction((BaseObject)this, true) != ActionType.Act_Obj_Upgrade && this.HumoristExists());
+            this.m_HumoristIcon.SetActive(GameLogicManager.I.GetAvailableAction(this, true) != ActionType.Act_Obj_Upgrade && this.HumoristExists());
         }
 
         protected override void Update()
@@ -101,8 +101,8 @@ namespace TimeManagerEngine
 
         protected virtual bool ShouldProduce()
         {
-            if ((UnityEngine.Object)this.product == (UnityEngine.Object)null && !this.isProductionAnimationPlaying)
-                return (double)AppTimer.Instance.gameTimeScale > 0.0;
+            if (this.product == null && !this.isProductionAnimationPlaying)
+                return AppTimer.Instance.gameTimeScale > 0f;
             return false;
         }
 
@@ -112,20 +112,20 @@ namespace TimeManagerEngine
             int time = this.GetProductionTime();
             if (time == 0)
                 time = 12;
-            if ((UnityEngine.Object)this.workAnim != (UnityEngine.Object)null)
+            if (this.workAnim != null)
                 this.workAnim.Play();
-            this.timeLeft = (float)time;
+            this.timeLeft = time;
             float passedTime = 0.0f;
-            while (passedTime < (float)time)
+            while (passedTime < time)
             {
                 if (!this.IsAllWorkersArrived)
                     passedTime += AppTimer.I.gameDTime;
                 else
                     passedTime += AppTimer.I.gameDTime * this.HumoristBoostScale;
 
-                this.timeLeft = (float)time - passedTime;
-                yield return (object)true;
-                if ((UnityEngine.Object)this.workAnim != (UnityEngine.Object)null && !LinqExtensions.Any<BuildingAnimationCyclePart>((IEnumerable<BuildingAnimationCyclePart>)this.workAnim.cycleParts, (Func<BuildingAnimationCyclePart, bool>)(a => a.isPlaying)))
+                this.timeLeft = time - passedTime;
+                yield return true;
+                if (this.workAnim != null && !this.workAnim.cycleParts.Any(a => a.isPlaying))
                     this.workAnim.Play();
             }
             this.OnProductionFinished();
@@ -140,7 +140,7 @@ namespace TimeManagerEngine
         [ContextMenu("PRODUCE")]
         protected virtual void OnProductionFinished()
         {
-            if ((UnityEngine.Object)this.workAnim != (UnityEngine.Object)null)
+            if (this.workAnim != null)
                 this.workAnim.StopImmediately();
             ObjectType resType = this.GetResType();
             AudioManager.I.PlaySound(this.GetAudioClipId(), 0.0f, 1f);
@@ -152,8 +152,8 @@ namespace TimeManagerEngine
             endPosition.z -= 20f;
             if (this.destroyed)
                 return;
-            EffectItemFly effectItemFly = EffectManager.I.CreateEffect(EffectType.kEffect_ItemFly, endPosition, (Transform)null, false).gameObject.GetComponent<EffectItemFly>();
-            effectItemFly.OnFinishEffect += (EffectBase.EffectAction)(() => this.OnItemFlyFinish(resType));
+            EffectItemFly effectItemFly = EffectManager.I.CreateEffect(EffectType.kEffect_ItemFly, endPosition, null, false).gameObject.GetComponent<EffectItemFly>();
+            effectItemFly.OnFinishEffect += () => this.OnItemFlyFinish(resType);
             effectItemFly.Play(this.transform.position, endPosition, resType);
             if (this.productCreated_event != null)
                 this.productCreated_event();
@@ -184,7 +184,7 @@ namespace TimeManagerEngine
             product.ObjectID = Mathf.Abs(instance.GetHashCode());
             product.ObjectPathPoint = ObjectPathPoint;
             product.Init(objType);
-            if ((UnityEngine.Object)m_CurrentHumorist != (UnityEngine.Object)null)
+            if (m_CurrentHumorist != null)
                 product.RewardMultiplier = 2;
             (product as Obstacle).creator = ObjectType;
             ObjectsManager.I.objectsList.Add(product);
