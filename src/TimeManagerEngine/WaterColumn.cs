@@ -60,7 +60,7 @@ namespace TimeManagerEngine
         {
             if (this.waterPoint.IsFree)
                 return this.waterPoint;
-            return LinqExtensions.FirstOrDefault<WorkPoint>(LinqExtensions.Skip<WorkPoint>(this.workPoints, 2), a => a.IsFree);
+            return this.workPoints.Skip(2).FirstOrDefault(a => a.IsFree);
         }
     }
 }
