@@ -118,11 +118,11 @@ namespace TimeManagerEngine
 					
 					if (baseObject != null) {
 						if (baseObject.IsSleepyhead) {
-							var sleepyHead = (Sleepyhead)((object)baseObject);
+							var sleepyHead = (Sleepyhead)baseObject;
 							curObstacles.Add(sleepyHead.renderer_pathBlocker);
 							curObstacles_startColor.Add (sleepyHead.renderer_pathBlocker.material.color);
 						} else if (baseObject.IsFern) {
-							var fern = (Obstacle)((object)baseObject);
+							var fern = (Obstacle)baseObject;
 							curObstacles.Add(fern.renderer_pathBlocker);
 							curObstacles_startColor.Add(fern.renderer_pathBlocker.material.color);
 						} else {
@@ -156,7 +156,7 @@ namespace TimeManagerEngine
 					if (pathPoint == null)
 					{
 						//Если выключенных объектов нет, то создаем новый и сохраняем в пуле для последующего использования
-						pathPoint = ((GameObject)Object.Instantiate(prefab_PathPoint)).GetComponent<tk2dSprite>();
+						pathPoint = Object.Instantiate(prefab_PathPoint).GetComponent<tk2dSprite>();
 						pathPoint.transform.parent = transform;
 						pathPoints.Add(pathPoint);
 					}

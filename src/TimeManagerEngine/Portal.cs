@@ -57,7 +57,7 @@ namespace TimeManagerEngine
 				portalsHaventOtherPortal.Add(this);
 			}
 
-			otherPortal = portalsHaventOtherPortal.FirstOrDefault(x => x != null && x.additionalInfo_2.Equals(additionalInfo_2) && x != this) as Portal;
+			otherPortal = portalsHaventOtherPortal.FirstOrDefault(x => x != null && x.additionalInfo_2.Equals(additionalInfo_2) && x != this);
 
 			if (otherPortal != null)
 			{

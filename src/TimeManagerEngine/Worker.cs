@@ -93,7 +93,7 @@ namespace TimeManagerEngine
                 ico_res.gameObject.SetActive(true);
                 needToReturnHomeAfterWork = true;
             }
-            if (objectHouse == ((BaseObject)target))
+            if (objectHouse == target)
                 needToReturnHomeAfterWork = true;
             isPit = false;
             name = String.Empty;
