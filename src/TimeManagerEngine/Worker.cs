@@ -21,7 +21,7 @@ namespace TimeManagerEngine
         public tk2dBaseSprite ico_res;
 
         public bool isPit;
-        public string name;
+        public string workKind;
 
         protected override void Start()
         {
@@ -96,7 +96,7 @@ namespace TimeManagerEngine
             if (objectHouse == target)
                 needToReturnHomeAfterWork = true;
             isPit = false;
-            name = String.Empty;
+            workKind = String.Empty;
             base.OnWorkComplete();
         }
 
@@ -113,25 +113,25 @@ namespace TimeManagerEngine
                 {
                     if (target.ObjectType == ObjectType.Obj_Farm01 || target.ObjectType == ObjectType.Obj_Farm02 || target.ObjectType == ObjectType.Obj_Farm03 || target.ObjectType == ObjectType.Obj_Farm04)
                     {
-                        name = "van";
+                        workKind = "van";
                     }
                 }
                 if (target.ObjectType == ObjectType.Obj_Farm01 || target.ObjectType == ObjectType.Obj_Farm02 || target.ObjectType == ObjectType.Obj_Farm03 || target.ObjectType == ObjectType.Obj_Farm04)
                 {
-                    name = "van";
+                    workKind = "van";
                 }
                 if(target.ObjectType == ObjectType.Obj_flower_dry_bed || target.ObjectType == ObjectType.Obj_flower_bed || target.ObjectType == ObjectType.Obj_flower_multi)
                 {
                     rez = "Work";
-                    name = "flower";
+                    workKind = "flower";
                 }
                 else
                 {
                     hammer.SetActive(true);
                     rez = "WorkHammer";
-                    if (name != "van")
+                    if (workKind != "van")
                     {
-                        name = "building";
+                        workKind = "building";
                     }
                 }
             }
@@ -145,7 +145,7 @@ namespace TimeManagerEngine
                 string objType = this.target.ObjectType.ToString().ToLower();
                 if (objType.Contains("wood01"))
                 {
-                    name = "wood";
+                    workKind = "wood";
                 }
                 if (objType.Contains("wood"))
                 {
@@ -182,13 +182,13 @@ namespace TimeManagerEngine
                     target.ObjectType == ObjectType.Obj_Portal02)
                 {
                     rez = "WorkHammer";
-                    name = "building";
+                    workKind = "building";
                 }
                 else if (target.ObjectType == ObjectType.Obj_flower_multi ||
                     target.ObjectType == ObjectType.Obj_flower_bed)
                 {
                     rez = "Work";
-                    name = "flower";
+                    workKind = "flower";
                 }
                 else
                 {
@@ -233,12 +233,12 @@ namespace TimeManagerEngine
 
         public void Spawn_HummerEffect()
         {
-            if (this.target.name == "van")
+            if (this.target.workKind == "van")
             {
                 AudioManager.Instance.PlaySound(AudioClipId.sound_worker_mine, 0f, 1f);
                 return;
             }
-            else if (this.target.name == "building")
+            else if (this.target.workKind == "building")
             {
                 float volume = 1f;
                 AudioManager.Instance.PlaySound(AudioClipId.city_sound_building, 0f, volume / BoostsManager.I.WorkSpeedCoeff);
@@ -256,13 +256,13 @@ namespace TimeManagerEngine
 
         public void Spawn_AxeEffect()
         {
-            if (this.target.name == "flower")
+            if (this.target.workKind == "flower")
             {
                 this.target.Spawn_PickEffect();
                 AudioManager.Instance.PlaySound(AudioClipId.sound_worker_cut, 0f, 1f);
                 return;
             }
-            if (this.target.name == "wood")
+            if (this.target.workKind == "wood")
             {
                 this.target.Spawn_AxeEffect();
             }
