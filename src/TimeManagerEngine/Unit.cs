@@ -278,9 +278,9 @@ namespace TimeManagerEngine
                 yield return new WaitForEndOfFrame();
             PlayAnimation(currentAction);
             CallSoundAccordingToAction(currentAction);
-            var bui = target as BaseMapObject;
+            var mapObject = target as BaseMapObject;
        
-            if (bui != null && bui.IsDevocote)
+            if (mapObject != null && mapObject.IsDevocote)
             {
                 objectToWorkHaveAnimation = false;
             }
