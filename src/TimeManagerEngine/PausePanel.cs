@@ -56,7 +56,7 @@ namespace TimeManagerEngine
         public void OnMapConfirmYes_Clicked()
         {
             wqLocalSingletonBehaviour<GameGUIManager>.Instance.windowManager.HideWnd(this, true, false);
-            if (Player.Instance.RealLevel >= 51)
+            if (Player.Instance.RealLevel >= GameLogicManager.CE_LEVEL_MAP)
             {
                 wqLocalSingletonBehaviour<GameGUIManager>.Instance.MoveToMetaMapExtra();
                 return;

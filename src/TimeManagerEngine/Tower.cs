@@ -21,7 +21,7 @@ namespace TimeManagerEngine
             signal.SetActive(true);
             isRestore = true;
 
-            if (Player.Instance.RealLevel >= 65)
+            if (Player.Instance.RealLevel >= GameLogicManager.EXTRA_LEVEL_INDEX)
                 TaskManager.Instance.OnLightHouseGrade();
         }
     }
