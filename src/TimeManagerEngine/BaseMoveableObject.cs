@@ -29,13 +29,13 @@ namespace TimeManagerEngine
     {
       get
       {
-        if (this.isSlower && (object) this is Unit)
+        if (this.isSlower && this is Unit)
           return BaseMoveableObject.RunSpeed * 0.5f * BoostsManager.I.MovementSpeedCoeff;
-        if ((object) this is Unit)
+        if (this is Unit)
           return BaseMoveableObject.RunSpeed * BoostsManager.I.MovementSpeedCoeff;
-        if ((object) this is Chest)
+        if (this is Chest)
           return BaseMoveableObject.RunSpeed;
-        if ((object) this is Gremlin)
+        if (this is Gremlin)
           return BaseMoveableObject.RunSpeed * 0.1f;
         return BaseMoveableObject.RunSpeed;
       }
@@ -66,7 +66,7 @@ namespace TimeManagerEngine
       if (this.curRunCoroutine != null)
       {
         this.StopCoroutine(this.curRunCoroutine);
-        this.curRunCoroutine = (IEnumerator) null;
+        this.curRunCoroutine = null;
       }
 
       this.curRunCoroutine = this.RunToObject(callback, path, obj);
@@ -79,7 +79,7 @@ namespace TimeManagerEngine
       Vector3 endPos = Vector3.zero;
       Vector3 nextPos = Vector3.zero;
       bool isNextPnt = true;
-      this.PlayAnimation(ActionType.Act_None, (string) null);
+      this.PlayAnimation(ActionType.Act_None, null);
       path = new PathInfo(path);
       endPos = path[path.Count - 1].PointPosition + BaseMoveableObject.WorkersLayer;
       if (path[0].PointID != -1)
@@ -91,7 +91,7 @@ namespace TimeManagerEngine
         while (this.isRunPaused)
           yield return new WaitForEndOfFrame();
         if (this.isRunContinued)
-          this.PlayAnimation(ActionType.Act_None, (string) null);
+          this.PlayAnimation(ActionType.Act_None, null);
         if (isNextPnt)
         {
           isNextPnt = false;
@@ -99,8 +99,8 @@ namespace TimeManagerEngine
           {
             if (path.Count > 1 && path[0].IsActivatedPortalPoint && !path[1].IsActivatedPortalPoint)
             {
-              Portal portal = LinqExtensions.FirstOrDefault<BaseObject>(path[0].PointObjects, x => x.IsPortal) as Portal;
-              if ((UnityEngine.Object) portal != (UnityEngine.Object) null)
+              Portal portal = path[0].PointObjects.FirstOrDefault(x => x.IsPortal) as Portal;
+              if (portal != null)
               {
                 portal.HandleMoveableObjectEnteredOtherPortal(this);
                 path.RemoveAt(0);
@@ -108,8 +108,8 @@ namespace TimeManagerEngine
             }
             if (path.Count > 1 && path[0].IsRepairedCablewayPoint && !path[1].IsRepairedCablewayPoint)
             {
-              Cableway cableway = LinqExtensions.FirstOrDefault<BaseObject>(path[0].PointObjects, x => x.IsCableway) as Cableway;
-              if ((UnityEngine.Object) cableway != (UnityEngine.Object) null)
+              Cableway cableway = path[0].PointObjects.FirstOrDefault(x => x.IsCableway) as Cableway;
+              if (cableway != null)
               {
                 cableway.HandleMoveableObjectEnteredOtherPortal(this);
                 path.RemoveAt(0);
@@ -117,8 +117,8 @@ namespace TimeManagerEngine
             }
             if (path[0].IsObstaclePoint)
             {
-              Obstacle item = path[0].PointObjects.Find((Predicate<BaseObject>) (obstacle => obstacle.ObjectType == ObjectType.Obst_Fern01)) as Obstacle;
-              if ((bool) (UnityEngine.Object) item && !item.IsOpened)
+              Obstacle item = path[0].PointObjects.Find(obstacle => obstacle.ObjectType == ObjectType.Obst_Fern01) as Obstacle;
+              if (item && !item.IsOpened)
               {
                 if (this is Fireman)
                 {
@@ -138,7 +138,7 @@ namespace TimeManagerEngine
               this.ObjectPathPoint = path[0];
             direction.Normalize();
             path.RemoveAt(0);
-            float angle = Mathf.Acos(Vector3.Dot(direction, Vector3.up)) * 57.29578f;
+            float angle = Mathf.Acos(Vector3.Dot(direction, Vector3.up)) * Mathf.Rad2Deg;
             if (direction.x < 0.0f)
               angle *= -1f;
             this.modelTransfrom.localEulerAngles = new Vector3(0.0f, angle + this.extraAngle, 0.0f);
@@ -146,7 +146,7 @@ namespace TimeManagerEngine
           else
           {
             this.SetPosition(endPos);
-            if ((UnityEngine.Object) obj != (UnityEngine.Object) null)
+            if (obj != null)
               this.LookAt(obj.transform.position);
             break;
           }
@@ -163,7 +163,7 @@ namespace TimeManagerEngine
 
       if (callback != null)
         callback();
-      if ((UnityEngine.Object) obj != (UnityEngine.Object) null && obj.ObjectPathPoint.PointID != -1)
+      if (obj != null && obj.ObjectPathPoint.PointID != -1)
         this.ObjectPathPoint = obj.ObjectPathPoint;
       this.isRunContinued = false;
     }
@@ -171,21 +171,20 @@ namespace TimeManagerEngine
     private IEnumerator CheckObstacleRemoved(Obstacle targetObstacle, IEnumerator run)
     {
       while (!targetObstacle.IsOpened && run == this.curRunCoroutine)
-        yield return (object) null;
+        yield return null;
       this.isRunPaused = false;
-      this.PlayAnimation(ActionType.Act_None, (string) null);
+      this.PlayAnimation(ActionType.Act_None, null);
     }
 
     protected void LookAt(Vector3 pos)
     {
-      Vector3 vector3 = pos;
-      vector3.z = BaseMoveableObject.WorkersLayer.z;
-      Vector3 dir = vector3 - this.transform.position;
+      pos.z = BaseMoveableObject.WorkersLayer.z;
+      Vector3 dir = pos - this.transform.position;
       dir.Normalize();
-      float x = Mathf.Acos(Vector3.Dot(dir, Vector3.up)) * 57.29578f;
-      if ((double) dir.x < 0.0)
-        x *= -1f;
-      this.modelTransfrom.localEulerAngles = new Vector3(0.0f, x + this.extraAngle, 0.0f);
+      float angle = Mathf.Acos(Vector3.Dot(dir, Vector3.up)) * Mathf.Rad2Deg;
+      if (dir.x < 0.0f)
+        angle *= -1f;
+      this.modelTransfrom.localEulerAngles = new Vector3(0.0f, angle + this.extraAngle, 0.0f);
     }
 
     protected virtual void SetPosition(Vector3 pos)
@@ -197,7 +196,7 @@ namespace TimeManagerEngine
     {
       this.ResetAnimationRelatedObjects();
       animName = this.GetAnimationNameAndEnableObjects(action, animName);
-      if ((UnityEngine.Object) this.animator != (UnityEngine.Object) null)
+      if (this.animator != null)
       {
         this.animator.speed = this.GetAnimationSpeed(animName);
         this.animator.Play(animName);
@@ -222,7 +221,7 @@ namespace TimeManagerEngine
 
     public virtual float GetAnimationSpeed(int animNameHash)
     {
-      if ((object) this is Unit)
+      if (this is Unit)
       {
         if (animNameHash == Animator.StringToHash("Base Layer.Run"))
           return BaseMoveableObject.DefaultAnimatorSpeed * BoostsManager.I.MovementSpeedCoeff;
@@ -256,9 +255,9 @@ namespace TimeManagerEngine
       this.modelShadow.SetActive(val);
     }
 
-    public void SetPause(bool move)
+    public void SetPause(bool pause)
     {
-      this.isRunPaused = move;
+      this.isRunPaused = pause;
     }
 
     public void ContinueRunAnimation()
