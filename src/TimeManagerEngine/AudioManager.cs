@@ -217,8 +217,8 @@ namespace TimeManagerEngine
 
 
         /// <summary>
-        /// MusicFadeIn lowers the volume to zero and MusicFadeOut raises it to the target, despite
-        /// their names. Each pass restarts the clip from silence, raises the volume over 0.4 s,
+        /// MusicFadeOut lowers the volume to zero and MusicFadeIn raises it to the target. Each
+        /// pass restarts the clip from silence, raises the volume over 0.4 s,
         /// holds for the clip length minus 0.8 s, then lowers it over 0.4 s; a 60 s clip holds for
         /// 59.2 s.
         /// </summary>
@@ -234,7 +234,7 @@ namespace TimeManagerEngine
 
             if (currentPlayingMusicClip != null)
             {
-                yield return StartCoroutine(MusicFadeIn());
+                yield return StartCoroutine(MusicFadeOut());
             }
 
             while (true)
@@ -252,7 +252,7 @@ namespace TimeManagerEngine
                     musicSource.Play();
                 }
 
-                yield return StartCoroutine(MusicFadeOut());
+                yield return StartCoroutine(MusicFadeIn());
 
                 // If musicId is not in the cache, the previous entry keeps playing; if there was
                 // no previous entry, the loop ends.
@@ -260,7 +260,7 @@ namespace TimeManagerEngine
                     yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - FADE_TIME_SECONDS * 2);
                 else
                     break;
-                yield return StartCoroutine(MusicFadeIn());
+                yield return StartCoroutine(MusicFadeOut());
             }
         }
 
@@ -279,7 +279,7 @@ namespace TimeManagerEngine
             if (musicCoroutine != null)
             {
                 StopCoroutine(musicCoroutine);
-                yield return StartCoroutine(MusicFadeIn());
+                yield return StartCoroutine(MusicFadeOut());
                 musicCoroutine = null;
             }
 
@@ -315,16 +315,16 @@ namespace TimeManagerEngine
                     musicSource.volume = 0;
                     musicSource.Play();
 
-                    yield return StartCoroutine(MusicFadeOut());
-                    yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - FADE_TIME_SECONDS * 2);
                     yield return StartCoroutine(MusicFadeIn());
+                    yield return new WaitForSeconds(currentPlayingMusicClip.TargetAudioClip.length - FADE_TIME_SECONDS * 2);
+                    yield return StartCoroutine(MusicFadeOut());
                 }
 
                 yield return new WaitForSeconds(SILENCE_TIME_SECONDS);
             }
         }
 
-        private IEnumerator MusicFadeIn()
+        private IEnumerator MusicFadeOut()
         {
             float elapsedTime = 0f;
 
@@ -345,7 +345,7 @@ namespace TimeManagerEngine
             musicSource.volume = 0f;
         }
 
-        private IEnumerator MusicFadeOut()
+        private IEnumerator MusicFadeIn()
         {
             float elapsedTime = 0f;
             float cachedVolume = musicSource.volume;
