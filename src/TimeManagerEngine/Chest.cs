@@ -45,7 +45,7 @@ namespace TimeManagerEngine
 				SetPosition(newPos);
 			}
 
-			Temp();
+			StartRunToNextPoint();
 		}
 		
 		private void Update()
@@ -93,7 +93,7 @@ namespace TimeManagerEngine
 		}
 
 		private IEnumerator coroutine_RunToNextPoint;
-		private void Temp()
+		private void StartRunToNextPoint()
 		{
 			if (coroutine_RunToNextPoint != null)
 				StopCoroutine(coroutine_RunToNextPoint);
@@ -160,7 +160,7 @@ namespace TimeManagerEngine
 			ObjectPathPoint = oldPP;
 			curPath = GetPathToPoint(newPP);
 
-			StartRunToObject(Temp, curPath, null);
+			StartRunToObject(StartRunToNextPoint, curPath, null);
 		}
 
 		public void RunToSpawnPoint()
