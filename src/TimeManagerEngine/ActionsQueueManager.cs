@@ -58,7 +58,7 @@ namespace TimeManagerEngine
 				action.gui_checkmark.transform.localPosition = new Vector3 (0f, 128f, -300f);
 			} else if (target.IsSawmill) {
 				action.gui_checkmark.transform.localPosition = new Vector3 (-35f, 50f, -1f);
-			} else if (target.IsSleep) {
+			} else if (target.IsSheep) {
 				action.gui_checkmark.transform.localPosition = new Vector3 (2.15f, 20f, -73.5f);
 			} else {
 				action.gui_checkmark.transform.localPosition = new Vector3 (0f, 0f, -30f);

@@ -243,7 +243,7 @@ namespace TimeManagerEngine
 
             if (GameConsts.IsFarm(objType))
             {
-                var farmType = (FarmType)((int)objType - 43);
+                var farmType = (FarmType)(objType - ObjectType.Obj_Farm01);
                 return "farm_" + farmType;
             }
 
@@ -476,7 +476,7 @@ namespace TimeManagerEngine
 			get { return GameConsts.IsObst_Sleepyhead(this.ObjectType); }
 		}
 
-		public bool IsSleep {
+		public bool IsSheep {
 			get { return GameConsts.Sheep(this.ObjectType); }
 		}
 

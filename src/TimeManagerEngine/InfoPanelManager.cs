@@ -349,7 +349,7 @@ namespace TimeManagerEngine
 
             resNeed.AddResources(wqLocalSingletonBehaviour<GameLogicManager>.I.GetResourcesAmountForAction(objAction, obj));
 
-            if (obj.IsSleep)
+            if (obj.IsSheep)
             {
                 ResourcesAmount resForSheep = new ResourcesAmount();
                 resForSheep.sheepfold = 1;
