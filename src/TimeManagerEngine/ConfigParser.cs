@@ -28,7 +28,7 @@ namespace TimeManagerEngine
     {
         public static ConfigData GetConfigData(string input)
         {
-            List<string> list = input.Split(new char[]
+            List<string> rows = input.Split(new char[]
             {
         '\n'
             }).ToList<string>();
@@ -38,40 +38,40 @@ namespace TimeManagerEngine
             configData.gives = new ODActionResourcesData();
             configData.gives.actions_resources = new List<ODActionResources>();
             // Starts at 1 because row 0 is the header row.
-            for (int i = 1; i < list.Count; i++)
+            for (int i = 1; i < rows.Count; i++)
             {
-                List<string> list2 = list[i].Split(new char[]
+                List<string> cells = rows[i].Split(new char[]
                 {
             '\t'
                 }).ToList<string>();
                 // Rows with an empty first cell are skipped, such as the empty piece left after a
                 // trailing newline. Any other row must have at least 16 cells or the indexing
                 // throws.
-                if (!string.IsNullOrEmpty(list2[0]))
+                if (!string.IsNullOrEmpty(cells[0]))
                 {
-                    ODActionResources oDActionResources = new ODActionResources();
-                    oDActionResources.name = list2[0];
-                    oDActionResources.humorist = ConfigParser.getInt(list2[1], 0);
-                    oDActionResources.worker = ConfigParser.getInt(list2[2], 0);
-                    oDActionResources.wizard = ConfigParser.getInt(list2[3], 0);
-                    oDActionResources.fireman = ConfigParser.getInt(list2[4], 0);
-                    oDActionResources.food = ConfigParser.getInt(list2[5], 0);
-                    oDActionResources.wood = ConfigParser.getInt(list2[6], 0);
-                    oDActionResources.stone = ConfigParser.getInt(list2[7], 0);
-                    oDActionResources.gem = ConfigParser.getInt(list2[8], 0);
-                    oDActionResources.time = ConfigParser.getInt(list2[9], 0);
+                    ODActionResources cost = new ODActionResources();
+                    cost.name = cells[0];
+                    cost.humorist = ConfigParser.getInt(cells[1], 0);
+                    cost.worker = ConfigParser.getInt(cells[2], 0);
+                    cost.wizard = ConfigParser.getInt(cells[3], 0);
+                    cost.fireman = ConfigParser.getInt(cells[4], 0);
+                    cost.food = ConfigParser.getInt(cells[5], 0);
+                    cost.wood = ConfigParser.getInt(cells[6], 0);
+                    cost.stone = ConfigParser.getInt(cells[7], 0);
+                    cost.gem = ConfigParser.getInt(cells[8], 0);
+                    cost.time = ConfigParser.getInt(cells[9], 0);
                     // Cost records never carry coins; coins are read only from column 15, for the
                     // reward record.
-                    oDActionResources.coins = 0;
-                    configData.costs.actions_resources.Add(oDActionResources);
-                    ODActionResources oDActionResources2 = new ODActionResources();
-                    oDActionResources2.name = list2[0];
-                    oDActionResources2.food = ConfigParser.getInt(list2[10], 0);
-                    oDActionResources2.wood = ConfigParser.getInt(list2[11], 0);
-                    oDActionResources2.stone = ConfigParser.getInt(list2[12], 0);
-                    oDActionResources2.gem = ConfigParser.getInt(list2[13], 0);
-                    oDActionResources2.coins = ConfigParser.getInt(list2[15], 0);
-                    configData.gives.actions_resources.Add(oDActionResources2);
+                    cost.coins = 0;
+                    configData.costs.actions_resources.Add(cost);
+                    ODActionResources reward = new ODActionResources();
+                    reward.name = cells[0];
+                    reward.food = ConfigParser.getInt(cells[10], 0);
+                    reward.wood = ConfigParser.getInt(cells[11], 0);
+                    reward.stone = ConfigParser.getInt(cells[12], 0);
+                    reward.gem = ConfigParser.getInt(cells[13], 0);
+                    reward.coins = ConfigParser.getInt(cells[15], 0);
+                    configData.gives.actions_resources.Add(reward);
                 }
             }
             return configData;
