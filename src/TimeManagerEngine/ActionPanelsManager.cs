@@ -161,7 +161,7 @@ namespace TimeManagerEngine
 			}
             pos = newPos;
             pos += panelOffset;
-            pos.z = (float)this.panelsContainer.transform.position.z;
+            pos.z = this.panelsContainer.transform.position.z;
             
             this.panelsContainer.transform.position = pos;
             wnd.SetActive(true);
