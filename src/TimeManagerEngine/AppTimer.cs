@@ -63,9 +63,9 @@ namespace TimeManagerEngine
 			gameTime += gameDTime;
 		}
 
-		public void RollBackTime(float timeScale)
+		public void RollBackTime(float seconds)
 		{
-			gameTime -= timeScale;
+			gameTime -= seconds;
 		}
 	}
 }
