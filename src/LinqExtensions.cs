@@ -1,8 +1,6 @@
 /*
  * Sequence helpers the game uses beside System.Linq: Do runs an action on every element at once,
- * SortBy orders by a "comes before" test, RandomElement picks a random item of a list. The static
- * FirstOrDefault / Any / Skip are the LINQ calls some files make through this class by name; they
- * are plain statics so that they never compete with Enumerable's extension methods.
+ * SortBy orders by a "comes before" test, RandomElement picks a random item of a list.
  */
 using System;
 using System.Collections.Generic;
@@ -33,20 +31,5 @@ public static class LinqExtensions
     public static T RandomElement<T>(this IList<T> list)
     {
         return list[UnityEngine.Random.Range(0, list.Count)];
-    }
-
-    public static T FirstOrDefault<T>(IEnumerable<T> source, Func<T, bool> predicate)
-    {
-        return Enumerable.FirstOrDefault(source, predicate);
-    }
-
-    public static bool Any<T>(IEnumerable<T> source, Func<T, bool> predicate)
-    {
-        return Enumerable.Any(source, predicate);
-    }
-
-    public static IEnumerable<T> Skip<T>(IEnumerable<T> source, int count)
-    {
-        return Enumerable.Skip(source, count);
     }
 }

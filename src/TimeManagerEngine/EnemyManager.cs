@@ -105,7 +105,7 @@ namespace TimeManagerEngine
             enemies.Remove(chest);
         }
 
-        public void HandleEnemyDestroyed(Gremlin gremlin, bool isWaitingForFireman)
+        public void HandleEnemyDestroyed(Gremlin gremlin, bool isWaitingForWizard)
         {
             if (!enemies.Remove(gremlin))
                 return;
@@ -114,7 +114,7 @@ namespace TimeManagerEngine
                 gremlinWasDestroied_event();
 
             // The gremlin was waiting for the wizard that has now driven it away.
-            if (isWaitingForFireman && gremlinAchievement != null)
+            if (isWaitingForWizard && gremlinAchievement != null)
                 gremlinAchievement();
         }
 
