@@ -334,7 +334,7 @@ public class Player {
 		bool isPossible = resourcesHave.DecreaseResources(resourcesToDecrease, true);
 		if(!isPossible)
 		{
-			for(int i=0;i<10;i++)
+			for(int i=0;i<(int)ResourceType.Res_MaxIndex;i++)
 			{
 				resourcesHave[i] = Mathf.Max(0, resourcesHave[i]);
 			}

@@ -210,7 +210,7 @@ namespace TimeManagerEngine
 					counter++;
 				}
 			}
-			if (Player.I.currStarsAmount >= 3) {
+			if (Player.I.currStarsAmount >= Player.MAX_STARS) {
 				counter++;
 			}
 

@@ -117,11 +117,11 @@ namespace TimeManagerEngine
             currObj = obj;
             neededResources.Clear();
 
-            for (i = 0; i < 10; i++)
+            for (i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
             {
                 if (Player.Instance.ResourcesHave[i] < resNeed[i])
                 {
-                    if (i == 4 || i == 5 || i == 6 || i == 7)
+                    if (i == (int)ResourceType.Res_Worker || i == (int)ResourceType.Res_Fireman || i == (int)ResourceType.Res_Wizard || i == (int)ResourceType.Res_Humorist)
                     {
                         neededResources.Insert(0, i);
                     }

@@ -33,7 +33,7 @@ namespace TimeManagerEngine
             }
             else
             {
-                spriteEnvObject.SetSprite(Player.Instance.RealLevel >= 65 && objectType.ToString().Contains("world5") ?
+                spriteEnvObject.SetSprite(Player.Instance.RealLevel >= GameLogicManager.EXTRA_LEVEL_INDEX && objectType.ToString().Contains("world5") ?
                     objectsEnvAtlasWorld5 : objectsEnvAtlas, GetSpriteName(objType));
                 GetComponent<Renderer>().enabled = true;
             }

@@ -17,7 +17,7 @@ namespace TimeManagerEngine
             EffectResource res_effect;
             Vector3 pos;
 
-            for(int i = 0; i < 10; i++)
+            for(int i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
             {
                 if (res[i] > 0)
                 {

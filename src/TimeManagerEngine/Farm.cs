@@ -46,7 +46,7 @@ namespace TimeManagerEngine
 		public override void Init (ObjectType objType)
 		{
 			farmType = (FarmType)(objType - ObjectType.Obj_Farm01);
-			if (Player.Instance.RealLevel >= 65 && farmType == FarmType.pumpkin)
+			if (Player.Instance.RealLevel >= GameLogicManager.EXTRA_LEVEL_INDEX && farmType == FarmType.pumpkin)
 			{
 				actualSpriteInfo = farmSpritesInfo.Last();
 			}
@@ -237,7 +237,7 @@ namespace TimeManagerEngine
 		}
 		
 		void SetSprite(string actualInfo){
-			if(Player.Instance.RealLevel >= 65 && farmType == FarmType.pumpkin){
+			if(Player.Instance.RealLevel >= GameLogicManager.EXTRA_LEVEL_INDEX && farmType == FarmType.pumpkin){
 				spriteObject.SetSprite(world5Atlas, actualInfo);
 				return;
 			}

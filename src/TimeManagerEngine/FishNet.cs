@@ -21,7 +21,7 @@ namespace TimeManagerEngine
 			if (GameConsts.IsFlowerBed(objType)) spriteName = "flower_bed";
 			else if (GameConsts.IsFlowerDryBed(objType)) spriteName = "flower_dry_bed";
 			
-			if (Player.Instance.RealLevel >= 65) SetupForCollectionEdition(spriteName);
+			if (Player.Instance.RealLevel >= GameLogicManager.EXTRA_LEVEL_INDEX) SetupForCollectionEdition(spriteName);
 			else spriteObject.SetSprite(objectsAtlas, spriteName);
 			
 			spriteObject.ForceCreateCollider ();
@@ -33,13 +33,13 @@ namespace TimeManagerEngine
 			if (GameConsts.IsFlowerBed(objType)) spriteName = "flower_1";
 			if (GameConsts.IsFlowerDryBed(objType)) spriteName = "garden_tress_2";
 			
-			if (Player.Instance.RealLevel >= 65) SetupForCollectionEdition(spriteName);
+			if (Player.Instance.RealLevel >= GameLogicManager.EXTRA_LEVEL_INDEX) SetupForCollectionEdition(spriteName);
 			else spriteObject.SetSprite(objectsAtlas, spriteName);
 			
 			spriteObject.ForceCreateCollider ();
 			isRestore = true;
 			
-			if (Player.Instance.RealLevel >= 65) TaskManager.Instance.OnFlowerAltarGrade();
+			if (Player.Instance.RealLevel >= GameLogicManager.EXTRA_LEVEL_INDEX) TaskManager.Instance.OnFlowerAltarGrade();
 			if (GameConsts.IsFlowerBed(objType)) TaskManager.Instance.OnFlowerRestore();
 			else if (GameConsts.IsFlowerDryBed(objType)) TaskManager.Instance.OnFlowerDryRestore();
 		}

@@ -362,7 +362,7 @@ namespace TimeManagerEngine
 			}
 			else if (mode == 1){
 			
-				if (Player.Instance.RealLevel >= 65){
+				if (Player.Instance.RealLevel >= GameLogicManager.EXTRA_LEVEL_INDEX){
 					if (Player.I.comicsShowed[9] == 0){
 						Player.I.NextScene = "Comics10";
 						Player.I.comicsShowed[9] = 1;
@@ -385,7 +385,7 @@ namespace TimeManagerEngine
 			}
 			
 			else if (mode == 3){
-				if (Player.Instance.RealLevel >= 65){
+				if (Player.Instance.RealLevel >= GameLogicManager.EXTRA_LEVEL_INDEX){
 					Player.I.NextScene = "MetaMapExtra";
 				}
 				else{
