@@ -98,10 +98,10 @@ namespace GnomesGarden.GUI
 
                             // On desktop the player picks a folder; an empty result means the
                             // panel was cancelled, and then nothing is saved or recorded.
-                            string[] path = StandaloneFileBrowser.OpenFolderPanel("", "", false);
-                            string path2 = path.Length > 0 ? path[0] : "";
+                            string[] folders = StandaloneFileBrowser.OpenFolderPanel("", "", false);
+                            string folder = folders.Length > 0 ? folders[0] : "";
 
-                            if (path2 == "")
+                            if (folder == "")
                             {
                                 return;
                             }
@@ -109,7 +109,7 @@ namespace GnomesGarden.GUI
                             // This blocks the frame until SaveClip's task ends; a failed write
                             // returns with the button as it was, so the saved flag is set only
                             // after a write succeeds.
-                            if (!WriteFile.SaveClip(target.name, path2).Result)
+                            if (!WriteFile.SaveClip(target.name, folder).Result)
                             {
                                 return;
                             }

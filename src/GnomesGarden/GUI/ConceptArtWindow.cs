@@ -126,19 +126,19 @@ namespace GnomesGarden.GUI
                     case RuntimePlatform.LinuxEditor:
                         {
 
-                            string[] path = SFB.StandaloneFileBrowser.OpenFolderPanel("", "", false);
-                            string path2 = path.Length > 0 ? path[0] : "";
+                            string[] folders = SFB.StandaloneFileBrowser.OpenFolderPanel("", "", false);
+                            string folder = folders.Length > 0 ? folders[0] : "";
 
                             // A cancelled folder panel returns before the slot is marked, so the
                             // picture can still be saved later.
-                            if (path2 == "")
+                            if (folder == "")
                             {
                                 return;
                             }
 
                             // This waits in place until SaveArt's task ends; a failed write
                             // returns before the slot is marked, with the button as it was.
-                            if (!WriteFile.SaveArt(currentIndex.ToString(), path2).Result)
+                            if (!WriteFile.SaveArt(currentIndex.ToString(), folder).Result)
                             {
                                 return;
                             }
